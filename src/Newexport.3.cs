@@ -1,0 +1,1160 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+using System.Security.Cryptography;
+using System.Collections;
+using System.Collections.Generic;
+using Domino;
+using NReco.PdfGenerator;
+using System.Net.NetworkInformation;
+using Aspose.Email.Storage.Pst;
+using Aspose.Email.Mapi;
+using Aspose.Email;
+using System.Data.OleDb;
+using System.Drawing.Imaging;
+using Chilkat;
+using System.Web.UI;
+
+namespace OstFileExporter
+{
+    public partial class NewExport : Form
+    {
+        /// <summary>
+        /// Copies up to ten items of one selected source folder into Topst, recreating the folder
+        /// path. Each item is converted to the MAPI type that matches the folder class. Errors are
+        /// appended to logFile, and a failure on one item does not stop the others.
+        /// </summary>
+        private void CreateNewPST(FolderInfo From_Folder, string myFileName, PersonalStorage Frompst, PersonalStorage Topst)
+        {
+            try
+            {
+                // MyMessage is only filled in query mode. The branches below read it only when
+                // Program.isQuery is set and fetch the first ten items directly otherwise.
+                MessageInfoCollection MyMessage = null;
+                if (Program.isQuery)
+                    MyMessage = From_Folder.GetContents(Program.isQuery);
+
+                FolderInfo localFolder = null;
+
+                // Only folders the user selected are copied. If no selected node has this exact
+                // full path, single stays null and the method does nothing. With duplicate nodes,
+                // the first match is used and the outcome is the same.
+                List<NodeClass> rga = Program.arrSelectedFolders.FindAll(delegate(NodeClass r)
+                {
+                    if (r.nodePath == From_Folder.RetrieveFullPath())
+                    {
+                        return true;
+                    }
+                    else
+                    {
+                        return false;
+                    }
+                }
+
+                );
+                NodeClass single = rga.Find(delegate(NodeClass q)
+                {
+                    string ds = From_Folder.RetrieveFullPath();
+                    if (q.nodePath == ds)
+                    {
+                        return true;
+                    }
+                    else
+                    {
+                        return false;
+                    }
+                }
+
+                );
+
+                MessageInfoCollection inCol = null;
+                if (single != null)
+                {
+
+                    // A query with no matches returns before any target folder is created, so
+                    // empty results leave no empty folders behind in the new file.
+                    if (Program.isQuery && MyMessage.Count == 0)
+                        return;
+
+                    try
+                    {
+                        if (localFolder == null)
+                        {
+                            FolderInfo mySub = null;
+                            // The walk starts at the root, so if creating a level throws partway,
+                            // the items below still go into the deepest folder reached so far.
+                            localFolder = Topst.RootFolder;
+                            string str = From_Folder.RetrieveFullPath();
+
+                            string[] sp = str.Split('\\');
+
+                            // Index 0 is skipped, so the text before the first backslash is never
+                            // recreated. For "\\Inbox\\Sub" that part is empty, and the copy lands
+                            // at Topst root as Inbox, then Sub beneath it. An existing subfolder
+                            // is reused and a missing one is created with the source folder's
+                            // container class, so sibling folders share their parents.
+                            for (int i = 1; i < sp.Length; i++)
+                            {
+                                string ts = ToTitleCase(sp[i].Trim());
+
+                                mySub = localFolder.GetSubFolder(ts, true);
+                                if (mySub == null)
+                                    localFolder = localFolder.AddSubFolder(ToTitleCase(sp[i].Trim()), From_Folder.ContainerClass);
+                                else
+                                    localFolder = mySub;
+                            }
+                        }
+                    }
+                    catch (Exception ee)
+                    {
+
+                        try
+                        {
+                            File.AppendAllText(logFile, ee.ToString());
+                        }
+                        catch { }
+                    }
+                    // ContainerClass is matched exactly and case-sensitively. Any other class,
+                    // including variants such as a longer dotted name, falls through to the
+                    // generic branch, which copies the raw message.
+                    if (From_Folder.ContainerClass == "IPF.Task")
+                    {
+                        try
+                        {
+                            if (From_Folder.ContentCount > 0)
+                            {
+                                if (Program.isQuery)
+                                {
+                                    inCol = MyMessage;
+                                }
+                                else
+                                {
+                                    // Takes the first ten items, starting at index 0.
+                                    inCol = From_Folder.GetContents(0, 10); ;
+                                }
+                                TempIncr = 0;
+                                foreach (MessageInfo info in inCol)
+                                {
+                                    MessageInfo nInfo = info;
+                                    TempIncr++;
+                                    // GetContents(0, 10) already returns at most ten items, but in
+                                    // query mode inCol is the whole query result. This counter
+                                    // keeps both modes at ten. It counts before the try, so an
+                                    // item that fails to convert still uses one of the ten places.
+                                    if (TempIncr > 10)
+                                    {
+                                        break;
+                                    }
+
+                                    try
+                                    {
+                                        // The cast fails for an item of another type in a task
+                                        // folder. That failure is logged and only this item is
+                                        // skipped, but it still counts toward the ten.
+                                        MapiTask mapiMessage1 = (MapiTask)Frompst.ExtractMessage(nInfo).ToMapiMessageItem();
+                                        localFolder.AddMapiMessageItem(mapiMessage1);
+                                        // incr is a running total kept on the form and is not
+                                        // reset in this method. The status line therefore shows
+                                        // the count across all folders processed so far.
+                                        incr = incr + 1;
+                                        ShowFolder("Total messages processed:- " + incr.ToString() + " [" + From_Folder.DisplayName + "]");
+
+                                    }
+                                    catch (Exception ex)
+                                    {
+                                        try
+                                        {
+                                            File.AppendAllText(logFile, ex.ToString());
+                                        }
+                                        catch { }
+                                    }
+
+                                }
+
+                            }
+                        }
+                        catch (Exception ex)
+                        {
+                            try
+                            {
+                                File.AppendAllText(logFile, ex.ToString());
+                            }
+                            catch { }
+                        }
+
+
+                    }
+
+                    else if (From_Folder.ContainerClass == "IPF.Notes")
+                    {
+                        try
+                        {
+                            if (From_Folder.ContentCount > 0)
+                            {
+                                if (Program.isQuery)
+                                {
+                                    inCol = MyMessage;
+                                }
+                                else
+                                {
+                                    inCol = From_Folder.GetContents(0, 10); ;
+                                }
+                                TempIncr = 0;
+                                foreach (MessageInfo info in inCol)
+                                {
+                                    MessageInfo nInfo = info;
+                                    TempIncr++;
+                                    if (TempIncr > 10)
+                                    {
+                                        break;
+                                    }
+                                    try
+                                    {
+                                        MapiNote mapiMessage1 = (MapiNote)Frompst.ExtractMessage(nInfo).ToMapiMessageItem();
+                                        localFolder.AddMapiMessageItem(mapiMessage1);
+                                        incr = incr + 1;
+                                        ShowFolder("Total messages processed:- " + incr.ToString() + " [" + From_Folder.DisplayName + "]");
+                                    }
+                                    catch (Exception ex)
+                                    {
+
+                                        try
+                                        {
+                                            File.AppendAllText(logFile, ex.ToString());
+                                        }
+                                        catch { }
+                                    }
+
+                                }
+
+                            }
+                        }
+                        catch (Exception ex)
+                        {
+                            try
+                            {
+                                File.AppendAllText(logFile, ex.ToString());
+                            }
+                            catch { }
+                        }
+
+
+                    }
+
+                    else if (From_Folder.ContainerClass == "IPF.Journal")
+                    {
+                        try
+                        {
+                            if (From_Folder.ContentCount > 0)
+                            {
+                                if (Program.isQuery)
+                                {
+                                    inCol = MyMessage;
+                                }
+                                else
+                                {
+                                    inCol = From_Folder.GetContents(0, 10); ;
+                                }
+                                TempIncr = 0;
+                                foreach (MessageInfo info in inCol)
+                                {
+                                    MessageInfo nInfo = info;
+                                    TempIncr++;
+                                    if (TempIncr > 10)
+                                    {
+                                        break;
+                                    }
+                                    try
+                                    {
+                                        MapiJournal mapiMessage1 = (MapiJournal)Frompst.ExtractMessage(nInfo).ToMapiMessageItem();
+                                        localFolder.AddMapiMessageItem(mapiMessage1);
+                                        incr = incr + 1;
+                                        ShowFolder("Total messages processed:- " + incr.ToString() + " [" + From_Folder.DisplayName + "]");
+                                    }
+                                    catch (Exception ex)
+                                    {
+
+                                        try
+                                        {
+                                            File.AppendAllText(logFile, ex.ToString());
+                                        }
+                                        catch { }
+                                    }
+
+                                }
+
+                            }
+                        }
+                        catch (Exception ex)
+                        {
+                            try
+                            {
+                                File.AppendAllText(logFile, ex.ToString());
+                            }
+                            catch { }
+                        }
+                    }
+                    else if (From_Folder.ContainerClass == "IPF.Contact")
+                    {
+                        try
+                        {
+                            if (From_Folder.ContentCount > 0)
+                            {
+                                if (Program.isQuery)
+                                {
+                                    inCol = MyMessage;
+                                }
+                                else
+                                {
+                                    inCol = From_Folder.GetContents(0, 10); ;
+                                }
+                                TempIncr = 0;
+                                foreach (MessageInfo info in inCol)
+                                {
+                                    MessageInfo nInfo = info;
+                                    TempIncr++;
+                                    if (TempIncr > 10)
+                                    {
+                                        break;
+                                    }
+                                    try
+                                    {
+                                        // Items whose class is not exactly "IPM.Contact" are
+                                        // skipped here. TempIncr was already incremented, so a
+                                        // folder whose first ten items are of other classes copies
+                                        // no contacts at all.
+                                        if (nInfo.MessageClass != "IPM.Contact")
+                                        {
+                                            continue;
+                                        }
+
+
+                                        MapiContact mapiMessage1 = (MapiContact)Frompst.ExtractMessage(nInfo).ToMapiMessageItem();
+                                        localFolder.AddMapiMessageItem(mapiMessage1);
+                                        incr = incr + 1;
+                                        ShowFolder("Total messages processed:- " + incr.ToString() + " [" + From_Folder.DisplayName + "]");
+                                    }
+                                    catch { }
+
+                                }
+
+                            }
+                        }
+                        catch
+                        {
+
+                        }
+                    }
+                    else if (From_Folder.ContainerClass == "IPF.Appointment")
+                    {
+                        try
+                        {
+                            if (From_Folder.ContentCount > 0)
+                            {
+                                if (Program.isQuery)
+                                {
+                                    inCol = MyMessage;
+                                }
+                                else
+                                {
+                                    inCol = From_Folder.GetContents(0, 10); ;
+                                }
+                                TempIncr = 0;
+                                foreach (MessageInfo info in inCol)
+                                {
+                                    MessageInfo nInfo = info;
+                                    TempIncr++;
+                                    if (TempIncr > 10)
+                                    {
+                                        break;
+                                    }
+                                    try
+                                    {
+                                        MapiCalendar mapiMessage1 = (MapiCalendar)Frompst.ExtractMessage(nInfo).ToMapiMessageItem();
+                                        localFolder.AddMapiMessageItem(mapiMessage1);
+                                        incr = incr + 1;
+                                        ShowFolder("Total messages processed:- " + incr.ToString() + " [" + From_Folder.DisplayName + "]");
+                                    }
+                                    catch { }
+
+                                }
+
+                            }
+                        }
+                        catch
+                        {
+
+                        }
+                    }
+                    else
+                    {
+                        // Every other folder class is copied as a raw MapiMessage through
+                        // AddMessage, with no conversion to a typed item.
+                        try
+                        {
+                            int fi = From_Folder.ContentCount;
+                            if (fi > 0)
+                            {
+                                try
+                                {
+                                    // If fetching the contents throws, the error is logged here.
+                                    // The loop below then runs with inCol unset, and whatever that
+                                    // raises is caught and logged by the handler around it.
+                                    try
+                                    {
+                                        if (Program.isQuery)
+                                        {
+                                            inCol = MyMessage;
+                                        }
+                                        else
+                                        {
+                                            inCol = From_Folder.GetContents(0, 10);
+                                        }
+                                    }
+                                    catch (Exception ex)
+                                    {
+                                        try
+                                        {
+                                            File.AppendAllText(logFile, ex.ToString());
+                                        }
+                                        catch { }
+                                    }
+
+
+
+
+                                    TempIncr = 0;
+                                    foreach (MessageInfo info in inCol)
+                                    {
+                                        MessageInfo nInfo = info;
+                                        TempIncr++;
+                                        if (TempIncr > 10)
+                                        {
+                                            break;
+                                        }
+                                        try
+                                        {
+                                            MapiMessage message = Frompst.ExtractMessage(nInfo);
+
+                                            localFolder.AddMessage(message);
+                                            incr = incr + 1;
+                                            ShowFolder("Total messages processed:- " + incr.ToString() + " [" + From_Folder.DisplayName + "]");
+
+
+                                        }
+                                        catch (Exception ex)
+                                        {
+
+                                            try
+                                            {
+                                                File.AppendAllText(logFile, ex.ToString());
+                                            }
+                                            catch { }
+                                        }
+
+                                    }
+                                }
+                                catch (Exception ex)
+                                {
+                                    try
+                                    {
+                                        File.AppendAllText(logFile, ex.ToString());
+                                    }
+                                    catch { }
+                                }
+                            }
+                        }
+                        catch (Exception ex)
+                        {
+                            try
+                            {
+                                File.AppendAllText(logFile, ex.ToString());
+                            }
+                            catch { }
+                        }
+                    }
+                }
+
+            }
+
+            catch (Exception ex)
+            {
+                try
+                {
+                    File.AppendAllText(logFile, ex.ToString());
+                }
+                catch { }
+            }
+        }
+
+        /// <summary>
+        /// Writes up to ten items of one folder into dbMail, as Appointment documents for calendar
+        /// folders and as Memo documents for everything else. Errors are swallowed without logging.
+        /// </summary>
+        private void createNSFMails(FolderInfo folderName, PersonalStorage pst)
+        {
+            try
+            {
+                // Contact folders are handled by createNSFContacts and are never written as mail
+                // here.
+                if (folderName == null) return;
+                if (folderName.ContainerClass == "IPF.Contact") return;
+
+                MessageInfoCollection MyMessage = null;
+                if (Program.isQuery)
+                    MyMessage = folderName.GetContents(Program.MyQuery);
+
+                // In query mode, a folder with no matching items is skipped before anything is
+                // written to the database.
+                if (Program.isQuery && MyMessage.Count == 0)
+                    return;
+                try
+                {
+                    if (folderName.ContainerClass == "IPF.Appointment")
+                    {
+                        string st = folderName.RetrieveFullPath();
+                        // This try wraps the whole loop. An exception for one appointment ends
+                        // processing of the rest of this folder's appointments and writes nothing
+                        // to the log.
+                        try
+                        {
+                            MessageInfoCollection inCol = null;
+                            if (Program.isQuery)
+                            {
+                                inCol = MyMessage;
+                            }
+                            else
+                            {
+                                inCol = folderName.GetContents(0, 10); ;
+                            }
+                            TempIncr = 0;
+                            foreach (MessageInfo nInfo in inCol)
+                            {
+                                TempIncr++;
+                                if (TempIncr > 10)
+                                {
+                                    break;
+                                }
+
+                                // The message is extracted twice: mm supplies the delivery time
+                                // for PostedDate and DeliveredDate, and mpAp supplies the calendar
+                                // fields.
+                                MapiMessage mm = pst.ExtractMessage(nInfo);
+                                MapiCalendar mpAp = (MapiCalendar)pst.ExtractMessage(nInfo).ToMapiMessageItem();
+                                Domino.NotesDocument memoAp = dbMail.CreateDocument();
+                                DateTime myFD = Convert.ToDateTime(mpAp.StartDate);
+                                DateTime myTD = Convert.ToDateTime(mpAp.EndDate);
+
+                                memoAp.ReplaceItemValue("Form", "Appointment");
+                                memoAp.ReplaceItemValue("AppointmentType", "0");
+                                memoAp.ReplaceItemValue("Subject", mpAp.Subject);
+                                memoAp.ReplaceItemValue("$PublicAccess", "1");
+                                memoAp.ReplaceItemValue("CALENDARDATETIME", myFD);
+                                memoAp.ReplaceItemValue("tmpOwnerHW", myFD);
+                                memoAp.ReplaceItemValue("StartDateTime", myFD);
+                                memoAp.ReplaceItemValue("EndDateTime", myTD);
+                                memoAp.ReplaceItemValue("StartDate", myFD);
+                                memoAp.ReplaceItemValue("MeetingType", "1");
+                                memoAp.ReplaceItemValue("Body", mpAp.Body);
+                                memoAp.ReplaceItemValue("PostedDate", mm.DeliveryTime);
+                                memoAp.ReplaceItemValue("DeliveredDate", mm.DeliveryTime);
+                                try
+                                {
+                                    memoAp.ReplaceItemValue("ExcludeFromView", "D");
+                                }
+                                catch { }
+                                try
+                                {
+                                    memoAp.ReplaceItemValue("ExcludeFromView", "S");
+                                }
+                                catch { }
+                                // Computed fields of the form are evaluated before saving. The
+                                // Save is forced, and PutInFolder's second argument creates the
+                                // folder if it does not exist.
+                                memoAp.ComputeWithForm(true, false);
+                                memoAp.Save(true, false, false);
+                                memoAp.PutInFolder(st, true);
+                                incr = incr + 1;
+                                ShowFolder("Total messages processed:- " + incr.ToString());
+
+                            }
+                        }
+                        catch { }
+                    }
+                    else
+                    {
+                        String st = folderName.RetrieveFullPath();
+                        // A folder with no items at all is skipped, in query mode as well, even
+                        // when MyMessage was already fetched.
+                        int fi = folderName.GetContents().Count;
+                        if (fi > 0)
+                        {
+                            MessageInfoCollection inCol = null;
+                            if (Program.isQuery)
+                            {
+                                inCol = MyMessage;
+                            }
+                            else
+                            {
+                                inCol = folderName.GetContents(0, 10);
+                            }
+                            TempIncr = 0;
+                            foreach (MessageInfo nInfo in inCol)
+                            {
+                                TempIncr++;
+                                if (TempIncr > 10)
+                                {
+                                    break;
+                                }
+                                // Any failure not caught inside this try drops only the current
+                                // message and writes nothing to the log. The loop then moves on to
+                                // the next item.
+                                try
+                                {
+                                    MapiMessage msg = pst.ExtractMessage(nInfo);
+
+
+                                    MailMessage eml = null;
+                                    try
+                                    {
+                                        // The converted MailMessage provides the inline resources
+                                        // saved further down.
+                                        eml = msg.ToMailMessage(new MailConversionOptions());
+                                    }
+                                    catch
+                                    {
+                                        try
+                                        {
+                                            eml = msg.ToMailMessage(new MailConversionOptions());
+                                        }
+                                        catch
+                                        {
+                                            // When conversion fails, the message is rebuilt field
+                                            // by field. Each field sits in its own try, so one
+                                            // unreadable field loses only that field and keeps the
+                                            // rest.
+                                            eml = new MailMessage();
+                                            try
+                                            {
+                                                eml.Subject = msg.Subject;
+                                            }
+                                            catch
+                                            {
+
+                                            }
+                                            try
+                                            {
+                                               eml.To = (MailAddressCollection)msg.DisplayTo;
+                                            }
+                                            catch
+                                            {
+
+                                            }
+                                            try
+                                            {
+                                                eml.CC = (MailAddressCollection)msg.DisplayCc;
+                                            }
+                                            catch
+                                            {
+
+                                            }
+                                            try
+                                            {
+                                                eml.Bcc = (MailAddressCollection)msg.DisplayBcc;
+                                            }
+                                            catch
+                                            {
+
+                                            }
+                                            try
+                                            {
+                                                eml.Body = msg.BodyHtml;
+                                            }
+                                            catch
+                                            {
+
+                                            }
+                                            try
+                                            {
+                                                foreach (MapiAttachment item in msg.Attachments)
+                                                {
+                                                    try
+                                                    {
+                                                        // Only the attachment's file name is used here. The
+                                                        // attachment data itself is added to the document
+                                                        // from the extracted MAPI attachments further down.
+                                                        Attachment at = new Attachment(item.FileName);
+
+                                                        eml.Attachments.Add(at);
+
+                                                    }
+                                                    catch
+                                                    {
+
+                                                    }
+                                                }
+                                            }
+                                            catch
+                                            {
+
+                                            }
+                                            try
+                                            {
+                                                eml.Headers.Add(msg.Headers);
+                                            }
+                                            catch
+                                            {
+
+                                            }
+                                            try
+                                            {
+                                                if (!String.IsNullOrEmpty(msg.SenderName))
+                                                    eml.Sender = (MailAddress)msg.SenderName;
+                                                else if (!String.IsNullOrEmpty(msg.SenderSmtpAddress))
+                                                    eml.Sender =(MailAddress) msg.SenderSmtpAddress;
+                                                else
+                                                    eml.Sender = (MailAddress)msg.SenderEmailAddress;
+                                            }
+                                            catch
+                                            {
+
+                                            }
+                                        }
+                                    }
+
+
+
+                                    // The attachments are extracted separately from the item, so
+                                    // they are available even when the rebuilt message above has
+                                    // none.
+                                    MapiAttachmentCollection msgMappiAttachments = pst.ExtractAttachments(nInfo);
+
+                                    LinkedResourceCollection msgAttachments = eml.LinkedResources;
+
+                                    ArrayList fileList = new ArrayList();
+                                    // All temporary attachment files go into one folder under the
+                                    // system temp path. It is created here if missing and deleted
+                                    // after each message.
+                                    String destPath = System.IO.Path.GetTempPath() + "tempAttachments_to_be_deleted\\";
+
+                                    if (!Directory.Exists(destPath))
+                                        Directory.CreateDirectory(destPath);
+
+                                    // Inline resources are written to files first, because
+                                    // EmbedObject takes a file path rather than a stream.
+                                    foreach (LinkedResource att in msgAttachments)
+                                    {
+                                        try
+                                        {
+                                            // A resource whose name is empty or rejected by
+                                            // AttachmentFilePath throws, is caught, and is left
+                                            // out without stopping the message.
+                                            String resFile = AttachmentFilePath(destPath, att.ContentType.Name);
+                                            att.Save(resFile);
+                                            fileList.Add(resFile);
+                                        }
+                                        catch { }
+                                    }
+
+                                    Domino.NotesDocument memo = dbMail.CreateDocument();
+                                    Domino.NotesStream bodyStream = m_session.CreateStream();
+
+
+                                    string bodyHtml = msg.BodyHtml;
+                                    // The HTML body is preferred, and the plain body is used when
+                                    // the HTML is blank.
+                                    if (bodyHtml.Trim() == string.Empty)
+                                        bodyHtml = msg.Body;
+
+                                    // A plain-text body always replaces the choice above and is
+                                    // converted to simple HTML, since the MIME part below is
+                                    // always declared text/HTML.
+                                    if (msg.BodyType == BodyContentType.PlainText)
+                                    {
+                                        bodyHtml = msg.Body.Trim();
+                                        bodyHtml = TextToHtml(bodyHtml);
+                                    }
+
+                                    bodyStream.WriteText(bodyHtml, Domino.EOL_TYPE.EOL_NONE);
+
+                                    Domino.NotesMIMEEntity body1 = memo.CreateMIMEEntity("Body");
+
+                                    // The body is stored as a UTF-8 HTML MIME entity, with the
+                                    // text written unchanged through the stream.
+                                    body1.SetContentFromText(bodyStream, "text/HTML;charset=UTF-8", Domino.MIME_ENCODING.ENC_IDENTITY_7BIT);
+
+                                    // The sender falls back from display name to SMTP address to
+                                    // the raw email address. The same value fills both From and
+                                    // Principal.
+                                    string FromEmail = string.Empty;
+
+                                    if (!String.IsNullOrEmpty(msg.SenderName))
+                                        FromEmail = msg.SenderName;
+                                    else if (!String.IsNullOrEmpty(msg.SenderSmtpAddress))
+                                        FromEmail = msg.SenderSmtpAddress;
+                                    else
+                                        FromEmail = msg.SenderEmailAddress;
+
+                                    memo.ReplaceItemValue("Form", "Memo");
+                                    memo.ReplaceItemValue("From", FromEmail);
+                                    memo.ReplaceItemValue("CopyTo", msg.DisplayCc);
+                                    memo.ReplaceItemValue("BlindCopyTo", msg.DisplayBcc);
+                                    memo.ReplaceItemValue("Subject", msg.Subject);
+                                    memo.ReplaceItemValue("PostedDate", msg.DeliveryTime);
+                                    memo.ReplaceItemValue("Type", "Memo");
+                                    memo.ReplaceItemValue("ExcludeFromView", "S;D");
+                                    memo.ReplaceItemValue("SendTo", msg.DisplayTo);
+                                    memo.ReplaceItemValue("Principal", FromEmail);
+                                    memo.ReplaceItemValue("DeliveredDate", msg.DeliveryTime);
+
+                                    Domino.NotesRichTextItem body2 = memo.CreateRichTextItem("Attachment");
+
+                                    foreach (String currentFile in fileList)
+                                    {
+                                        try
+                                        {
+                                            NotesEmbeddedObject embed = body2.EmbedObject(EMBED_TYPE.EMBED_ATTACHMENT, "", currentFile, "Attachment");
+                                            // Each inline file is deleted right after it is
+                                            // embedded. The list is then cleared so that it holds
+                                            // only the MAPI attachment files saved below.
+                                            System.IO.File.Delete(currentFile);
+                                        }
+                                        catch { }
+                                    }
+                                    fileList.Clear();
+
+                                    foreach (MapiAttachment item in msgMappiAttachments)
+                                    {
+                                        try
+                                        {
+                                            // The path uses only the file name, so two attachments
+                                            // with the same name map to the same temporary file.
+                                            String attFile = AttachmentFilePath(destPath, item.LongFileName);
+
+                                            item.Save(attFile);
+                                            fileList.Add(attFile);
+
+                                            Domino.NotesEmbeddedObject embed = body2.EmbedObject(EMBED_TYPE.EMBED_ATTACHMENT, "", attFile, "Attachment");
+                                        }
+                                        catch { }
+                                    }
+
+                                    memo.Save(true, true, false);
+                                    // Paths that start with a backslash get a leading folder name,
+                                    // for example "\\Inbox" becomes "Root Folder\\Inbox". The
+                                    // second argument of PutInFolder creates the folder when it is
+                                    // missing.
+                                    if (st.StartsWith("\\"))
+                                        st = "Root Folder" + st;
+                                    memo.PutInFolder(st, true);
+                                    incr = incr + 1;
+                                    ShowFolder("Total messages processed:- " + incr.ToString());
+
+                                    // The MAPI attachment files are deleted only after the
+                                    // document has been saved and filed.
+                                    foreach (String currentFile in fileList)
+                                    {
+                                        try
+                                        {
+                                            System.IO.File.Delete(currentFile);
+                                        }
+                                        catch { }
+                                    }
+                                    try
+                                    {
+                                        // The whole temporary folder is removed after each
+                                        // message, which clears any file a failed delete left
+                                        // behind. It is recreated at the start of the next
+                                        // message.
+                                        string path = System.IO.Path.GetTempPath() + "tempAttachments_to_be_deleted";
+                                        Directory.Delete(path, true);
+                                    }
+                                    catch
+                                    {
+
+                                    }
+                                }
+                                catch
+                                {
+                                }
+
+                            }
+                        }
+                    }
+                }
+                catch { }
+            }
+            catch
+            {
+
+            }
+
+
+        }
+
+        /// <summary>
+        /// Turns plain text into minimal HTML line breaks and spacing. Other characters are passed
+        /// through as they are.
+        /// </summary>
+        public static string TextToHtml(String text)
+        {
+            // Line endings are reduced to a single CR first, so that CRLF does not become two
+            // breaks. For example "a\r\nb" becomes "a<br>\r\nb".
+            text = text.Replace("\r\n", "\r");
+            text = text.Replace("\n", "\r");
+            text = text.Replace("\r", "<br>\r\n");
+            // Each pair of spaces becomes one space plus a non-breaking space, and the
+            // replacements do not overlap. For example "b  c" becomes "b &nbsp;c", and three
+            // spaces become " &nbsp; ".
+            text = text.Replace("  ", " &nbsp;");
+            return text;
+        }
+
+        /// <summary>
+        /// Builds a temporary file path from an attachment name, keeping only the last path
+        /// segment. For example folder "C:\\T\\" and name "a\\b.pdf" give "C:\\T\\b.pdf".
+        /// </summary>
+        private static string AttachmentFilePath(string folder, string name)
+        {
+            // Path.GetFileName drops any directory part of the name. On .NET Framework it throws
+            // ArgumentException for invalid path characters, and callers catch that per
+            // attachment.
+            string fileName = System.IO.Path.GetFileName(name);
+            // A null, empty, "." or ".." name is rejected, so a bare folder path is never
+            // returned.
+            if (string.IsNullOrEmpty(fileName) || fileName == "." || fileName == "..")
+                throw new ArgumentException("Invalid attachment file name.", "name");
+            // Plain concatenation, so folder must already end with a directory separator.
+            return folder + fileName;
+        }
+        /// <summary>
+        /// Writes each contact of a contact folder as a Person document in dbContact and files it
+        /// under the source folder's full path. Query mode is not used here, so this always takes
+        /// the first ten items.
+        /// </summary>
+        private void createNSFContacts(FolderInfo info, PersonalStorage pst)
+        {
+            try
+            {
+                if (info == null) return;
+                try
+                {
+                    if (info.ContainerClass == "IPF.Contact")
+                    {
+                        String st = info.RetrieveFullPath();
+                        try
+                        {
+
+                            MessageInfoCollection inCol = info.GetContents(0, 10);
+                            TempIncr = 0;
+                            foreach (MessageInfo nInfo in inCol)
+                            {
+                                TempIncr++;
+                                if (TempIncr > 10)
+                                {
+                                    break;
+                                }
+                                try
+                                {
+                                    // Items whose class is not exactly "IPM.Contact" are skipped,
+                                    // but they have already been counted toward the ten. If the
+                                    // first ten items are of other classes, nothing is written to
+                                    // the contact database.
+                                    if (nInfo.MessageClass != "IPM.Contact")
+                                    {
+                                        continue;
+                                    }
+
+
+                                    MapiContact mapiMessage1 = (MapiContact)pst.ExtractMessage(nInfo).ToMapiMessageItem();
+
+                                    Domino.NotesDocument memoC = dbContact.CreateDocument();
+
+                                    memoC.ReplaceItemValue("Form", "Person");
+                                    // All name fields share one try, so an exception here stops
+                                    // the remaining name fields. Full Name may already have been
+                                    // set by then.
+                                    try
+                                    {
+                                        memoC.ReplaceItemValue("Full Name", mapiMessage1.NameInfo.DisplayName);
+                                        // The display name is split on single spaces for the
+                                        // fallbacks below. For "Ann Lee Smith" with empty given
+                                        // name and surname, FirstName becomes "Ann" and LastName
+                                        // becomes "Lee".
+                                        string[] FullNames = mapiMessage1.NameInfo.DisplayName.Trim().Split(' ');
+
+                                        string FMName = mapiMessage1.NameInfo.GivenName;
+                                        // The first word of the display name is used only when the
+                                        // given name is blank and the display name is not.
+                                        if (FMName.Trim() == string.Empty && mapiMessage1.NameInfo.DisplayName.Trim() != string.Empty)
+                                            FMName = mapiMessage1.NameInfo.DisplayName.Trim().Split(' ')[0];
+
+
+
+                                        memoC.ReplaceItemValue("FirstName", FMName);
+                                        memoC.ReplaceItemValue("MiddleInitial", mapiMessage1.NameInfo.MiddleName);
+                                        string Surname = mapiMessage1.NameInfo.Surname;
+                                        // The second word of the display name is used only when
+                                        // the surname is blank and the display name has at least
+                                        // two words.
+                                        if (Surname.Trim() == string.Empty && FullNames.Length > 1)
+                                            Surname = FullNames[1].Trim();
+                                        memoC.ReplaceItemValue("LastName", Surname);
+                                    }
+                                    catch
+                                    {
+
+                                    }
+                                    // Each field below has its own try, so a missing telephone,
+                                    // address or professional block skips only that field.
+                                    try
+                                    {
+                                        memoC.ReplaceItemValue("CellPhoneNumber", mapiMessage1.Telephones.MobileTelephoneNumber);
+                                    }
+                                    catch { }
+                                    try
+                                    {
+                                        memoC.ReplaceItemValue("OfficeCity", mapiMessage1.PhysicalAddresses.WorkAddress.City);
+                                    }
+                                    catch { }
+                                    try
+                                    {
+                                        memoC.ReplaceItemValue("MailAddress", mapiMessage1.ElectronicAddresses.Email1.EmailAddress);
+                                    }
+                                    catch { }
+
+                                    try
+                                    {
+                                        memoC.ReplaceItemValue("Title", mapiMessage1.ProfessionalInfo.Title);
+                                    }
+                                    catch { }
+                                    try
+                                    {
+                                        memoC.ReplaceItemValue("CompanyName", mapiMessage1.ProfessionalInfo.CompanyName);
+                                    }
+                                    catch { }
+                                    try
+                                    {
+                                        memoC.ReplaceItemValue("OfficeCountry", mapiMessage1.PhysicalAddresses.WorkAddress.Country);
+                                    }
+                                    catch { }
+                                    try
+                                    {
+                                        memoC.ReplaceItemValue("OfficeZip", mapiMessage1.PhysicalAddresses.WorkAddress.PostalCode);
+                                    }
+                                    catch { }
+                                    try
+                                    {
+                                        memoC.ReplaceItemValue("OfficeState", mapiMessage1.PhysicalAddresses.WorkAddress.StateOrProvince);
+                                    }
+                                    catch { }
+                                    try
+                                    {
+                                        memoC.ReplaceItemValue("OfficeStreetAddress", mapiMessage1.PhysicalAddresses.WorkAddress.Street);
+                                    }
+                                    catch { }
+                                    try
+                                    {
+                                        memoC.ReplaceItemValue("OfficeFaxPhoneNumber", mapiMessage1.ElectronicAddresses.BusinessFax.FaxNumber);
+                                    }
+                                    catch { }
+                                    try
+                                    {
+                                        memoC.ReplaceItemValue("OfficeStreetAddress", mapiMessage1.Telephones.BusinessTelephoneNumber);
+                                    }
+                                    catch { }
+                                    try
+                                    {
+                                        memoC.ReplaceItemValue("Department", mapiMessage1.ProfessionalInfo.DepartmentName);
+                                    }
+                                    catch { }
+                                    try
+                                    {
+                                        memoC.ReplaceItemValue("City", mapiMessage1.PhysicalAddresses.HomeAddress.City);
+                                    }
+                                    catch { }
+                                    try
+                                    {
+                                        memoC.ReplaceItemValue("Country", mapiMessage1.PhysicalAddresses.HomeAddress.Country);
+                                    }
+                                    catch { }
+
+                                    try
+                                    {
+                                        memoC.ReplaceItemValue("Zip", mapiMessage1.PhysicalAddresses.HomeAddress.PostalCode);
+                                    }
+                                    catch { }
+                                    try
+                                    {
+                                        memoC.ReplaceItemValue("State", mapiMessage1.PhysicalAddresses.HomeAddress.StateOrProvince);
+                                    }
+                                    catch { }
+                                    try
+                                    {
+                                        memoC.ReplaceItemValue("StreetAddress", mapiMessage1.PhysicalAddresses.HomeAddress.Street);
+                                    }
+                                    catch { }
+                                    try
+                                    {
+                                        memoC.ReplaceItemValue("HomeFAXPhoneNumber", mapiMessage1.ElectronicAddresses.HomeFax.FaxNumber);
+                                    }
+                                    catch { }
+                                    try
+                                    {
+                                        memoC.ReplaceItemValue("PhoneNumber", mapiMessage1.Telephones.HomeTelephoneNumber);
+                                    }
+                                    catch { }
+                                    try
+                                    {
+                                        memoC.ReplaceItemValue("WebSite", mapiMessage1.PersonalInfo.BusinessHomePage);
+                                    }
+                                    catch { }
+                                    try
+                                    {
+                                        memoC.ReplaceItemValue("ExcludeFromView", "D");
+                                    }
+                                    catch { }
+                                    try
+                                    {
+                                        memoC.ReplaceItemValue("ExcludeFromView", "S");
+                                    }
+                                    catch { }
+                                    // The document is saved before it is filed. PutInFolder
+                                    // creates the folder path when it is missing.
+                                    memoC.Save(true, true, false);
+                                    memoC.PutInFolder(st, true);
+                                    incr = incr + 1;
+                                    ShowFolder("Total messages processed:- " + incr.ToString());
+
+                                }
+                                catch (Exception ex)
+                                {
+                                    File.AppendAllText(logFile, ex.ToString());
+                                }
+                            }
+                        }
+                        catch (Exception ex)
+                        {
+                            File.AppendAllText(logFile, ex.ToString());
+                        }
+
+                    }
+                }
+                catch (Exception ex)
+                {
+                    File.AppendAllText(logFile, ex.ToString());
+                }
+
+            }
+            catch (Exception ex)
+            {
+                File.AppendAllText(logFile, ex.ToString());
+            }
+
+
+        }
+    }
+
+
+
+}
