@@ -10,7 +10,6 @@ namespace OstFileExporter {
     using Aspose.Email;
     using Aspose.Email.Mapi;
     using Aspose.Email.Calendar;
-    using Aspose.Email.Vcard;
     using Aspose.Email.Storage.Mbox;
     using NReco.PdfGenerator;
     using Chilkat;
@@ -353,6 +352,7 @@ namespace OstFileExporter {
 
         #region "Progress"
 
+        private delegate void _ShowMessage(int counter, string DFolder);
         void ShowMessage(int counter, string DFolder) {
             try {
                 if (txtFolder.InvokeRequired) {
@@ -436,6 +436,7 @@ namespace OstFileExporter {
             } catch (Exception Ex) { try { File.AppendAllText(logFile, Ex.ToString()); } catch { } }
         }
 
+        private delegate void ExportCalDelegate(int Count);
         void ExportCalDelegate_1(int Count) {
             try {
                 if (txtFolder.InvokeRequired) {
@@ -464,6 +465,7 @@ namespace OstFileExporter {
 
         #region "Contact"
 
+        private delegate void ExportVCard(string VCard, int Count);
         void ExportCard(string VCard, int Count) {
             try {
 

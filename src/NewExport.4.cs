@@ -8,7 +8,6 @@ using System.Data.SqlClient;
 using System.IO;
 using System.Diagnostics;
 using System.Data.OleDb;
-using Excel = Microsoft.Office.Interop.Excel;
 using Aspose.Email;
 using Aspose.Email.Clients;
 using Aspose.Email.Clients.Exchange;

@@ -801,6 +801,8 @@ namespace OstFileExporter
             }
         }
 
+        private delegate void _HideMSG();
+
         /// <summary>
         /// Sets the status text on the UI thread, re-invoking itself through Invoke from other
         /// threads. Any exception is swallowed, so a failed update never reaches the caller.
@@ -824,6 +826,8 @@ namespace OstFileExporter
             {
             }
         }
+
+        private delegate void _ShowMessagexyz(int counter, string Mess);
 
         /// <summary>
         /// Updates the marquee and status text on the UI thread. When called from another thread,

@@ -32,7 +32,7 @@ namespace OstFileExporter
                 // Program.isQuery is set and fetch the first ten items directly otherwise.
                 MessageInfoCollection MyMessage = null;
                 if (Program.isQuery)
-                    MyMessage = From_Folder.GetContents(Program.isQuery);
+                    MyMessage = From_Folder.GetContents(Program.MyQuery);
 
                 FolderInfo localFolder = null;
 
