@@ -1,0 +1,155 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace OstFileExporter.Tests
+{
+    /// <summary>
+    /// Runs the Convert Form as a user does: the start selects a storage file's folders, the test clicks
+    /// through the form, and every message box is answered and its text kept.
+    /// </summary>
+    public sealed class FormRun : IDisposable
+    {
+        public readonly NewExport Form;
+        public readonly List<string> Messages = new List<string>();
+        public DialogResult Answer = DialogResult.OK;
+        readonly System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 };
+        readonly HashSet<Form> answered = new HashSet<Form>();
+
+        public FormRun(params string[] files)
+        {
+            Program.arrFiles.Clear();
+            Program.arrSelectedFolders.Clear();
+            Program.outType = Program.outTypeEnum.all.ToString();
+            Program.isQuery = false;
+            Program.MyQuery = null;
+            Program.isValid = false;
+            Program.client = null;
+            foreach (string file in files) Program.AddFile(file);
+            Form = new NewExport();
+            Form.Show();
+            timer.Tick += (sender, e) => AnswerMessageBoxes();
+            timer.Start();
+            Application.DoEvents();
+        }
+
+        /// <summary>
+        /// Runs a test body on a thread of its own, as WinForms wants, and passes its failure on.
+        /// </summary>
+        public static void OnUiThread(Action body)
+        {
+            Exception error = null;
+            Thread thread = new Thread(() => { try { body(); } catch (Exception e) { error = e; } });
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            thread.Join();
+            if (error != null) ExceptionDispatchInfo.Capture(error).Throw();
+        }
+
+        void AnswerMessageBoxes()
+        {
+            foreach (Form box in Application.OpenForms.Cast<Form>().ToList().Where(f => f.GetType().Name == "MessageBoxForm" && answered.Add(f)))
+            {
+                Messages.Add((string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box));
+                DialogResult answer = Answer;
+                box.BeginInvoke(new Action(() => box.DialogResult = answer));
+            }
+        }
+
+        public T Get<T>(string name) where T : Control
+        {
+            return (T)Form.Controls.Find(name, true).Single();
+        }
+
+        public object Field(string name)
+        {
+            return typeof(NewExport).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Form);
+        }
+
+        /// <summary>
+        /// Clicks a button or a category of the tool strip.
+        /// </summary>
+        public void Click(string name)
+        {
+            ToolStrip strip = Get<ToolStrip>("toolStrip1");
+            if (strip.Items.ContainsKey(name)) strip.Items[name].PerformClick();
+            else Get<Button>(name).PerformClick();
+            Application.DoEvents();
+        }
+
+        public void Pick(string format)
+        {
+            Get<ComboBox>("drpMails").SelectedItem = format;
+        }
+
+        /// <summary>
+        /// What btnBrowseOutput_Click does with the folder the dialog returns.
+        /// </summary>
+        public void Output(string folder)
+        {
+            Get<TextBox>("txtOutput").Text = folder;
+            foreach (string field in new[] { "OutputLocationLogs", "OutputLocation" })
+                typeof(NewExport).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Form, folder);
+        }
+
+        /// <summary>
+        /// Clicks Convert and returns the message box that ends it: a mistake the form reports at once, or
+        /// the one the worker shows when the run ends.
+        /// </summary>
+        public string Convert()
+        {
+            int before = Messages.Count;
+            Click("btnConvert");
+            Pump(() => Messages.Count > before);
+            Thread worker = (Thread)Field("TH");
+            if (worker != null) Pump(() => !worker.IsAlive);
+            return Messages.Last();
+        }
+
+        public void Pump(Func<bool> done)
+        {
+            DateTime end = DateTime.Now.AddMinutes(2);
+            while (!done())
+            {
+                Assert.True(DateTime.Now < end, "timed out");
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+        }
+
+        public void Dispose()
+        {
+            timer.Stop();
+            Form.Close();
+            Form.Dispose();
+        }
+
+        /// <summary>
+        /// A new empty folder.
+        /// </summary>
+        public static string NewFolder()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "ostexport-" + Guid.NewGuid().ToString("N").Substring(0, 8));
+            Directory.CreateDirectory(folder);
+            return folder;
+        }
+
+        /// <summary>
+        /// Writes a storage file in the stand-in's format holding the given folders.
+        /// </summary>
+        public static string Storage(string folders, string name = "box.pst")
+        {
+            string file = Path.Combine(NewFolder(), name);
+            File.WriteAllText(file, "<storage name=\"Test Folders\">" + folders + "</storage>");
+            return file;
+        }
+    }
+}
