@@ -84,7 +84,7 @@ namespace OstFileExporter {
                         if (Program.outFileType == Program.outFileTypeEnum.eml.ToString()) {
                             mailMessage.Save(OutputLoc + @"\" + StrSubject + (incr + 1) + ".eml", Aspose.Email.SaveOptions.DefaultEml);
                         } else if (Program.outFileType == Program.outFileTypeEnum.emlx.ToString()) {
-                            mailMessage.Save(OutputLoc + @"\" + StrSubject + (incr + 1) + ".emlx", Aspose.Email.SaveOptions.DefaultEml);
+                            mailMessage.Save(OutputLoc + @"\" + StrSubject + (incr + 1) + ".emlx", Aspose.Email.SaveOptions.DefaultEmlx);
                         } else if (Program.outFileType == Program.outFileTypeEnum.msg.ToString()) {
                             mailMessage.Save(OutputLoc + @"\" + StrSubject + (incr + 1) + ".msg", Aspose.Email.SaveOptions.DefaultMsg);
                         } else if (Program.outFileType == Program.outFileTypeEnum.html.ToString()) {
@@ -216,7 +216,7 @@ namespace OstFileExporter {
 
                         mailMessage.Save(OutputLoc + @"\" + StrSubject + (incr + 1) + ".eml", Aspose.Email.SaveOptions.DefaultEml);
 
-                        ShowMessage(incr++, DisplayName);
+                        ShowMessage(incr = incr + 1, DisplayName);
                     } catch (Exception Ex) { try { File.AppendAllText(logFile, Ex.ToString()); } catch { } }
                 }
             } catch (Exception Ex) { try { File.AppendAllText(logFile, Ex.ToString()); } catch { } }

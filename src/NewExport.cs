@@ -233,6 +233,7 @@ namespace OstFileExporter
                 // Every option is copied into Program before the worker thread starts. Save reads
                 // only these copies, not the controls.
                 Program.ignoreEmpty = chkIgnoreEmpty.Checked;
+                Program.IsSaveAttachments = chkAttachment.Checked;
 
                 if (rdPrimary.Checked) Program.ExportType = "primary";
                 else Program.ExportType = "archive";
@@ -540,6 +541,7 @@ namespace OstFileExporter
                                     writerSingle = new Aspose.Email.Storage.Mbox.MboxrdStorageWriter(singleFile, false);
                                 }
                                 CrawlFolders(pst.RootFolder.GetSubFolders(), x, myFileName, pst, Program.outFileType, null);
+                                if (Program.mboxType == Program.mboxTypeEnum.single.ToString()) writerSingle.Dispose();
                             }
                             catch { }
                         }
