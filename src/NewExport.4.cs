@@ -159,6 +159,7 @@ namespace OstFileExporter
             {
                 TempIncr = 0;
                 IEnumerable<string> id = folder.EnumerateMessagesEntryId();
+                if (Program.isQuery) id = System.Linq.Enumerable.Select(folder.GetContents(Program.MyQuery), info => info.EntryIdString);
 
                 foreach (string item in id)
                 {
@@ -223,7 +224,7 @@ namespace OstFileExporter
                 // rising across folders. The numeric prefix stops same-named attachments
                 // overwriting each other, e.g. "3_report.pdf" and "4_report.pdf".
                 AttachmentCount = AttachmentCount + 1;
-                string attachmentName = GetSafeFilename(Path.GetFileName(attachment.LongFileName));
+                string attachmentName = returnValidFileName(Path.GetFileName(attachment.LongFileName));
                 string toaddress = tmpRandomName + "\\" + AttachmentCount.ToString() + "_" + attachmentName;
 
                 attachment.Save(toaddress);
