@@ -669,7 +669,7 @@ namespace OstFileExporter
                             try
                             {
                                 // Columns 30 to 33 hold the default e-mail, Email1, Email2 and
-                                // Email1 again.
+                                // Email3.
                                 defaultEmail = contact.ElectronicAddresses.DefaultEmailAddress.EmailAddress;
                             }
                             catch
@@ -723,9 +723,8 @@ namespace OstFileExporter
                             string firstEmailAgain = string.Empty;
                             try
                             {
-                                // Column 33 reads Email1 just as column 31 does, so the two
-                                // columns always hold the same value.
-                                firstEmailAgain = contact.ElectronicAddresses.Email1.EmailAddress;
+                                // Column 33, "E-mail 3 Address", reads Email3.
+                                firstEmailAgain = contact.ElectronicAddresses.Email3.EmailAddress;
                             }
                             catch
                             {
