@@ -980,7 +980,7 @@ namespace OstFileExporter
                                         // The display name is split on single spaces for the
                                         // fallbacks below. For "Ann Lee Smith" with empty given
                                         // name and surname, FirstName becomes "Ann" and LastName
-                                        // becomes "Lee".
+                                        // becomes "Smith".
                                         string[] FullNames = mapiMessage1.NameInfo.DisplayName.Trim().Split(' ');
 
                                         string FMName = mapiMessage1.NameInfo.GivenName;
@@ -994,11 +994,11 @@ namespace OstFileExporter
                                         memoC.ReplaceItemValue("FirstName", FMName);
                                         memoC.ReplaceItemValue("MiddleInitial", mapiMessage1.NameInfo.MiddleName);
                                         string Surname = mapiMessage1.NameInfo.Surname;
-                                        // The second word of the display name is used only when
+                                        // The last word of the display name is used only when
                                         // the surname is blank and the display name has at least
                                         // two words.
                                         if (Surname.Trim() == string.Empty && FullNames.Length > 1)
-                                            Surname = FullNames[1].Trim();
+                                            Surname = FullNames[FullNames.Length - 1].Trim();
                                         memoC.ReplaceItemValue("LastName", Surname);
                                     }
                                     catch
@@ -1060,7 +1060,7 @@ namespace OstFileExporter
                                     catch { }
                                     try
                                     {
-                                        memoC.ReplaceItemValue("OfficeStreetAddress", mapiMessage1.Telephones.BusinessTelephoneNumber);
+                                        memoC.ReplaceItemValue("OfficePhoneNumber", mapiMessage1.Telephones.BusinessTelephoneNumber);
                                     }
                                     catch { }
                                     try
