@@ -21,6 +21,10 @@ namespace OstFileExporter.Tests
         public readonly NewExport Form;
         public readonly List<string> Messages = new List<string>();
         public DialogResult Answer = DialogResult.OK;
+        /// <summary>
+        /// Fills and closes each other dialog the form opens (LoginForm, FilterForm, CheckQuery).
+        /// </summary>
+        public Action<Form> Dialog;
         readonly System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 };
         readonly HashSet<Form> answered = new HashSet<Form>();
 
@@ -62,11 +66,18 @@ namespace OstFileExporter.Tests
                 DialogResult answer = Answer;
                 box.BeginInvoke(new Action(() => box.DialogResult = answer));
             }
+            foreach (Form dialog in Application.OpenForms.Cast<Form>().ToList().Where(f => f != Form && f.Modal && f.GetType().Name != "MessageBoxForm" && answered.Add(f)))
+                dialog.BeginInvoke(new Action(() => Dialog(dialog)));
         }
 
         public T Get<T>(string name) where T : Control
         {
-            return (T)Form.Controls.Find(name, true).Single();
+            return Get<T>(Form, name);
+        }
+
+        public static T Get<T>(Form form, string name) where T : Control
+        {
+            return (T)form.Controls.Find(name, true).Single();
         }
 
         public object Field(string name)
@@ -140,6 +151,28 @@ namespace OstFileExporter.Tests
             string folder = Path.Combine(Path.GetTempPath(), "ostexport-" + Guid.NewGuid().ToString("N").Substring(0, 8));
             Directory.CreateDirectory(folder);
             return folder;
+        }
+
+        /// <summary>
+        /// A mail item of the storage format; extra holds further elements (recipients, attachments).
+        /// </summary>
+        public static string Mail(string subject, string sender, string body, string extra = "")
+        {
+            return "<item class='IPM.Note'><Subject>" + subject + "</Subject><SenderName>" + sender + "</SenderName><SenderEmailAddress>" + sender.ToLower().Replace(' ', '.') + "@example.com</SenderEmailAddress><DeliveryTime>2024-03-01T09:30:00</DeliveryTime><Body>" + body + "</Body>" + extra + "</item>";
+        }
+
+        /// <summary>
+        /// A string property of an Outlook MSG file, by its property id (e.g. "0037" for the subject).
+        /// </summary>
+        public static string MsgProperty(string file, string id)
+        {
+            using (OpenMcdf.RootStorage root = OpenMcdf.RootStorage.OpenRead(file))
+            using (Stream stream = root.OpenStream("__substg1.0_" + id + "001F"))
+            {
+                byte[] bytes = new byte[stream.Length];
+                stream.Read(bytes, 0, bytes.Length);
+                return System.Text.Encoding.Unicode.GetString(bytes);
+            }
         }
 
         /// <summary>
