@@ -60,13 +60,16 @@ namespace OstFileExporter.Tests
 
         void AnswerMessageBoxes()
         {
-            foreach (Form box in Application.OpenForms.Cast<Form>().ToList().Where(f => f.GetType().Name == "MessageBoxForm" && answered.Add(f)))
+            List<Form> open;
+            // The worker opens its message box on its own thread, which may change the list meanwhile.
+            try { open = Application.OpenForms.Cast<Form>().ToList(); } catch (InvalidOperationException) { return; }
+            foreach (Form box in open.Where(f => f.GetType().Name == "MessageBoxForm" && answered.Add(f)))
             {
                 Messages.Add((string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box));
                 DialogResult answer = Answer;
                 box.BeginInvoke(new Action(() => box.DialogResult = answer));
             }
-            foreach (Form dialog in Application.OpenForms.Cast<Form>().ToList().Where(f => f != Form && f.Modal && f.GetType().Name != "MessageBoxForm" && answered.Add(f)))
+            foreach (Form dialog in open.Where(f => f != Form && f.Modal && f.GetType().Name != "MessageBoxForm" && answered.Add(f)))
                 dialog.BeginInvoke(new Action(() => Dialog(dialog)));
         }
 
@@ -125,6 +128,25 @@ namespace OstFileExporter.Tests
             return Messages.Last();
         }
 
+        /// <summary>
+        /// Clicks Convert and, the first time the progress line shows the given text, runs act while
+        /// the worker waits for that line to be shown.
+        /// </summary>
+        public Thread ConvertUntil(string progress, Action act)
+        {
+            bool done = false;
+            TextBox line = Get<TextBox>("txtFolder");
+            line.TextChanged += (sender, e) =>
+            {
+                if (done || !line.Text.Contains(progress)) return;
+                done = true;
+                act();
+            };
+            Click("btnConvert");
+            Pump(() => done);
+            return (Thread)Field("TH");
+        }
+
         public void Pump(Func<bool> done)
         {
             DateTime end = DateTime.Now.AddMinutes(2);
@@ -139,7 +161,7 @@ namespace OstFileExporter.Tests
         public void Dispose()
         {
             timer.Stop();
-            Form.Close();
+            if (!Form.IsDisposed) Form.Close();
             Form.Dispose();
         }
 
