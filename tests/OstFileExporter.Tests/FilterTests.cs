@@ -76,5 +76,29 @@ namespace OstFileExporter.Tests
                 }
             });
         }
+
+        [Fact]
+        public void SentDateFilterKeepsSinceAndDropsBefore()
+        {
+            string storage = FormRun.Storage("<folder name='Inbox' class='IPF.Note'>" + string.Concat(new[] { "01", "02", "09", "10" }.Select(day =>
+                "<item class='IPM.Note'><Subject>Day " + day + "</Subject><DeliveryTime>2024-03-" + day + "T12:00:00</DeliveryTime></item>")) + "</folder>");
+            FormRun.OnUiThread(() =>
+            {
+                using (FormRun run = new FormRun(storage))
+                {
+                    run.Dialog = filter =>
+                    {
+                        DateTimePicker since = FormRun.Get<DateTimePicker>(filter, "dtSince"), before = FormRun.Get<DateTimePicker>(filter, "dtBefore");
+                        since.Value = new DateTime(2024, 3, 2);
+                        since.Checked = true;
+                        before.Value = new DateTime(2024, 3, 10);
+                        before.Checked = true;
+                        FormRun.Get<Button>(filter, "btnOK").PerformClick();
+                    };
+                    Raise(run.Get<CheckBox>("chkFilter"), "OnClick", EventArgs.Empty);
+                    Assert.Equal(new[] { "Day 02_1.eml", "Day 09_2.eml" }, Export(run, "btnMails", "Convert To EML (*.eml)").Select(Path.GetFileName).OrderBy(f => f));
+                }
+            });
+        }
     }
 }

@@ -35,7 +35,7 @@ namespace OstFileExporter.Tests
         public void EmlKeepsTheMessageInTheFolderTreeAndAtMostTenPerFolder()
         {
             string many = string.Concat(Enumerable.Range(1, 12).Select(i => FormRun.Mail("Note " + i, "Dan Moss", "Text " + i)));
-            string storage = FormRun.Storage("<folder name='Inbox' class='IPF.Note'><folder name='Projects' class='IPF.Note'>" + Report + "</folder></folder><folder name='Notes' class='IPF.Note'>" + many + "</folder>");
+            string storage = FormRun.Storage("<folder name='Inbox' class='IPF.Note'><folder name='Projects' class='IPF.Note'>" + Report + "</folder></folder><folder name='Notes' class='IPF.Note'>" + many + "</folder><folder name='Drafts' class='IPF.Note'/>");
             string output = Export(storage, "Convert To EML (*.eml)");
 
             MimeMessage message = MimeMessage.Load(Directory.GetFiles(Path.Combine(output, "boxpst", "Inbox", "Projects"), "*.eml").Single());
@@ -53,6 +53,7 @@ namespace OstFileExporter.Tests
             Assert.Equal("Q1,120\n", Encoding.UTF8.GetString(content.ToArray()));
 
             Assert.Equal(10, Directory.GetFiles(Path.Combine(output, "boxpst", "Notes"), "*.eml").Length);
+            Assert.False(Directory.Exists(Path.Combine(output, "boxpst", "Drafts")));
         }
 
         [Fact]

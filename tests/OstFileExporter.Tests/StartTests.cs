@@ -17,6 +17,9 @@ namespace OstFileExporter.Tests
                     Assert.Equal(new[] { file }, Program.arrFiles.Cast<string>());
                     Assert.Equal(new[] { "Test Folders\\Inbox", "Test Folders\\Inbox\\Projects", "Test Folders\\Contacts" }, Program.arrSelectedFolders.Select(n => n.NodeFullPath));
                     Assert.Equal("Convert Form", run.Form.Text);
+                    run.Pick("Convert To EML (*.eml)");
+                    Assert.Equal("Please select output location.", run.Convert());
+                    run.Pick("Please select output format from the list");
                     run.Output(FormRun.NewFolder());
                     Assert.Equal("Please select output type.", run.Convert());
                 }
