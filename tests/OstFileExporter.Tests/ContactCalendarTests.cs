@@ -18,26 +18,10 @@ namespace OstFileExporter.Tests
         const string Calendar = "<folder name='Calendar' class='IPF.Appointment'><item class='IPM.Appointment'><Subject>Budget review</Subject><Location>Room 4</Location>"
             + "<StartDate>2024-03-12T10:00:00</StartDate><EndDate>2024-03-12T11:00:00</EndDate><Body>Review of the budget.</Body></item></folder>";
 
-        static string Export(string category, string format, params string[] storages)
-        {
-            string output = FormRun.NewFolder();
-            FormRun.OnUiThread(() =>
-            {
-                using (FormRun run = new FormRun(storages))
-                {
-                    run.Click(category);
-                    run.Pick(format);
-                    run.Output(output);
-                    Assert.StartsWith("Required files successfully created.", run.Convert());
-                }
-            });
-            return output;
-        }
-
         [Fact]
         public void VcfHoldsOneCardPerContact()
         {
-            string output = Export("btnContacts", "Convert To VCF (*.vcf)", FormRun.Storage(Contacts));
+            string output = FormRun.Export(new[] { FormRun.Storage(Contacts) }, "btnContacts", "Convert To VCF (*.vcf)");
 
             string card = File.ReadAllText(Directory.GetFiles(Path.Combine(output, "boxpst", "Contacts"), "*.vcf").Single());
             foreach (string line in new[] { "BEGIN:VCARD", "FN:Ann Lee", "N:Lee;Ann;;;", "ORG:Example Ltd;", "TEL;TYPE=WORK,VOICE:+44 20 7946 0001", "ADR;TYPE=WORK:;;1 High Street;London;;;", "EMAIL;TYPE=INTERNET:ann@example.net", "END:VCARD" })
@@ -48,7 +32,7 @@ namespace OstFileExporter.Tests
         public void CsvHoldsTheThirtyFourColumnsPerSourceFile()
         {
             string second = FormRun.Storage("<folder name='Contacts' class='IPF.Contact'><item class='IPM.Contact'><DisplayName>Dan Moss</DisplayName></item></folder>", "second.pst");
-            string output = Export("btnContacts", "Convert To CSV (*.csv)", FormRun.Storage(Contacts), second);
+            string output = FormRun.Export(new[] { FormRun.Storage(Contacts), second }, "btnContacts", "Convert To CSV (*.csv)");
 
             string[] lines = File.ReadAllLines(Directory.GetFiles(Path.Combine(output, "boxpst"), "*.csv").Single());
             string[] header = Regex.Matches(lines[0], "\"([^\"]*)\"").Cast<Match>().Select(m => m.Groups[1].Value).ToArray();
@@ -71,7 +55,7 @@ namespace OstFileExporter.Tests
         [Fact]
         public void ContactMsgIsAnOutlookContact()
         {
-            string output = Export("btnContacts", "Convert To Outlook Contacts MSG (*.msg)", FormRun.Storage(Contacts));
+            string output = FormRun.Export(new[] { FormRun.Storage(Contacts) }, "btnContacts", "Convert To Outlook Contacts MSG (*.msg)");
 
             string file = Directory.GetFiles(Path.Combine(output, "boxpst", "Contacts"), "*.msg").Single();
             Assert.Equal("IPM.Contact", FormRun.MsgProperty(file, "001A"));
@@ -83,7 +67,7 @@ namespace OstFileExporter.Tests
         [Fact]
         public void IcsHoldsOneEventPerAppointment()
         {
-            string output = Export("btnCalendars", "Convert To ICS (*.ics)", FormRun.Storage(Calendar));
+            string output = FormRun.Export(new[] { FormRun.Storage(Calendar) }, "btnCalendars", "Convert To ICS (*.ics)");
 
             string calendar = File.ReadAllText(Directory.GetFiles(Path.Combine(output, "boxpst", "Calendar"), "*.ics").Single());
             foreach (string line in new[] { "BEGIN:VEVENT", "SUMMARY:Budget review", "LOCATION:Room 4", "DTSTART:20240312T100000", "DTEND:20240312T110000", "DESCRIPTION:Review of the budget.", "END:VEVENT" })
@@ -93,7 +77,7 @@ namespace OstFileExporter.Tests
         [Fact]
         public void CalendarMsgIsAnOutlookAppointment()
         {
-            string output = Export("btnCalendars", "Convert To Outlook Calendars MSG (*.msg)", FormRun.Storage(Calendar));
+            string output = FormRun.Export(new[] { FormRun.Storage(Calendar) }, "btnCalendars", "Convert To Outlook Calendars MSG (*.msg)");
 
             string file = Directory.GetFiles(Path.Combine(output, "boxpst", "Calendar"), "*.msg").Single();
             Assert.Equal("IPM.Appointment", FormRun.MsgProperty(file, "001A"));

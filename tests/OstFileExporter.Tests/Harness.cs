@@ -166,6 +166,27 @@ namespace OstFileExporter.Tests
         }
 
         /// <summary>
+        /// Runs one export from the start on the storage files: category, format, options, an output
+        /// folder, then Convert, which must end in the message of a completed run. Returns the folder.
+        /// </summary>
+        public static string Export(string[] storages, string category, string format, Action<FormRun> options = null)
+        {
+            string output = NewFolder();
+            OnUiThread(() =>
+            {
+                using (FormRun run = new FormRun(storages))
+                {
+                    run.Click(category);
+                    if (format != null) run.Pick(format);
+                    if (options != null) options(run);
+                    run.Output(output);
+                    Assert.StartsWith("Required files successfully created.", run.Convert());
+                }
+            });
+            return output;
+        }
+
+        /// <summary>
         /// A new empty folder.
         /// </summary>
         public static string NewFolder()

@@ -15,28 +15,12 @@ namespace OstFileExporter.Tests
         static readonly string Report = FormRun.Mail("Quarterly figures", "Ann Lee", "See the figures.",
             "<BodyHtml>&lt;p&gt;See the figures.&lt;/p&gt;</BodyHtml><Recipient type='To' name='Bob Stone'>bob@example.com</Recipient><Recipient type='Cc'>carol@example.com</Recipient><Attachment name='figures.csv'>UTEsMTIwCg==</Attachment>");
 
-        static string Export(string storage, string format, Action<FormRun> options = null)
-        {
-            string output = FormRun.NewFolder();
-            FormRun.OnUiThread(() =>
-            {
-                using (FormRun run = new FormRun(storage))
-                {
-                    run.Pick(format);
-                    if (options != null) options(run);
-                    run.Output(output);
-                    Assert.StartsWith("Required files successfully created.", run.Convert());
-                }
-            });
-            return output;
-        }
-
         [Fact]
         public void EmlKeepsTheMessageInTheFolderTreeAndAtMostTenPerFolder()
         {
             string many = string.Concat(Enumerable.Range(1, 12).Select(i => FormRun.Mail("Note " + i, "Dan Moss", "Text " + i)));
             string storage = FormRun.Storage("<folder name='Inbox' class='IPF.Note'><folder name='Projects' class='IPF.Note'>" + Report + "</folder></folder><folder name='Notes' class='IPF.Note'>" + many + "</folder><folder name='Drafts' class='IPF.Note'/>");
-            string output = Export(storage, "Convert To EML (*.eml)");
+            string output = FormRun.Export(new[] { storage }, "btnMails", "Convert To EML (*.eml)");
 
             MimeMessage message = MimeMessage.Load(Directory.GetFiles(Path.Combine(output, "boxpst", "Inbox", "Projects"), "*.eml").Single());
             Assert.Equal("Quarterly figures", message.Subject);
@@ -59,7 +43,7 @@ namespace OstFileExporter.Tests
         [Fact]
         public void EmlxHoldsTheByteCountTheMessageAndThePropertyList()
         {
-            string output = Export(FormRun.Storage("<folder name='Inbox' class='IPF.Note'>" + Report + "</folder>"), "Convert To EMLx (*.emlx)");
+            string output = FormRun.Export(new[] { FormRun.Storage("<folder name='Inbox' class='IPF.Note'>" + Report + "</folder>") }, "btnMails", "Convert To EMLx (*.emlx)");
 
             byte[] file = File.ReadAllBytes(Directory.GetFiles(Path.Combine(output, "boxpst", "Inbox"), "*.emlx").Single());
             int newline = Array.IndexOf(file, (byte)'\n');
@@ -73,7 +57,7 @@ namespace OstFileExporter.Tests
         [Fact]
         public void MsgIsAnOutlookMessageFile()
         {
-            string output = Export(FormRun.Storage("<folder name='Inbox' class='IPF.Note'>" + Report + "</folder>"), "Convert To MSG (*.msg)");
+            string output = FormRun.Export(new[] { FormRun.Storage("<folder name='Inbox' class='IPF.Note'>" + Report + "</folder>") }, "btnMails", "Convert To MSG (*.msg)");
 
             string file = Directory.GetFiles(Path.Combine(output, "boxpst", "Inbox"), "*.msg").Single();
             Assert.Equal("Quarterly figures", FormRun.MsgProperty(file, "0037"));
@@ -86,14 +70,14 @@ namespace OstFileExporter.Tests
         {
             string storage = FormRun.Storage("<folder name='Inbox' class='IPF.Note'>" + Report + "</folder><folder name='Sent Items' class='IPF.Note'>" + FormRun.Mail("Plans", "Bob Stone", "From now on we meet at noon.") + "</folder>");
 
-            string single = Export(storage, "Convert To MBOX (*.mbox)", run => run.Get<System.Windows.Forms.RadioButton>("rdSingle").Checked = true);
+            string single = FormRun.Export(new[] { storage }, "btnMails", "Convert To MBOX (*.mbox)", run => run.Get<System.Windows.Forms.RadioButton>("rdSingle").Checked = true);
             string mbox = File.ReadAllText(Directory.GetFiles(single, "*.mbox", SearchOption.AllDirectories).Single());
             string[] messages = mbox.Split(new[] { "\nFrom " }, StringSplitOptions.None);
             Assert.Equal(2, messages.Length);
             Assert.StartsWith("From ann.lee@example.com ", messages[0]);
             Assert.Contains(">From now on we meet at noon.", messages[1]);
 
-            string multiple = Export(storage, "Convert To MBOX (*.mbox)");
+            string multiple = FormRun.Export(new[] { storage }, "btnMails", "Convert To MBOX (*.mbox)");
             Assert.Equal(new[] { "Inbox.mbox", "Sent Items.mbox" }, Directory.GetFiles(multiple, "*.mbox", SearchOption.AllDirectories).Select(Path.GetFileName).OrderBy(f => f));
         }
 
@@ -102,13 +86,13 @@ namespace OstFileExporter.Tests
         {
             string storage = FormRun.Storage("<folder name='Inbox' class='IPF.Note'>" + Report + "</folder>");
 
-            string output = Export(storage, "Convert To HTML (*.html)");
+            string output = FormRun.Export(new[] { storage }, "btnMails", "Convert To HTML (*.html)");
             string page = File.ReadAllText(Directory.GetFiles(Path.Combine(output, "boxpst", "Inbox"), "*.html").Single());
             foreach (string text in new[] { "Quarterly figures", "ann.lee@example.com", "bob@example.com", "carol@example.com", "<p>See the figures.</p>", "figures.csv" })
                 Assert.Contains(text, page);
             Assert.Equal("Q1,120\n", File.ReadAllText(Path.Combine(output, "boxpst", "Inbox", "Attachments", "figures.csv")));
 
-            string unticked = Export(storage, "Convert To HTML (*.html)", run => run.Get<System.Windows.Forms.CheckBox>("chkAttachment").Checked = false);
+            string unticked = FormRun.Export(new[] { storage }, "btnMails", "Convert To HTML (*.html)", run => run.Get<System.Windows.Forms.CheckBox>("chkAttachment").Checked = false);
             Assert.DoesNotContain("figures.csv", File.ReadAllText(Directory.GetFiles(unticked, "*.html", SearchOption.AllDirectories).Single()));
             Assert.False(Directory.Exists(Path.Combine(unticked, "boxpst", "Inbox", "Attachments")));
         }
@@ -116,7 +100,7 @@ namespace OstFileExporter.Tests
         [Fact]
         public void MhtmlIsOneMimeFileHoldingThePage()
         {
-            string output = Export(FormRun.Storage("<folder name='Inbox' class='IPF.Note'>" + Report + "</folder>"), "Convert To MHTML (*.mhtml)");
+            string output = FormRun.Export(new[] { FormRun.Storage("<folder name='Inbox' class='IPF.Note'>" + Report + "</folder>") }, "btnMails", "Convert To MHTML (*.mhtml)");
 
             MimeMessage page = MimeMessage.Load(Directory.GetFiles(Path.Combine(output, "boxpst", "Inbox"), "*.mhtml").Single());
             Assert.Contains("Quarterly figures", page.HtmlBody);

@@ -14,26 +14,11 @@ namespace OstFileExporter.Tests
     /// </summary>
     public class PdfTgzTests
     {
-        static string Export(string storage, string format)
-        {
-            string output = FormRun.NewFolder();
-            FormRun.OnUiThread(() =>
-            {
-                using (FormRun run = new FormRun(storage))
-                {
-                    run.Pick(format);
-                    run.Output(output);
-                    Assert.StartsWith("Required files successfully created.", run.Convert());
-                }
-            });
-            return output;
-        }
-
         [Fact]
         public void PdfShowsTheMessageAndSavesItsAttachmentsBesideIt()
         {
             string mail = FormRun.Mail("Quarterly figures", "Ann Lee", "See the figures.", "<Recipient type='To'>bob@example.com</Recipient><Attachment name='figures.csv'>UTEsMTIwCg==</Attachment>");
-            string output = Export(FormRun.Storage("<folder name='Inbox' class='IPF.Note'>" + mail + "</folder>"), "Convert To PDF (*.pdf)");
+            string output = FormRun.Export(new[] { FormRun.Storage("<folder name='Inbox' class='IPF.Note'>" + mail + "</folder>") }, "btnMails", "Convert To PDF (*.pdf)");
 
             string pdf = Directory.GetFiles(Path.Combine(output, "boxpst", "Inbox"), "*.pdf").Single();
             Process pdftotext = Process.Start(new ProcessStartInfo("pdftotext", "\"" + pdf + "\" -") { UseShellExecute = false, RedirectStandardOutput = true });
@@ -48,7 +33,7 @@ namespace OstFileExporter.Tests
         public void TgzHoldsTheMessagesAsEmlInTheFolderTree()
         {
             string storage = FormRun.Storage("<folder name='Inbox' class='IPF.Note'><folder name='Projects' class='IPF.Note'>" + FormRun.Mail("Project plan", "Eve Hart", "The plan is ready.") + "</folder></folder>", "tgzbox.pst");
-            string output = Export(storage, "Convert To TGZ (*.tgz)");
+            string output = FormRun.Export(new[] { storage }, "btnMails", "Convert To TGZ (*.tgz)");
 
             using (TarInputStream tar = new TarInputStream(new GZipInputStream(File.OpenRead(Directory.GetFiles(output, "tgzbox_*.tgz").Single())), System.Text.Encoding.UTF8))
             {

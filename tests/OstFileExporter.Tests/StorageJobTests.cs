@@ -14,23 +14,6 @@ namespace OstFileExporter.Tests
     /// </summary>
     public class StorageJobTests
     {
-        static string Export(string[] storages, string category, string format, Action<FormRun> options = null)
-        {
-            string output = FormRun.NewFolder();
-            FormRun.OnUiThread(() =>
-            {
-                using (FormRun run = new FormRun(storages))
-                {
-                    run.Click(category);
-                    if (format != null) run.Pick(format);
-                    if (options != null) options(run);
-                    run.Output(output);
-                    Assert.StartsWith("Required files successfully created.", run.Convert());
-                }
-            });
-            return output;
-        }
-
         [Fact]
         public void PstCopiesTheFolderTreeAndItemsTypedByFolderClass()
         {
@@ -38,7 +21,7 @@ namespace OstFileExporter.Tests
             string storage = FormRun.Storage("<folder name='Inbox' class='IPF.Note'><folder name='Projects' class='IPF.Note'>" + notes + "</folder></folder>"
                 + "<folder name='Contacts' class='IPF.Contact'><item class='IPM.Contact'><DisplayName>Ann Lee</DisplayName><Email1>ann@example.com</Email1></item></folder>"
                 + "<folder name='Tasks' class='IPF.Task'><item class='IPM.Task'><Subject>Send the report</Subject><PercentComplete>25</PercentComplete></item></folder>");
-            string output = Export(new[] { storage }, "btnMails", "Convert To PST (*.pst)");
+            string output = FormRun.Export(new[] { storage }, "btnMails", "Convert To PST (*.pst)");
 
             using (PersonalStorage pst = PersonalStorage.FromFile(Directory.GetFiles(output, "box_*.pst").Single()))
             {
@@ -59,7 +42,7 @@ namespace OstFileExporter.Tests
         {
             string report = "<Attachment name='report.pdf'>JVBERi0=</Attachment>";
             string storage = FormRun.Storage("<folder name='Inbox' class='IPF.Note'>" + FormRun.Mail("One", "Ann Lee", "a", report + "<Attachment name='empty.txt'></Attachment>") + FormRun.Mail("Two", "Ann Lee", "b", report) + "</folder>");
-            string output = Export(new[] { storage }, "btnAttachments", null);
+            string output = FormRun.Export(new[] { storage }, "btnAttachments", null);
 
             Assert.Equal(new[] { "1_report.pdf", "2_report.pdf" }, Directory.GetFiles(Path.Combine(output, "boxpst")).Select(Path.GetFileName).OrderBy(f => f));
             Assert.Equal("%PDF-", File.ReadAllText(Path.Combine(output, "boxpst", "1_report.pdf")));
@@ -71,11 +54,11 @@ namespace OstFileExporter.Tests
             string first = FormRun.Storage("<folder name='Inbox' class='IPF.Note'>" + FormRun.Mail("One", "Ann Lee", "a", "<Recipient type='To'>bob@example.com</Recipient><Recipient type='Cc'>carol@example.com</Recipient>") + FormRun.Mail("Two", "Ann Lee", "b", "<Recipient type='To'>bob@example.com</Recipient>") + "</folder>", "first.pst");
             string second = FormRun.Storage("<folder name='Sent Items' class='IPF.Note'>" + FormRun.Mail("Three", "Eve Hart", "c", "<Recipient type='To'>bob@example.com</Recipient>") + "</folder>", "second.pst");
 
-            string separate = Export(new[] { first, second }, "btnEmails", null);
+            string separate = FormRun.Export(new[] { first, second }, "btnEmails", null);
             Assert.Equal(new[] { "bob@example.com", "ann.lee@example.com", "carol@example.com" }, File.ReadAllLines(Directory.GetFiles(Path.Combine(separate, "firstpst"), "Email_Addresses_*.txt").Single()).Where(l => l != ""));
             Assert.Equal(new[] { "bob@example.com", "eve.hart@example.com" }, File.ReadAllLines(Directory.GetFiles(Path.Combine(separate, "secondpst"), "Email_Addresses_*.txt").Single()).Where(l => l != ""));
 
-            string together = Export(new[] { first, second }, "btnEmails", null, run =>
+            string together = FormRun.Export(new[] { first, second }, "btnEmails", null, run =>
             {
                 run.Get<CheckBox>("chkSeparateFile").Checked = false;
                 run.Get<CheckBox>("chkIncludeSent").Checked = false;
