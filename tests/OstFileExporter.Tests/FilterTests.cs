@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Aspose.Email.Storage.Pst;
 using Xunit;
@@ -13,11 +12,6 @@ namespace OstFileExporter.Tests
     /// </summary>
     public class FilterTests
     {
-        static void Raise(Control control, string handler, EventArgs e)
-        {
-            control.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { e.GetType() }, null).Invoke(control, new object[] { e });
-        }
-
         static void Filter(FormRun run, string from, string subject)
         {
             run.Dialog = filter =>
@@ -26,9 +20,8 @@ namespace OstFileExporter.Tests
                 FormRun.Get<TextBox>(filter, "txtSubject").Text = subject;
                 FormRun.Get<Button>(filter, "btnOK").PerformClick();
             };
-            CheckBox box = run.Get<CheckBox>("chkFilter");
-            if (box.Checked) Raise(box, "OnClick", EventArgs.Empty);
-            Raise(box, "OnClick", EventArgs.Empty);
+            if (run.Get<CheckBox>("chkFilter").Checked) run.Click("chkFilter");
+            run.Click("chkFilter");
         }
 
         static string[] Export(FormRun run, string category, string format)
@@ -65,7 +58,7 @@ namespace OstFileExporter.Tests
                         check.Close();
                     };
                     LinkLabel link = run.Get<LinkLabel>("lnkCheckQuery");
-                    Raise(link, "OnLinkClicked", new LinkLabelLinkClickedEventArgs(link.Links[0]));
+                    FormRun.Raise(link, "OnLinkClicked", new LinkLabelLinkClickedEventArgs(link.Links[0]));
                     Assert.Equal("From contains 'ann' AND Subject contains 'FIGURES'", shown);
 
                     Assert.Equal("Quarterly figures_1.eml", Path.GetFileName(Export(run, "btnMails", "Convert To EML (*.eml)").Single()));
@@ -95,7 +88,7 @@ namespace OstFileExporter.Tests
                         before.Checked = true;
                         FormRun.Get<Button>(filter, "btnOK").PerformClick();
                     };
-                    Raise(run.Get<CheckBox>("chkFilter"), "OnClick", EventArgs.Empty);
+                    run.Click("chkFilter");
                     Assert.Equal(new[] { "Day 02_1.eml", "Day 09_2.eml" }, Export(run, "btnMails", "Convert To EML (*.eml)").Select(Path.GetFileName).OrderBy(f => f));
                 }
             });

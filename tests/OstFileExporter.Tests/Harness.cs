@@ -39,7 +39,10 @@ namespace OstFileExporter.Tests
             Program.client = null;
             foreach (string file in files) Program.AddFile(file);
             Form = new NewExport();
+            // Shown so that Load runs as for the user, then hidden: the worker's closing message box paints
+            // on the worker's thread, and libgdiplus under Mono can crash when two threads paint at once.
             Form.Show();
+            Form.Hide();
             timer.Tick += (sender, e) => AnswerMessageBoxes();
             timer.Start();
             Application.DoEvents();
@@ -89,13 +92,26 @@ namespace OstFileExporter.Tests
         }
 
         /// <summary>
-        /// Clicks a button or a category of the tool strip.
+        /// Raises a control's own event method (OnClick, OnLinkClicked), as the control does for the user.
         /// </summary>
-        public void Click(string name)
+        public static void Raise(Control control, string handler, EventArgs e)
+        {
+            control.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { e.GetType() }, null).Invoke(control, new object[] { e });
+        }
+
+        /// <summary>
+        /// Clicks a button, a check box or a category of the tool strip.
+        /// </summary>
+        public void Press(string name)
         {
             ToolStrip strip = Get<ToolStrip>("toolStrip1");
             if (strip.Items.ContainsKey(name)) strip.Items[name].PerformClick();
-            else Get<Button>(name).PerformClick();
+            else Raise(Get<Control>(name), "OnClick", EventArgs.Empty);
+        }
+
+        public void Click(string name)
+        {
+            Press(name);
             Application.DoEvents();
         }
 

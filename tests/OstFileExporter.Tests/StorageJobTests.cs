@@ -83,7 +83,7 @@ namespace OstFileExporter.Tests
                 {
                     run.Click("btnEmails");
                     run.Output(output);
-                    Thread worker = run.ConvertUntil("(Folder 2)", () => run.Get<Button>("btnPause").PerformClick());
+                    Thread worker = run.ConvertUntil("(Folder 2)", () => run.Press("btnPause"));
                     string progress = run.Get<TextBox>("txtFolder").Text;
                     string[] soFar = File.ReadAllLines(Directory.GetFiles(Path.Combine(output, "boxpst"), "Email_Addresses_*.txt").Single()).Where(l => l != "").ToArray();
                     Assert.InRange(soFar.Length, 11, 21);
@@ -115,10 +115,10 @@ namespace OstFileExporter.Tests
                     Thread worker = run.ConvertUntil("(Folder 2)", () =>
                     {
                         run.Answer = DialogResult.No;
-                        run.Get<Button>("btnStop").PerformClick();
+                        run.Press("btnStop");
                         stayed = !run.Form.IsDisposed;
                         run.Answer = DialogResult.Yes;
-                        run.Get<Button>("btnStop").PerformClick();
+                        run.Press("btnStop");
                     });
                     Assert.True(stayed);
                     Assert.Equal("Are you sure that you want to stop the running process and close the export form?", run.Messages.First());
