@@ -1,6 +1,5 @@
 // Stand-in for the contact item of the Aspose.Email library (see Mapi.cs). Each value is the child element
 // of the <item class="IPM.Contact"> named after the member; address parts carry Home or Work in front.
-using System.IO;
 using System.Linq;
 using System.Xml.Linq;
 

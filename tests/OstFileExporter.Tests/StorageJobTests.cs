@@ -66,36 +66,42 @@ namespace OstFileExporter.Tests
             Assert.Equal(new[] { "bob@example.com", "carol@example.com" }, File.ReadAllLines(Directory.GetFiles(together, "All_Email_Addresses_*.txt").Single()).Where(l => l != ""));
         }
 
-        static string LongStorage()
+        /// <summary>
+        /// Starts the Email Address export of 40 folders of ten messages into output and hands the form to body.
+        /// </summary>
+        static void LongRun(string output, Action<FormRun> body)
         {
-            return FormRun.Storage(string.Concat(Enumerable.Range(1, 40).Select(f => "<folder name='Folder " + f + "' class='IPF.Note'>"
+            string storage = FormRun.Storage(string.Concat(Enumerable.Range(1, 40).Select(f => "<folder name='Folder " + f + "' class='IPF.Note'>"
                 + string.Concat(Enumerable.Range(1, 10).Select(i => FormRun.Mail("Note", "Ann Lee", "a", "<Recipient type='To'>person" + f + "." + i + "@example.com</Recipient>"))) + "</folder>")));
-        }
-
-        [Fact]
-        public void PauseWritesTheAddressesSoFarAndResumeGoesOn()
-        {
-            string storage = LongStorage();
-            string output = FormRun.NewFolder();
             FormRun.OnUiThread(() =>
             {
                 using (FormRun run = new FormRun(storage))
                 {
                     run.Click("btnEmails");
                     run.Output(output);
-                    Thread worker = run.ConvertUntil("(Folder 2)", () => run.Press("btnPause"));
-                    string progress = run.Get<TextBox>("txtFolder").Text;
-                    string[] soFar = File.ReadAllLines(Directory.GetFiles(Path.Combine(output, "boxpst"), "Email_Addresses_*.txt").Single()).Where(l => l != "").ToArray();
-                    Assert.InRange(soFar.Length, 11, 21);
-                    Thread.Sleep(300);
-                    Application.DoEvents();
-                    Assert.Equal(progress, run.Get<TextBox>("txtFolder").Text);
-                    Assert.True(worker.IsAlive);
-
-                    run.Click("btnResume");
-                    run.Pump(() => run.Messages.Count == 1);
-                    Assert.StartsWith("Required files successfully created.", run.Messages.Single());
+                    body(run);
                 }
+            });
+        }
+
+        [Fact]
+        public void PauseWritesTheAddressesSoFarAndResumeGoesOn()
+        {
+            string output = FormRun.NewFolder();
+            LongRun(output, run =>
+            {
+                Thread worker = run.ConvertUntil("(Folder 2)", () => run.Press("btnPause"));
+                string progress = run.Get<TextBox>("txtFolder").Text;
+                string[] soFar = File.ReadAllLines(Directory.GetFiles(Path.Combine(output, "boxpst"), "Email_Addresses_*.txt").Single()).Where(l => l != "").ToArray();
+                Assert.InRange(soFar.Length, 11, 21);
+                Thread.Sleep(300);
+                Application.DoEvents();
+                Assert.Equal(progress, run.Get<TextBox>("txtFolder").Text);
+                Assert.True(worker.IsAlive);
+
+                run.Click("btnResume");
+                run.Pump(() => run.Messages.Count == 1);
+                Assert.StartsWith("Required files successfully created.", run.Messages.Single());
             });
             Assert.Equal(401, Directory.GetFiles(Path.Combine(output, "boxpst"), "Email_Addresses_*.txt").Select(f => File.ReadAllLines(f).Count(l => l != "")).Max());
         }
@@ -103,28 +109,22 @@ namespace OstFileExporter.Tests
         [Fact]
         public void StopAsksThenEndsTheRunAndClosesTheForm()
         {
-            string storage = LongStorage();
             string output = FormRun.NewFolder();
-            FormRun.OnUiThread(() =>
+            LongRun(output, run =>
             {
-                using (FormRun run = new FormRun(storage))
+                bool stayed = false;
+                Thread worker = run.ConvertUntil("(Folder 2)", () =>
                 {
-                    run.Click("btnEmails");
-                    run.Output(output);
-                    bool stayed = false;
-                    Thread worker = run.ConvertUntil("(Folder 2)", () =>
-                    {
-                        run.Answer = DialogResult.No;
-                        run.Press("btnStop");
-                        stayed = !run.Form.IsDisposed;
-                        run.Answer = DialogResult.Yes;
-                        run.Press("btnStop");
-                    });
-                    Assert.True(stayed);
-                    Assert.Equal("Are you sure that you want to stop the running process and close the export form?", run.Messages.First());
-                    Assert.True(run.Form.IsDisposed);
-                    run.Pump(() => !worker.IsAlive);
-                }
+                    run.Answer = DialogResult.No;
+                    run.Press("btnStop");
+                    stayed = !run.Form.IsDisposed;
+                    run.Answer = DialogResult.Yes;
+                    run.Press("btnStop");
+                });
+                Assert.True(stayed);
+                Assert.Equal("Are you sure that you want to stop the running process and close the export form?", run.Messages.First());
+                Assert.True(run.Form.IsDisposed);
+                run.Pump(() => !worker.IsAlive);
             });
             Assert.Empty(Directory.GetFiles(output, "*Email_Addresses_*.txt", SearchOption.AllDirectories));
         }
