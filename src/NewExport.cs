@@ -402,6 +402,7 @@ namespace OstFileExporter
                             }
                             catch (Exception ex)
                             {
+                                destPst = null;
                                 try
                                 {
                                     System.IO.File.AppendAllText(logFile, ex.ToString());
@@ -415,7 +416,18 @@ namespace OstFileExporter
                         {
                             pst = PersonalStorage.FromFile(myFileName);
                         }
-                        catch { }
+                        catch (Exception ex)
+                        {
+                            // A source file that cannot be opened is logged and skipped, with the
+                            // destination created for it closed.
+                            try
+                            {
+                                System.IO.File.AppendAllText(logFile, ex.ToString());
+                            }
+                            catch { }
+                            if (destPst != null) destPst.Dispose();
+                            continue;
+                        }
 
                         TopFolder1 = pst.RootFolder.RetrieveFullPath();
 

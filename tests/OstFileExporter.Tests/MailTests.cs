@@ -41,6 +41,17 @@ namespace OstFileExporter.Tests
         }
 
         [Fact]
+        public void EmlSkipsASourceFileThatCannotBeOpenedAndExportsTheNext()
+        {
+            string broken = FormRun.Storage("<folder name='Inbox' class='IPF.Note'>" + Report + "</folder>", "broken.pst");
+            string next = FormRun.Storage("<folder name='Inbox' class='IPF.Note'>" + Report + "</folder>", "next.pst");
+            string output = FormRun.Export(new[] { broken, next }, "btnMails", "Convert To EML (*.eml)", run => File.WriteAllText(broken, "not a storage file"));
+
+            Assert.False(Directory.Exists(Path.Combine(output, "brokenpst")));
+            Assert.Equal("Quarterly figures", MimeMessage.Load(Directory.GetFiles(Path.Combine(output, "nextpst", "Inbox"), "*.eml").Single()).Subject);
+        }
+
+        [Fact]
         public void EmlxHoldsTheByteCountTheMessageAndThePropertyList()
         {
             string output = FormRun.Export(new[] { FormRun.Storage("<folder name='Inbox' class='IPF.Note'>" + Report + "</folder>") }, "btnMails", "Convert To EMLx (*.emlx)");
