@@ -136,7 +136,10 @@ namespace OstFileExporter {
                             } catch (Exception Ex) { try { File.AppendAllText(logFile, Ex.ToString()); } catch { } }
                         }
                     }
-                    if (messCount == 0) return;
+                    if (messCount == 0) {
+                        if (writer != null) writer.Dispose();
+                        return;
+                    }
                     MessageInfoCollection dataItemIC = null;
                     try {
                         if (Program.isQuery) {
@@ -157,7 +160,7 @@ namespace OstFileExporter {
                         } catch (Exception Ex) { try { File.AppendAllText(logFile, Ex.ToString()); } catch { } }
                     }
                     if (Program.mboxType == Program.mboxTypeEnum.multiple.ToString()) writer.Dispose();
-                } catch (Exception Ex) { try { File.AppendAllText(logFile, Ex.ToString()); } catch { } }
+                } catch (Exception Ex) { if (writer != null) writer.Dispose(); try { File.AppendAllText(logFile, Ex.ToString()); } catch { } }
             } catch (Exception Ex) { try { File.AppendAllText(logFile, Ex.ToString()); } catch { } }
         }
         #endregion
@@ -250,8 +253,7 @@ namespace OstFileExporter {
                 wtr.WriteLine(htmlString);
                 wtr.Close();
                 fs.Close();
-            } catch {
-            }
+            } catch (Exception Ex) { try { File.AppendAllText(logFile, Ex.ToString()); } catch { } }
         }
 
         private string returnValidFileName(string filename) {

@@ -516,7 +516,14 @@ namespace OstFileExporter
                                     CrawlFolders(pst.RootFolder.GetSubFolders(), x, myFileName, pst, exportType, destPst);
                                 }
                             }
-                            catch { }
+                            catch (Exception ex)
+                            {
+                                try
+                                {
+                                    System.IO.File.AppendAllText(logFile, ex.ToString());
+                                }
+                                catch { }
+                            }
 
                             // The per-file contact CSV is written only after all folders of that
                             // file have been crawled.
