@@ -453,8 +453,7 @@ namespace OstFileExporter {
                     } else if (Count == -2) {
                         txtFolder.Text = "All Calendars Exported Successfully";
                         pbMarquee.Visible = false;
-                        pbMarquee.Visible = true;
-                        pbBlocks.Visible = false;
+                        pbBlocks.Visible = true;
                     } else {
                         txtFolder.Text = "Processing..." + Program.currentFileName + "..." + Count.ToString() + " Messages Processed";
                     }
@@ -483,8 +482,7 @@ namespace OstFileExporter {
                     } else if (Count == -2) {
                         txtFolder.Text = "All Contacts Exported Successfully";
                         pbMarquee.Visible = false;
-                        pbMarquee.Visible = true;
-                        pbBlocks.Visible = false;
+                        pbBlocks.Visible = true;
                     } else {
                         txtFolder.Text = "Processing..." + Program.currentFileName + "... " + Count.ToString() + " Messages Processed";
                     }
