@@ -274,11 +274,11 @@ namespace OstFileExporter {
         private string returnHTML(Aspose.Email.MailMessage mailMessage, string AttFolder) {
             StringBuilder sb = new StringBuilder();
             sb.AppendLine("<!DOCTYPE html><html lang=\"en\"><head><html><head>");
-            sb.AppendLine("</head><body><span style='line-height:150%;font-size:16px;font-weight:bold;font-family:verdana;margin-bottom:10px'>Subject:  </span><span style='line-height:150%;font-size:18px;font-weight:300;font-family:verdana;margin-bottom:10px'>" + mailMessage.Subject + "</span><br />");
-            sb.AppendLine("<span style='line-height:150%;font-size:16px;font-weight:bold;font-family:verdana;margin-bottom:10px'>From:  </span><span style='line-height:150%;font-size:18px;font-weight:300;font-family:verdana;margin-bottom:10px'>" + mailMessage.From + "</span><br />");
+            sb.AppendLine("</head><body><span style='line-height:150%;font-size:16px;font-weight:bold;font-family:verdana;margin-bottom:10px'>Subject:  </span><span style='line-height:150%;font-size:18px;font-weight:300;font-family:verdana;margin-bottom:10px'>" + System.Net.WebUtility.HtmlEncode(mailMessage.Subject + "") + "</span><br />");
+            sb.AppendLine("<span style='line-height:150%;font-size:16px;font-weight:bold;font-family:verdana;margin-bottom:10px'>From:  </span><span style='line-height:150%;font-size:18px;font-weight:300;font-family:verdana;margin-bottom:10px'>" + System.Net.WebUtility.HtmlEncode(mailMessage.From + "") + "</span><br />");
             sb.AppendLine("<span style='line-height:150%;font-size:16px;font-weight:bold;font-family:verdana;margin-bottom:10px'>Date:  </span><span style='line-height:150%;font-size:18px;font-weight:300;font-family:verdana;margin-bottom:10px'>" + mailMessage.Date + "</span><br />");
-            sb.AppendLine("<span style='line-height:150%;font-size:16px;font-weight:bold;font-family:verdana;margin-bottom:10px'>To:  </span><span style='line-height:150%;font-size:18px;font-weight:300;font-family:verdana;margin-bottom:10px'>" + mailMessage.To + "</span><br />");
-            sb.AppendLine("<span style='line-height:150%;font-size:16px;font-weight:bold;font-family:verdana;margin-bottom:10px'>CC:  </span><span style='line-height:150%;font-size:18px;font-weight:300;font-family:verdana;margin-bottom:10px'>" + mailMessage.CC + "</span><br /><br />");
+            sb.AppendLine("<span style='line-height:150%;font-size:16px;font-weight:bold;font-family:verdana;margin-bottom:10px'>To:  </span><span style='line-height:150%;font-size:18px;font-weight:300;font-family:verdana;margin-bottom:10px'>" + System.Net.WebUtility.HtmlEncode(mailMessage.To + "") + "</span><br />");
+            sb.AppendLine("<span style='line-height:150%;font-size:16px;font-weight:bold;font-family:verdana;margin-bottom:10px'>CC:  </span><span style='line-height:150%;font-size:18px;font-weight:300;font-family:verdana;margin-bottom:10px'>" + System.Net.WebUtility.HtmlEncode(mailMessage.CC + "") + "</span><br /><br />");
             if (Program.IsSaveAttachments) {
                 try {
                     if (mailMessage.Attachments.Count > 0) sb.Append("<span style='line-height:150%;font-size:16px;font-weight:bold;font-family:verdana;margin-bottom:10px'>Attachments:  </span>");
@@ -317,7 +317,7 @@ namespace OstFileExporter {
                 try {
                     bd = mailMessage.HtmlBody;
                     if (bd.Trim() == string.Empty) bd = mailMessage.HtmlBodyText;
-                    if (bd.Trim() == string.Empty) bd = mailMessage.Body;
+                    if (bd.Trim() == string.Empty) bd = System.Net.WebUtility.HtmlEncode(mailMessage.Body);
                 } catch (Exception Ex) {
                     File.AppendAllText(logFile, Ex.ToString());
                 }

@@ -17,14 +17,14 @@ namespace OstFileExporter.Tests
         [Fact]
         public void PdfShowsTheMessageAndSavesItsAttachmentsBesideIt()
         {
-            string mail = FormRun.Mail("Quarterly figures", "Ann Lee", "See the figures.", "<Recipient type='To'>bob@example.com</Recipient><Attachment name='figures.csv'>UTEsMTIwCg==</Attachment>");
+            string mail = FormRun.Mail("Quarterly figures", "Ann Lee", "See the &lt;Q1&gt; figures.", "<Recipient type='To'>bob@example.com</Recipient><Attachment name='figures.csv'>UTEsMTIwCg==</Attachment>");
             string output = FormRun.Export(new[] { FormRun.Storage("<folder name='Inbox' class='IPF.Note'>" + mail + "</folder>") }, "btnMails", "Convert To PDF (*.pdf)");
 
             string pdf = Directory.GetFiles(Path.Combine(output, "boxpst", "Inbox"), "*.pdf").Single();
             Process pdftotext = Process.Start(new ProcessStartInfo("pdftotext", "\"" + pdf + "\" -") { UseShellExecute = false, RedirectStandardOutput = true });
             string text = pdftotext.StandardOutput.ReadToEnd();
             pdftotext.WaitForExit();
-            foreach (string part in new[] { "Quarterly figures", "ann.lee@example.com", "bob@example.com", "See the figures.", "figures.csv" })
+            foreach (string part in new[] { "Quarterly figures", "ann.lee@example.com", "bob@example.com", "See the <Q1> figures.", "figures.csv" })
                 Assert.Contains(part, text);
             Assert.Equal("Q1,120\n", File.ReadAllText(Path.Combine(output, "boxpst", "Inbox", "Attachments", "figures.csv")));
         }
