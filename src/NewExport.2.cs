@@ -21,7 +21,7 @@ namespace OstFileExporter {
                 if (SBContact.Length > 0) {
                     string Folder = GetSafeFilename(Path.GetFileName(myFileName));
                     string SaveTo = OutputLocation + "\\" + Folder;
-                    SaveTo = SaveTo.Replace("\\\\", "\\");
+                    SaveTo = SaveTo.Substring(0, 1) + SaveTo.Substring(1).Replace("\\\\", "\\");
                     if (!Directory.Exists(SaveTo)) Directory.CreateDirectory(SaveTo);
                     string CVSString = SBContactHeader.ToString() + SBContact.ToString();
                     if (CVSString.EndsWith(",")) CVSString = CVSString.Substring(0, CVSString.Length - 1);
@@ -46,7 +46,7 @@ namespace OstFileExporter {
                 if (!string.IsNullOrEmpty(TopFolder1)) FullPath = FullPath.Replace(TopFolder1, string.Empty);
                 string FolderName = GetSafeFilename(Path.GetFileName(fileName));
                 string OutputLoc = OutputLocation + "\\" + FolderName + "\\" + GetSafeFilenameForFolder(FullPath);
-                OutputLoc = OutputLoc.Replace("\\\\", "\\");
+                OutputLoc = OutputLoc.Substring(0, 1) + OutputLoc.Substring(1).Replace("\\\\", "\\");
                 int messCount = folderInfo.ContentCount;
                 if (!Directory.Exists(OutputLoc)) {
                     Directory.CreateDirectory(OutputLoc);
@@ -123,7 +123,7 @@ namespace OstFileExporter {
                         string FolderName = GetSafeFilename(Path.GetFileName(fileName));
                         strOut = OutputLocation + "\\" + FolderName;
                         strOut = strOut + "\\" + GetSafeFilenameForFolder(FullPath);
-                        strOut = strOut.Replace("\\\\", "\\");
+                        strOut = strOut.Substring(0, 1) + strOut.Substring(1).Replace("\\\\", "\\");
                     }
                     int messCount = folderInfo.ContentCount;
                     if (Program.mboxType == Program.mboxTypeEnum.multiple.ToString()) {
@@ -401,7 +401,7 @@ namespace OstFileExporter {
                 string FolderName = GetSafeFilename(Path.GetFileName(fileName));
                 string FolderNamePST = GetSafeFilenameForFolder(FullPath);
                 string OutputLoc = OutputLocation + @"\" + FolderName + @"\" + FolderNamePST;
-                OutputLoc = OutputLoc.Replace("\\\\", "\\");
+                OutputLoc = OutputLoc.Substring(0, 1) + OutputLoc.Substring(1).Replace("\\\\", "\\");
                 int messCount = folderINFO.ContentCount;
                 if (!Directory.Exists(OutputLoc)) {
                     if (messCount > 0) Directory.CreateDirectory(OutputLoc);
