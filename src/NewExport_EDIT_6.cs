@@ -156,10 +156,11 @@ namespace OstFileExporter
                             {
                                 // Column 1: display name. Every field follows the same steps:
                                 // trim, drop Environment.NewLine, strip commas instead of escaping
-                                // them, drop any remaining CR or LF, then quote it and add a
-                                // trailing comma. For example, " Acme,\r\nInc " becomes "AcmeInc",
-                                // so text that spanned lines is joined with no space.
-                                SBContact.Append("\"" + empPrefix.Trim().Replace(Environment.NewLine, string.Empty).Replace(",", string.Empty).Trim().Replace("\r\n", string.Empty).Trim().Replace("\r", string.Empty).Trim().Replace("\n", string.Empty).Trim() + "\",");
+                                // them, drop any remaining CR or LF, double any quote, then quote
+                                // it and add a trailing comma. For example, " Acme,\r\nInc "
+                                // becomes "AcmeInc", so text that spanned lines is joined with no
+                                // space.
+                                SBContact.Append("\"" + empPrefix.Trim().Replace(Environment.NewLine, string.Empty).Replace(",", string.Empty).Trim().Replace("\r\n", string.Empty).Trim().Replace("\r", string.Empty).Trim().Replace("\n", string.Empty).Trim().Replace("\"", "\"\"") + "\",");
                             }
                             else
                             {
@@ -177,7 +178,7 @@ namespace OstFileExporter
                             }
                             if ((pname != null) && (pname != string.Empty))
                             {
-                                SBContact.Append("\"" + pname.Trim().Replace(Environment.NewLine, string.Empty).Replace(",", string.Empty).Trim().Replace("\r\n", string.Empty).Trim().Replace("\r", string.Empty).Trim().Replace("\n", string.Empty).Trim() + "\",");
+                                SBContact.Append("\"" + pname.Trim().Replace(Environment.NewLine, string.Empty).Replace(",", string.Empty).Trim().Replace("\r\n", string.Empty).Trim().Replace("\r", string.Empty).Trim().Replace("\n", string.Empty).Trim().Replace("\"", "\"\"") + "\",");
                             }
                             else
                             {
@@ -196,7 +197,7 @@ namespace OstFileExporter
                             }
                             if ((pdepartment != null) && (pdepartment != string.Empty))
                             {
-                                SBContact.Append("\"" + pdepartment.Trim().Replace(Environment.NewLine, string.Empty).Replace(",", string.Empty).Trim().Replace("\r\n", string.Empty).Trim().Replace("\r", string.Empty).Trim().Replace("\n", string.Empty).Trim() + "\",");
+                                SBContact.Append("\"" + pdepartment.Trim().Replace(Environment.NewLine, string.Empty).Replace(",", string.Empty).Trim().Replace("\r\n", string.Empty).Trim().Replace("\r", string.Empty).Trim().Replace("\n", string.Empty).Trim().Replace("\"", "\"\"") + "\",");
                             }
                             else
                             {
@@ -215,7 +216,7 @@ namespace OstFileExporter
                             }
                             if ((pdesignation != null) && (pdesignation != string.Empty))
                             {
-                                SBContact.Append("\"" + pdesignation.Trim().Replace(Environment.NewLine, string.Empty).Replace(",", string.Empty).Trim().Replace("\r\n", string.Empty).Trim().Replace("\r", string.Empty).Trim().Replace("\n", string.Empty).Trim() + "\",");
+                                SBContact.Append("\"" + pdesignation.Trim().Replace(Environment.NewLine, string.Empty).Replace(",", string.Empty).Trim().Replace("\r\n", string.Empty).Trim().Replace("\r", string.Empty).Trim().Replace("\n", string.Empty).Trim().Replace("\"", "\"\"") + "\",");
                             }
                             else
                             {
@@ -234,7 +235,7 @@ namespace OstFileExporter
                             }
                             if ((hrmsDetail != null) && (hrmsDetail != string.Empty))
                             {
-                                SBContact.Append("\"" + hrmsDetail.Trim().Replace(Environment.NewLine, string.Empty).Replace(",", string.Empty).Trim().Replace("\r\n", string.Empty).Trim().Replace("\r", string.Empty).Trim().Replace("\n", string.Empty).Trim() + "\",");
+                                SBContact.Append("\"" + hrmsDetail.Trim().Replace(Environment.NewLine, string.Empty).Replace(",", string.Empty).Trim().Replace("\r\n", string.Empty).Trim().Replace("\r", string.Empty).Trim().Replace("\n", string.Empty).Trim().Replace("\"", "\"\"") + "\",");
                             }
                             else
                             {
@@ -253,7 +254,7 @@ namespace OstFileExporter
                             }
                             if ((homePage != null) && (homePage != string.Empty))
                             {
-                                SBContact.Append("\"" + homePage.Trim().Replace(Environment.NewLine, string.Empty).Replace(",", string.Empty).Trim().Replace("\r\n", string.Empty).Trim().Replace("\r", string.Empty).Trim().Replace("\n", string.Empty).Trim() + "\",");
+                                SBContact.Append("\"" + homePage.Trim().Replace(Environment.NewLine, string.Empty).Replace(",", string.Empty).Trim().Replace("\r\n", string.Empty).Trim().Replace("\r", string.Empty).Trim().Replace("\n", string.Empty).Trim().Replace("\"", "\"\"") + "\",");
                             }
                             else
                             {
@@ -274,7 +275,7 @@ namespace OstFileExporter
                             }
                             if ((homeAddress != null) && (homeAddress != string.Empty))
                             {
-                                SBContact.Append("\"" + homeAddress.Trim().Replace(Environment.NewLine, string.Empty).Replace(",", string.Empty).Trim().Replace("\r\n", string.Empty).Trim().Replace("\r", string.Empty).Trim().Replace("\n", string.Empty).Trim() + "\",");
+                                SBContact.Append("\"" + homeAddress.Trim().Replace(Environment.NewLine, string.Empty).Replace(",", string.Empty).Trim().Replace("\r\n", string.Empty).Trim().Replace("\r", string.Empty).Trim().Replace("\n", string.Empty).Trim().Replace("\"", "\"\"") + "\",");
                             }
                             else
                             {
@@ -291,7 +292,7 @@ namespace OstFileExporter
                             }
                             if ((homeCity != null) && (homeCity != string.Empty))
                             {
-                                SBContact.Append("\"" + homeCity.Trim().Replace(Environment.NewLine, string.Empty).Replace(",", string.Empty).Trim().Replace("\r\n", string.Empty).Trim().Replace("\r", string.Empty).Trim().Replace("\n", string.Empty).Trim() + "\",");
+                                SBContact.Append("\"" + homeCity.Trim().Replace(Environment.NewLine, string.Empty).Replace(",", string.Empty).Trim().Replace("\r\n", string.Empty).Trim().Replace("\r", string.Empty).Trim().Replace("\n", string.Empty).Trim().Replace("\"", "\"\"") + "\",");
                             }
                             else
                             {
@@ -308,7 +309,7 @@ namespace OstFileExporter
                             }
                             if ((homeState != null) && (homeState != string.Empty))
                             {
-                                SBContact.Append("\"" + homeState.Trim().Replace(Environment.NewLine, string.Empty).Replace(",", string.Empty).Trim().Replace("\r\n", string.Empty).Trim().Replace("\r", string.Empty).Trim().Replace("\n", string.Empty).Trim() + "\",");
+                                SBContact.Append("\"" + homeState.Trim().Replace(Environment.NewLine, string.Empty).Replace(",", string.Empty).Trim().Replace("\r\n", string.Empty).Trim().Replace("\r", string.Empty).Trim().Replace("\n", string.Empty).Trim().Replace("\"", "\"\"") + "\",");
                             }
                             else
                             {
@@ -325,7 +326,7 @@ namespace OstFileExporter
                             }
                             if ((homeCountry != null) && (homeCountry != string.Empty))
                             {
-                                SBContact.Append("\"" + homeCountry.Trim().Replace(Environment.NewLine, string.Empty).Replace(",", string.Empty).Trim().Replace("\r\n", string.Empty).Trim().Replace("\r", string.Empty).Trim().Replace("\n", string.Empty).Trim() + "\",");
+                                SBContact.Append("\"" + homeCountry.Trim().Replace(Environment.NewLine, string.Empty).Replace(",", string.Empty).Trim().Replace("\r\n", string.Empty).Trim().Replace("\r", string.Empty).Trim().Replace("\n", string.Empty).Trim().Replace("\"", "\"\"") + "\",");
                             }
                             else
                             {
@@ -342,7 +343,7 @@ namespace OstFileExporter
                             }
                             if ((homeStreet != null) && (homeStreet != string.Empty))
                             {
-                                SBContact.Append("\"" + homeStreet.Trim().Replace(Environment.NewLine, string.Empty).Replace(",", string.Empty).Trim().Replace("\r\n", string.Empty).Trim().Replace("\r", string.Empty).Trim().Replace("\n", string.Empty).Trim() + "\",");
+                                SBContact.Append("\"" + homeStreet.Trim().Replace(Environment.NewLine, string.Empty).Replace(",", string.Empty).Trim().Replace("\r\n", string.Empty).Trim().Replace("\r", string.Empty).Trim().Replace("\n", string.Empty).Trim().Replace("\"", "\"\"") + "\",");
                             }
                             else
                             {
@@ -359,7 +360,7 @@ namespace OstFileExporter
                             }
                             if ((homePostOfficeBox != null) && (homePostOfficeBox != string.Empty))
                             {
-                                SBContact.Append("\"" + homePostOfficeBox.Trim().Replace(Environment.NewLine, string.Empty).Replace(",", string.Empty).Trim().Replace("\r\n", string.Empty).Trim().Replace("\r", string.Empty).Trim().Replace("\n", string.Empty).Trim() + "\",");
+                                SBContact.Append("\"" + homePostOfficeBox.Trim().Replace(Environment.NewLine, string.Empty).Replace(",", string.Empty).Trim().Replace("\r\n", string.Empty).Trim().Replace("\r", string.Empty).Trim().Replace("\n", string.Empty).Trim().Replace("\"", "\"\"") + "\",");
                             }
                             else
                             {
@@ -376,7 +377,7 @@ namespace OstFileExporter
                             }
                             if ((homePostalCode != null) && (homePostalCode != string.Empty))
                             {
-                                SBContact.Append("\"" + homePostalCode.Trim().Replace(Environment.NewLine, string.Empty).Replace(",", string.Empty).Trim().Replace("\r\n", string.Empty).Trim().Replace("\r", string.Empty).Trim().Replace("\n", string.Empty).Trim() + "\",");
+                                SBContact.Append("\"" + homePostalCode.Trim().Replace(Environment.NewLine, string.Empty).Replace(",", string.Empty).Trim().Replace("\r\n", string.Empty).Trim().Replace("\r", string.Empty).Trim().Replace("\n", string.Empty).Trim().Replace("\"", "\"\"") + "\",");
                             }
                             else
                             {
@@ -393,7 +394,7 @@ namespace OstFileExporter
                             }
                             if ((homeCountryCode != null) && (homeCountryCode != string.Empty))
                             {
-                                SBContact.Append("\"" + homeCountryCode.Trim().Replace(Environment.NewLine, string.Empty).Replace(",", string.Empty).Trim().Replace("\r\n", string.Empty).Trim().Replace("\r", string.Empty).Trim().Replace("\n", string.Empty).Trim() + "\",");
+                                SBContact.Append("\"" + homeCountryCode.Trim().Replace(Environment.NewLine, string.Empty).Replace(",", string.Empty).Trim().Replace("\r\n", string.Empty).Trim().Replace("\r", string.Empty).Trim().Replace("\n", string.Empty).Trim().Replace("\"", "\"\"") + "\",");
                             }
                             else
                             {
@@ -412,7 +413,7 @@ namespace OstFileExporter
                             }
                             if ((workAddress != null) && (workAddress != string.Empty))
                             {
-                                SBContact.Append("\"" + workAddress.Trim().Replace(Environment.NewLine, string.Empty).Replace(",", string.Empty).Trim().Replace("\r\n", string.Empty).Trim().Replace("\r", string.Empty).Trim().Replace("\n", string.Empty).Trim() + "\",");
+                                SBContact.Append("\"" + workAddress.Trim().Replace(Environment.NewLine, string.Empty).Replace(",", string.Empty).Trim().Replace("\r\n", string.Empty).Trim().Replace("\r", string.Empty).Trim().Replace("\n", string.Empty).Trim().Replace("\"", "\"\"") + "\",");
                             }
                             else
                             {
@@ -429,7 +430,7 @@ namespace OstFileExporter
                             }
                             if ((workCity != null) && (workCity != string.Empty))
                             {
-                                SBContact.Append("\"" + workCity.Trim().Replace(Environment.NewLine, string.Empty).Replace(",", string.Empty).Trim().Replace("\r\n", string.Empty).Trim().Replace("\r", string.Empty).Trim().Replace("\n", string.Empty).Trim() + "\",");
+                                SBContact.Append("\"" + workCity.Trim().Replace(Environment.NewLine, string.Empty).Replace(",", string.Empty).Trim().Replace("\r\n", string.Empty).Trim().Replace("\r", string.Empty).Trim().Replace("\n", string.Empty).Trim().Replace("\"", "\"\"") + "\",");
                             }
                             else
                             {
@@ -446,7 +447,7 @@ namespace OstFileExporter
                             }
                             if ((workState != null) && (workState != string.Empty))
                             {
-                                SBContact.Append("\"" + workState.Trim().Replace(Environment.NewLine, string.Empty).Replace(",", string.Empty).Trim().Replace("\r\n", string.Empty).Trim().Replace("\r", string.Empty).Trim().Replace("\n", string.Empty).Trim() + "\",");
+                                SBContact.Append("\"" + workState.Trim().Replace(Environment.NewLine, string.Empty).Replace(",", string.Empty).Trim().Replace("\r\n", string.Empty).Trim().Replace("\r", string.Empty).Trim().Replace("\n", string.Empty).Trim().Replace("\"", "\"\"") + "\",");
                             }
                             else
                             {
@@ -463,7 +464,7 @@ namespace OstFileExporter
                             }
                             if ((workCountry != null) && (workCountry != string.Empty))
                             {
-                                SBContact.Append("\"" + workCountry.Trim().Replace(Environment.NewLine, string.Empty).Replace(",", string.Empty).Trim().Replace("\r\n", string.Empty).Trim().Replace("\r", string.Empty).Trim().Replace("\n", string.Empty).Trim() + "\",");
+                                SBContact.Append("\"" + workCountry.Trim().Replace(Environment.NewLine, string.Empty).Replace(",", string.Empty).Trim().Replace("\r\n", string.Empty).Trim().Replace("\r", string.Empty).Trim().Replace("\n", string.Empty).Trim().Replace("\"", "\"\"") + "\",");
                             }
                             else
                             {
@@ -480,7 +481,7 @@ namespace OstFileExporter
                             }
                             if ((workStreet != null) && (workStreet != string.Empty))
                             {
-                                SBContact.Append("\"" + workStreet.Trim().Replace(Environment.NewLine, string.Empty).Replace(",", string.Empty).Trim().Replace("\r\n", string.Empty).Trim().Replace("\r", string.Empty).Trim().Replace("\n", string.Empty).Trim() + "\",");
+                                SBContact.Append("\"" + workStreet.Trim().Replace(Environment.NewLine, string.Empty).Replace(",", string.Empty).Trim().Replace("\r\n", string.Empty).Trim().Replace("\r", string.Empty).Trim().Replace("\n", string.Empty).Trim().Replace("\"", "\"\"") + "\",");
                             }
                             else
                             {
@@ -497,7 +498,7 @@ namespace OstFileExporter
                             }
                             if ((workPostOfficeBox != null) && (workPostOfficeBox != string.Empty))
                             {
-                                SBContact.Append("\"" + workPostOfficeBox.Trim().Replace(Environment.NewLine, string.Empty).Replace(",", string.Empty).Trim().Replace("\r\n", string.Empty).Trim().Replace("\r", string.Empty).Trim().Replace("\n", string.Empty).Trim() + "\",");
+                                SBContact.Append("\"" + workPostOfficeBox.Trim().Replace(Environment.NewLine, string.Empty).Replace(",", string.Empty).Trim().Replace("\r\n", string.Empty).Trim().Replace("\r", string.Empty).Trim().Replace("\n", string.Empty).Trim().Replace("\"", "\"\"") + "\",");
                             }
                             else
                             {
@@ -514,7 +515,7 @@ namespace OstFileExporter
                             }
                             if ((workPostalCode != null) && (workPostalCode != string.Empty))
                             {
-                                SBContact.Append("\"" + workPostalCode.Trim().Replace(Environment.NewLine, string.Empty).Replace(",", string.Empty).Trim().Replace("\r\n", string.Empty).Trim().Replace("\r", string.Empty).Trim().Replace("\n", string.Empty).Trim() + "\",");
+                                SBContact.Append("\"" + workPostalCode.Trim().Replace(Environment.NewLine, string.Empty).Replace(",", string.Empty).Trim().Replace("\r\n", string.Empty).Trim().Replace("\r", string.Empty).Trim().Replace("\n", string.Empty).Trim().Replace("\"", "\"\"") + "\",");
                             }
                             else
                             {
@@ -531,7 +532,7 @@ namespace OstFileExporter
                             }
                             if ((workCountryCode != null) && (workCountryCode != string.Empty))
                             {
-                                SBContact.Append("\"" + workCountryCode.Trim().Replace(Environment.NewLine, string.Empty).Replace(",", string.Empty).Trim().Replace("\r\n", string.Empty).Trim().Replace("\r", string.Empty).Trim().Replace("\n", string.Empty).Trim() + "\",");
+                                SBContact.Append("\"" + workCountryCode.Trim().Replace(Environment.NewLine, string.Empty).Replace(",", string.Empty).Trim().Replace("\r\n", string.Empty).Trim().Replace("\r", string.Empty).Trim().Replace("\n", string.Empty).Trim().Replace("\"", "\"\"") + "\",");
                             }
                             else
                             {
@@ -551,7 +552,7 @@ namespace OstFileExporter
                             }
                             if ((companyName != null) && (companyName != string.Empty))
                             {
-                                SBContact.Append("\"" + companyName.Trim().Replace(Environment.NewLine, string.Empty).Replace(",", string.Empty).Trim().Replace("\r\n", string.Empty).Trim().Replace("\r", string.Empty).Trim().Replace("\n", string.Empty).Trim() + "\",");
+                                SBContact.Append("\"" + companyName.Trim().Replace(Environment.NewLine, string.Empty).Replace(",", string.Empty).Trim().Replace("\r\n", string.Empty).Trim().Replace("\r", string.Empty).Trim().Replace("\n", string.Empty).Trim().Replace("\"", "\"\"") + "\",");
                             }
                             else
                             {
@@ -568,7 +569,7 @@ namespace OstFileExporter
                             }
                             if ((departmentName != null) && (departmentName != string.Empty))
                             {
-                                SBContact.Append("\"" + departmentName.Trim().Replace(Environment.NewLine, string.Empty).Replace(",", string.Empty).Trim().Replace("\r\n", string.Empty).Trim().Replace("\r", string.Empty).Trim().Replace("\n", string.Empty).Trim() + "\",");
+                                SBContact.Append("\"" + departmentName.Trim().Replace(Environment.NewLine, string.Empty).Replace(",", string.Empty).Trim().Replace("\r\n", string.Empty).Trim().Replace("\r", string.Empty).Trim().Replace("\n", string.Empty).Trim().Replace("\"", "\"\"") + "\",");
                             }
                             else
                             {
@@ -585,7 +586,7 @@ namespace OstFileExporter
                             }
                             if ((jobTitle != null) && (jobTitle != string.Empty))
                             {
-                                SBContact.Append("\"" + jobTitle.Trim().Replace(Environment.NewLine, string.Empty).Replace(",", string.Empty).Trim().Replace("\r\n", string.Empty).Trim().Replace("\r", string.Empty).Trim().Replace("\n", string.Empty).Trim() + "\",");
+                                SBContact.Append("\"" + jobTitle.Trim().Replace(Environment.NewLine, string.Empty).Replace(",", string.Empty).Trim().Replace("\r\n", string.Empty).Trim().Replace("\r", string.Empty).Trim().Replace("\n", string.Empty).Trim().Replace("\"", "\"\"") + "\",");
                             }
                             else
                             {
@@ -604,7 +605,7 @@ namespace OstFileExporter
                             }
                             if ((pcontactOffical != null) && (pcontactOffical != string.Empty))
                             {
-                                SBContact.Append("\"" + pcontactOffical.Trim().Replace(Environment.NewLine, string.Empty).Replace(",", string.Empty).Trim().Replace("\r\n", string.Empty).Trim().Replace("\r", string.Empty).Trim().Replace("\n", string.Empty).Trim() + "\",");
+                                SBContact.Append("\"" + pcontactOffical.Trim().Replace(Environment.NewLine, string.Empty).Replace(",", string.Empty).Trim().Replace("\r\n", string.Empty).Trim().Replace("\r", string.Empty).Trim().Replace("\n", string.Empty).Trim().Replace("\"", "\"\"") + "\",");
                             }
                             else
                             {
@@ -622,7 +623,7 @@ namespace OstFileExporter
                             }
                             if ((defaultPhone != null) && (defaultPhone != string.Empty))
                             {
-                                SBContact.Append("\"" + defaultPhone.Trim().Replace(Environment.NewLine, string.Empty).Replace(",", string.Empty).Trim().Replace("\r\n", string.Empty).Trim().Replace("\r", string.Empty).Trim().Replace("\n", string.Empty).Trim() + "\",");
+                                SBContact.Append("\"" + defaultPhone.Trim().Replace(Environment.NewLine, string.Empty).Replace(",", string.Empty).Trim().Replace("\r\n", string.Empty).Trim().Replace("\r", string.Empty).Trim().Replace("\n", string.Empty).Trim().Replace("\"", "\"\"") + "\",");
                             }
                             else
                             {
@@ -639,7 +640,7 @@ namespace OstFileExporter
                             }
                             if ((primaryPhone != null) && (primaryPhone != string.Empty))
                             {
-                                SBContact.Append("\"" + primaryPhone.Trim().Replace(Environment.NewLine, string.Empty).Replace(",", string.Empty).Trim().Replace("\r\n", string.Empty).Trim().Replace("\r", string.Empty).Trim().Replace("\n", string.Empty).Trim() + "\",");
+                                SBContact.Append("\"" + primaryPhone.Trim().Replace(Environment.NewLine, string.Empty).Replace(",", string.Empty).Trim().Replace("\r\n", string.Empty).Trim().Replace("\r", string.Empty).Trim().Replace("\n", string.Empty).Trim().Replace("\"", "\"\"") + "\",");
                             }
                             else
                             {
@@ -658,7 +659,7 @@ namespace OstFileExporter
                             }
                             if ((businessFax != null) && (businessFax != string.Empty))
                             {
-                                SBContact.Append("\"" + businessFax.Trim().Replace(Environment.NewLine, string.Empty).Replace(",", string.Empty).Trim().Replace("\r\n", string.Empty).Trim().Replace("\r", string.Empty).Trim().Replace("\n", string.Empty).Trim() + "\",");
+                                SBContact.Append("\"" + businessFax.Trim().Replace(Environment.NewLine, string.Empty).Replace(",", string.Empty).Trim().Replace("\r\n", string.Empty).Trim().Replace("\r", string.Empty).Trim().Replace("\n", string.Empty).Trim().Replace("\"", "\"\"") + "\",");
                             }
                             else
                             {
@@ -678,7 +679,7 @@ namespace OstFileExporter
                             }
                             if ((defaultEmail != null) && (defaultEmail != string.Empty))
                             {
-                                SBContact.Append("\"" + defaultEmail.Trim().Replace(Environment.NewLine, string.Empty).Replace(",", string.Empty).Trim().Replace("\r\n", string.Empty).Trim().Replace("\r", string.Empty).Trim().Replace("\n", string.Empty).Trim() + "\",");
+                                SBContact.Append("\"" + defaultEmail.Trim().Replace(Environment.NewLine, string.Empty).Replace(",", string.Empty).Trim().Replace("\r\n", string.Empty).Trim().Replace("\r", string.Empty).Trim().Replace("\n", string.Empty).Trim().Replace("\"", "\"\"") + "\",");
                             }
                             else
                             {
@@ -695,7 +696,7 @@ namespace OstFileExporter
                             }
                             if ((pemail != null) && (pemail != string.Empty))
                             {
-                                SBContact.Append("\"" + pemail.Trim().Replace(Environment.NewLine, string.Empty).Replace(",", string.Empty).Trim().Replace("\r\n", string.Empty).Trim().Replace("\r", string.Empty).Trim().Replace("\n", string.Empty).Trim() + "\",");
+                                SBContact.Append("\"" + pemail.Trim().Replace(Environment.NewLine, string.Empty).Replace(",", string.Empty).Trim().Replace("\r\n", string.Empty).Trim().Replace("\r", string.Empty).Trim().Replace("\n", string.Empty).Trim().Replace("\"", "\"\"") + "\",");
                             }
                             else
                             {
@@ -713,7 +714,7 @@ namespace OstFileExporter
                             }
                             if ((secondEmail != null) && (secondEmail != string.Empty))
                             {
-                                SBContact.Append("\"" + secondEmail.Trim().Replace(Environment.NewLine, string.Empty).Replace(",", string.Empty).Trim().Replace("\r\n", string.Empty).Trim().Replace("\r", string.Empty).Trim().Replace("\n", string.Empty).Trim() + "\",");
+                                SBContact.Append("\"" + secondEmail.Trim().Replace(Environment.NewLine, string.Empty).Replace(",", string.Empty).Trim().Replace("\r\n", string.Empty).Trim().Replace("\r", string.Empty).Trim().Replace("\n", string.Empty).Trim().Replace("\"", "\"\"") + "\",");
                             }
                             else
                             {
@@ -732,7 +733,7 @@ namespace OstFileExporter
                             }
                             if ((firstEmailAgain != null) && (firstEmailAgain != string.Empty))
                             {
-                                SBContact.Append("\"" + firstEmailAgain.Trim().Replace(Environment.NewLine, string.Empty).Replace(",", string.Empty).Trim().Replace("\r\n", string.Empty).Trim().Replace("\r", string.Empty).Trim().Replace("\n", string.Empty).Trim() + "\",");
+                                SBContact.Append("\"" + firstEmailAgain.Trim().Replace(Environment.NewLine, string.Empty).Replace(",", string.Empty).Trim().Replace("\r\n", string.Empty).Trim().Replace("\r", string.Empty).Trim().Replace("\n", string.Empty).Trim().Replace("\"", "\"\"") + "\",");
                             }
                             else
                             {
@@ -756,7 +757,7 @@ namespace OstFileExporter
                                 // The last column ends with CRLF instead of a comma, and that is
                                 // what ends the row. Any column added after notes must take over
                                 // this terminator, or rows will run together.
-                                SBContact.Append("\"" + notes.Trim().Replace(Environment.NewLine, string.Empty).Replace(",", string.Empty).Trim().Replace("\r\n", string.Empty).Trim().Replace("\r", string.Empty).Trim().Replace("\n", string.Empty).Trim() + "\"\r\n");
+                                SBContact.Append("\"" + notes.Trim().Replace(Environment.NewLine, string.Empty).Replace(",", string.Empty).Trim().Replace("\r\n", string.Empty).Trim().Replace("\r", string.Empty).Trim().Replace("\n", string.Empty).Trim().Replace("\"", "\"\"") + "\"\r\n");
                             }
                             else
                             {

@@ -31,12 +31,13 @@ namespace OstFileExporter.Tests
         [Fact]
         public void CsvHoldsTheThirtyFourColumnsPerSourceFile()
         {
-            string second = FormRun.Storage("<folder name='Contacts' class='IPF.Contact'><item class='IPM.Contact'><DisplayName>Dan Moss</DisplayName></item></folder>", "second.pst");
+            string second = FormRun.Storage("<folder name='Contacts' class='IPF.Contact'><item class='IPM.Contact'><DisplayName>Dan Moss</DisplayName><Notes>Says \"hello\"</Notes></item></folder>", "second.pst");
             string output = FormRun.Export(new[] { FormRun.Storage(Contacts), second }, "btnContacts", "Convert To CSV (*.csv)");
 
             string[] lines = File.ReadAllLines(Directory.GetFiles(Path.Combine(output, "boxpst"), "*.csv").Single());
-            string[] header = Regex.Matches(lines[0], "\"([^\"]*)\"").Cast<Match>().Select(m => m.Groups[1].Value).ToArray();
-            string[] row = Regex.Matches(lines[1], "\"([^\"]*)\"").Cast<Match>().Select(m => m.Groups[1].Value).ToArray();
+            Func<string, string[]> fields = line => Regex.Matches(line, "\"((?:[^\"]|\"\")*)\"").Cast<Match>().Select(m => m.Groups[1].Value.Replace("\"\"", "\"")).ToArray();
+            string[] header = fields(lines[0]);
+            string[] row = fields(lines[1]);
             Assert.Equal(2, lines.Length);
             Assert.Equal(34, header.Length);
             Assert.Equal(34, row.Length);
@@ -49,7 +50,10 @@ namespace OstFileExporter.Tests
             Assert.Equal("ann@example.com", column("E-mail 1 Address"));
             Assert.Equal("ann@example.org", column("E-mail 2 Address"));
             Assert.Equal("ann@example.net", column("E-mail 3 Address"));
-            Assert.Contains("\"Dan Moss\"", File.ReadAllLines(Directory.GetFiles(Path.Combine(output, "secondpst"), "*.csv").Single())[1]);
+            string[] secondRow = fields(File.ReadAllLines(Directory.GetFiles(Path.Combine(output, "secondpst"), "*.csv").Single())[1]);
+            Assert.Equal(34, secondRow.Length);
+            Assert.Equal("Dan Moss", secondRow[0]);
+            Assert.Equal("Says \"hello\"", secondRow[33]);
         }
 
         [Fact]
