@@ -870,7 +870,7 @@ namespace OstFileExporter
                                         string[] finf = fcheck.Split('/');
                                         string first = finf[0];
 
-                                        subsub = fcheck.Replace(first, string.Empty);
+                                        subsub = fcheck.Substring(first.Length);
                                         if (subsub.StartsWith("/"))
                                             subsub = subsub.Substring(1, subsub.Length - 1);
                                     }

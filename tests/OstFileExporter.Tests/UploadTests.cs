@@ -28,7 +28,8 @@ namespace OstFileExporter.Tests
         {
             string mailbox = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Mailbox");
             if (Directory.Exists(mailbox)) Directory.Delete(mailbox, true);
-            string storage = FormRun.Storage("<folder name='Inbox' class='IPF.Note'><folder name='Projects' class='IPF.Note'>" + FormRun.Mail("Project plan", "Eve Hart", "Ready.") + "</folder></folder>"
+            string storage = FormRun.Storage("<folder name='Inbox' class='IPF.Note'><folder name='Projects' class='IPF.Note'>" + FormRun.Mail("Project plan", "Eve Hart", "Ready.") + "</folder>"
+                + "<folder name='Inbox Archive' class='IPF.Note'>" + FormRun.Mail("Old plan", "Eve Hart", "Done.") + "</folder></folder>"
                 + "<folder name='Sent Items' class='IPF.Note'>" + FormRun.Mail("Thanks", "Bob Stone", "Thanks.") + "</folder>"
                 + "<folder name='Contacts' class='IPF.Contact'><item class='IPM.Contact'><DisplayName>Ann Lee</DisplayName><Email1>ann@example.com</Email1></item></folder>"
                 + "<folder name='Calendar' class='IPF.Appointment'><item class='IPM.Appointment'><Subject>Budget review</Subject><StartDate>2024-03-12T10:00:00</StartDate><EndDate>2024-03-12T11:00:00</EndDate></item></folder>"
@@ -49,6 +50,7 @@ namespace OstFileExporter.Tests
                     run.Get<RadioButton>("rdPrimary").Checked = true;
                     Assert.StartsWith("Required files successfully created.", run.Convert());
                     Assert.Equal("Project plan", MimeMessage.Load(Directory.GetFiles(Path.Combine(mailbox, "Inbox", "Projects")).Single()).Subject);
+                    Assert.Equal("Old plan", MimeMessage.Load(Directory.GetFiles(Path.Combine(mailbox, "Inbox", "Inbox Archive")).Single()).Subject);
                     Assert.Equal("Thanks", MimeMessage.Load(Directory.GetFiles(Path.Combine(mailbox, "Sent Items")).Single()).Subject);
                     Assert.Contains("FN:Ann Lee", File.ReadAllText(Directory.GetFiles(Path.Combine(mailbox, "Contacts")).Single()));
                     Assert.Contains("SUMMARY:Budget review", File.ReadAllText(Directory.GetFiles(Path.Combine(mailbox, "Calendar")).Single()));
