@@ -144,8 +144,10 @@ namespace OstFileExporter
                 Chilkat.Tar tar = new Chilkat.Tar();
                 tar.WriteFormat = "gnu";
                 bool success = tar.AddDirRoot(SourceDir);
+                if (!success) File.AppendAllText(logFile, "Could not add " + SourceDir + " to the TGZ." + Environment.NewLine);
                 bool success1 = tar.UnlockComponent("CHILKAT_UNLOCK_CODE");
                 success = tar.WriteTarGz(TargetFileName);
+                if (!success) File.AppendAllText(logFile, "Could not write " + TargetFileName + "." + Environment.NewLine);
             }
             catch (Exception ex)
             {
@@ -705,13 +707,14 @@ namespace OstFileExporter
 
                                     try
                                     {
-                                        // A failed CreateTask is ignored, and the item is still
+                                        // A failed CreateTask is logged, and the item is not
                                         // counted in the progress display.
                                         Program.client.CreateTask(info.TasksUri, task);
                                     }
-                                    catch
+                                    catch (Exception ex)
                                     {
-
+                                        File.AppendAllText(logFile, ex.ToString());
+                                        continue;
                                     }
                                     ShowMessage(incr = incr + 1, DFolder);
                                 }
