@@ -565,7 +565,7 @@ namespace OstFileExporter
                                 catch { }
                                 try
                                 {
-                                    memoAp.ReplaceItemValue("ExcludeFromView", "S");
+                                    memoAp.ReplaceItemValue("ExcludeFromView", new string[] { "D", "S" });
                                 }
                                 catch { }
                                 // Computed fields of the form are evaluated before saving. The

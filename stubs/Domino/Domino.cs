@@ -81,12 +81,13 @@ namespace Domino
         }
 
         /// <summary>
-        /// Sets an item, replacing one of the same name. Dates are kept in ISO form.
+        /// Sets an item, replacing one of the same name. Dates are kept in ISO form, a list of values
+        /// joined by ';'.
         /// </summary>
         public void ReplaceItemValue(string name, object value)
         {
             Element.Elements("item").Where(e => (string)e.Attribute("name") == name).Remove();
-            Element.Add(new XElement("item", new XAttribute("name", name), value is DateTime ? ((DateTime)value).ToString("s", CultureInfo.InvariantCulture) : Convert.ToString(value, CultureInfo.InvariantCulture)));
+            Element.Add(new XElement("item", new XAttribute("name", name), value is DateTime ? ((DateTime)value).ToString("s", CultureInfo.InvariantCulture) : value is object[] ? string.Join(";", (object[])value) : Convert.ToString(value, CultureInfo.InvariantCulture)));
         }
 
         /// <summary>
