@@ -781,7 +781,7 @@ namespace OstFileExporter
 
                                     // The body is stored as a UTF-8 HTML MIME entity, with the
                                     // text written unchanged through the stream.
-                                    body1.SetContentFromText(bodyStream, "text/HTML;charset=UTF-8", Domino.MIME_ENCODING.ENC_IDENTITY_7BIT);
+                                    body1.SetContentFromText(bodyStream, "text/HTML;charset=UTF-8", Domino.MIME_ENCODING.ENC_IDENTITY_8BIT);
 
                                     // The sender falls back from display name to SMTP address to
                                     // the raw email address. The same value fills both From and

@@ -13,7 +13,7 @@ namespace Domino
 {
     public enum EOL_TYPE { EOL_NONE }
 
-    public enum MIME_ENCODING { ENC_IDENTITY_7BIT }
+    public enum MIME_ENCODING { ENC_IDENTITY_8BIT }
 
     public enum EMBED_TYPE { EMBED_ATTACHMENT }
 
