@@ -893,11 +893,12 @@ namespace OstFileExporter
         }
 
         /// <summary>
-        /// Turns plain text into minimal HTML line breaks and spacing. Other characters are passed
-        /// through as they are.
+        /// Turns plain text into minimal HTML line breaks and spacing, after escaping the characters
+        /// that HTML reserves.
         /// </summary>
         public static string TextToHtml(String text)
         {
+            text = System.Net.WebUtility.HtmlEncode(text);
             // Line endings are reduced to a single CR first, so that CRLF does not become two
             // breaks. For example "a\r\nb" becomes "a<br>\r\nb".
             text = text.Replace("\r\n", "\r");
