@@ -514,8 +514,7 @@ namespace OstFileExporter
                     {
                         string st = folderName.RetrieveFullPath();
                         // This try wraps the whole loop. An exception for one appointment ends
-                        // processing of the rest of this folder's appointments and writes nothing
-                        // to the log.
+                        // processing of the rest of this folder's appointments and is logged.
                         try
                         {
                             MessageInfoCollection inCol = null;
@@ -579,7 +578,10 @@ namespace OstFileExporter
 
                             }
                         }
-                        catch { }
+                        catch (Exception ex)
+                        {
+                            File.AppendAllText(logFile, ex.ToString());
+                        }
                     }
                     else
                     {
