@@ -141,18 +141,18 @@ namespace OstFileExporter
                             // nor msg. The row has a fixed 34 columns. Each block below always
                             // appends exactly one quoted field, filled or empty, so removing or
                             // reordering a block shifts every later column in every row.
-                            string empPrefix = string.Empty;
+                            string displayName = string.Empty;
                             try
                             {
-                                // Trim on a null name throws. The catch then leaves empPrefix
+                                // Trim on a null name throws. The catch then leaves displayName
                                 // empty, so a missing value, or a missing NameInfo, gives an empty
                                 // column instead of dropping the contact.
-                                empPrefix = contact.NameInfo.DisplayName.Trim();
+                                displayName = contact.NameInfo.DisplayName.Trim();
                             }
                             catch
                             {
                             }
-                            if ((empPrefix != null) && (empPrefix != string.Empty))
+                            if ((displayName != null) && (displayName != string.Empty))
                             {
                                 // Column 1: display name. Every field follows the same steps:
                                 // trim, drop Environment.NewLine, strip commas instead of escaping
@@ -160,25 +160,25 @@ namespace OstFileExporter
                                 // it and add a trailing comma. For example, " Acme,\r\nInc "
                                 // becomes "AcmeInc", so text that spanned lines is joined with no
                                 // space.
-                                SBContact.Append("\"" + empPrefix.Trim().Replace(Environment.NewLine, string.Empty).Replace(",", string.Empty).Trim().Replace("\r\n", string.Empty).Trim().Replace("\r", string.Empty).Trim().Replace("\n", string.Empty).Trim().Replace("\"", "\"\"") + "\",");
+                                SBContact.Append("\"" + displayName.Trim().Replace(Environment.NewLine, string.Empty).Replace(",", string.Empty).Trim().Replace("\r\n", string.Empty).Trim().Replace("\r", string.Empty).Trim().Replace("\n", string.Empty).Trim().Replace("\"", "\"\"") + "\",");
                             }
                             else
                             {
                                 SBContact.Append("\"" + "" + "\",");
                             }
 
-                            string pname = string.Empty;
+                            string givenName = string.Empty;
                             try
                             {
                                 // Column 2: given name.
-                                pname = contact.NameInfo.GivenName.Trim();
+                                givenName = contact.NameInfo.GivenName.Trim();
                             }
                             catch
                             {
                             }
-                            if ((pname != null) && (pname != string.Empty))
+                            if ((givenName != null) && (givenName != string.Empty))
                             {
-                                SBContact.Append("\"" + pname.Trim().Replace(Environment.NewLine, string.Empty).Replace(",", string.Empty).Trim().Replace("\r\n", string.Empty).Trim().Replace("\r", string.Empty).Trim().Replace("\n", string.Empty).Trim().Replace("\"", "\"\"") + "\",");
+                                SBContact.Append("\"" + givenName.Trim().Replace(Environment.NewLine, string.Empty).Replace(",", string.Empty).Trim().Replace("\r\n", string.Empty).Trim().Replace("\r", string.Empty).Trim().Replace("\n", string.Empty).Trim().Replace("\"", "\"\"") + "\",");
                             }
                             else
                             {
@@ -186,18 +186,18 @@ namespace OstFileExporter
 
                             }
 
-                            string pdepartment = string.Empty;
+                            string middleName = string.Empty;
                             try
                             {
-                                // Column 3: middle name, held in pdepartment.
-                                pdepartment = contact.NameInfo.MiddleName.Trim();
+                                // Column 3: middle name.
+                                middleName = contact.NameInfo.MiddleName.Trim();
                             }
                             catch
                             {
                             }
-                            if ((pdepartment != null) && (pdepartment != string.Empty))
+                            if ((middleName != null) && (middleName != string.Empty))
                             {
-                                SBContact.Append("\"" + pdepartment.Trim().Replace(Environment.NewLine, string.Empty).Replace(",", string.Empty).Trim().Replace("\r\n", string.Empty).Trim().Replace("\r", string.Empty).Trim().Replace("\n", string.Empty).Trim().Replace("\"", "\"\"") + "\",");
+                                SBContact.Append("\"" + middleName.Trim().Replace(Environment.NewLine, string.Empty).Replace(",", string.Empty).Trim().Replace("\r\n", string.Empty).Trim().Replace("\r", string.Empty).Trim().Replace("\n", string.Empty).Trim().Replace("\"", "\"\"") + "\",");
                             }
                             else
                             {
@@ -205,18 +205,18 @@ namespace OstFileExporter
 
                             }
 
-                            string pdesignation = string.Empty;
+                            string nickname = string.Empty;
                             try
                             {
-                                // Column 4: nickname, held in pdesignation.
-                                pdesignation = contact.NameInfo.Nickname.Trim();
+                                // Column 4: nickname.
+                                nickname = contact.NameInfo.Nickname.Trim();
                             }
                             catch
                             {
                             }
-                            if ((pdesignation != null) && (pdesignation != string.Empty))
+                            if ((nickname != null) && (nickname != string.Empty))
                             {
-                                SBContact.Append("\"" + pdesignation.Trim().Replace(Environment.NewLine, string.Empty).Replace(",", string.Empty).Trim().Replace("\r\n", string.Empty).Trim().Replace("\r", string.Empty).Trim().Replace("\n", string.Empty).Trim().Replace("\"", "\"\"") + "\",");
+                                SBContact.Append("\"" + nickname.Trim().Replace(Environment.NewLine, string.Empty).Replace(",", string.Empty).Trim().Replace("\r\n", string.Empty).Trim().Replace("\r", string.Empty).Trim().Replace("\n", string.Empty).Trim().Replace("\"", "\"\"") + "\",");
                             }
                             else
                             {
@@ -224,18 +224,18 @@ namespace OstFileExporter
 
                             }
 
-                            string hrmsDetail = string.Empty;
+                            string surname = string.Empty;
                             try
                             {
-                                // Column 5: surname, held in hrmsDetail.
-                                hrmsDetail = contact.NameInfo.Surname.Trim();
+                                // Column 5: surname.
+                                surname = contact.NameInfo.Surname.Trim();
                             }
                             catch
                             {
                             }
-                            if ((hrmsDetail != null) && (hrmsDetail != string.Empty))
+                            if ((surname != null) && (surname != string.Empty))
                             {
-                                SBContact.Append("\"" + hrmsDetail.Trim().Replace(Environment.NewLine, string.Empty).Replace(",", string.Empty).Trim().Replace("\r\n", string.Empty).Trim().Replace("\r", string.Empty).Trim().Replace("\n", string.Empty).Trim().Replace("\"", "\"\"") + "\",");
+                                SBContact.Append("\"" + surname.Trim().Replace(Environment.NewLine, string.Empty).Replace(",", string.Empty).Trim().Replace("\r\n", string.Empty).Trim().Replace("\r", string.Empty).Trim().Replace("\n", string.Empty).Trim().Replace("\"", "\"\"") + "\",");
                             }
                             else
                             {
@@ -593,19 +593,19 @@ namespace OstFileExporter
                                 SBContact.Append("\"" + "" + "\",");
                             }
 
-                            string pcontactOffical = string.Empty;
+                            string businessPhone = string.Empty;
                             try
                             {
-                                // Column 26: business telephone, held in pcontactOffical. Columns
-                                // 27 and 28 follow with the default and primary numbers.
-                                pcontactOffical = contact.Telephones.BusinessTelephoneNumber;
+                                // Column 26: business telephone. Columns 27 and 28 follow with the
+                                // default and primary numbers.
+                                businessPhone = contact.Telephones.BusinessTelephoneNumber;
                             }
                             catch
                             {
                             }
-                            if ((pcontactOffical != null) && (pcontactOffical != string.Empty))
+                            if ((businessPhone != null) && (businessPhone != string.Empty))
                             {
-                                SBContact.Append("\"" + pcontactOffical.Trim().Replace(Environment.NewLine, string.Empty).Replace(",", string.Empty).Trim().Replace("\r\n", string.Empty).Trim().Replace("\r", string.Empty).Trim().Replace("\n", string.Empty).Trim().Replace("\"", "\"\"") + "\",");
+                                SBContact.Append("\"" + businessPhone.Trim().Replace(Environment.NewLine, string.Empty).Replace(",", string.Empty).Trim().Replace("\r\n", string.Empty).Trim().Replace("\r", string.Empty).Trim().Replace("\n", string.Empty).Trim().Replace("\"", "\"\"") + "\",");
                             }
                             else
                             {
@@ -686,17 +686,17 @@ namespace OstFileExporter
                                 SBContact.Append("\"" + "" + "\",");
                             }
 
-                            string pemail = string.Empty;
+                            string firstEmail = string.Empty;
                             try
                             {
-                                pemail = contact.ElectronicAddresses.Email1.EmailAddress;
+                                firstEmail = contact.ElectronicAddresses.Email1.EmailAddress;
                             }
                             catch
                             {
                             }
-                            if ((pemail != null) && (pemail != string.Empty))
+                            if ((firstEmail != null) && (firstEmail != string.Empty))
                             {
-                                SBContact.Append("\"" + pemail.Trim().Replace(Environment.NewLine, string.Empty).Replace(",", string.Empty).Trim().Replace("\r\n", string.Empty).Trim().Replace("\r", string.Empty).Trim().Replace("\n", string.Empty).Trim().Replace("\"", "\"\"") + "\",");
+                                SBContact.Append("\"" + firstEmail.Trim().Replace(Environment.NewLine, string.Empty).Replace(",", string.Empty).Trim().Replace("\r\n", string.Empty).Trim().Replace("\r", string.Empty).Trim().Replace("\n", string.Empty).Trim().Replace("\"", "\"\"") + "\",");
                             }
                             else
                             {
@@ -722,18 +722,18 @@ namespace OstFileExporter
 
                             }
 
-                            string firstEmailAgain = string.Empty;
+                            string thirdEmail = string.Empty;
                             try
                             {
                                 // Column 33, "E-mail 3 Address", reads Email3.
-                                firstEmailAgain = contact.ElectronicAddresses.Email3.EmailAddress;
+                                thirdEmail = contact.ElectronicAddresses.Email3.EmailAddress;
                             }
                             catch
                             {
                             }
-                            if ((firstEmailAgain != null) && (firstEmailAgain != string.Empty))
+                            if ((thirdEmail != null) && (thirdEmail != string.Empty))
                             {
-                                SBContact.Append("\"" + firstEmailAgain.Trim().Replace(Environment.NewLine, string.Empty).Replace(",", string.Empty).Trim().Replace("\r\n", string.Empty).Trim().Replace("\r", string.Empty).Trim().Replace("\n", string.Empty).Trim().Replace("\"", "\"\"") + "\",");
+                                SBContact.Append("\"" + thirdEmail.Trim().Replace(Environment.NewLine, string.Empty).Replace(",", string.Empty).Trim().Replace("\r\n", string.Empty).Trim().Replace("\r", string.Empty).Trim().Replace("\n", string.Empty).Trim().Replace("\"", "\"\"") + "\",");
                             }
                             else
                             {
