@@ -106,9 +106,9 @@ namespace OstFileExporter
                         {
                             // The file number is incr + 1 and incr is only incremented after the
                             // save, so the number in the name matches the value later passed to
-                            // ExportCard. With incr at 4 the file is "5.vcf", or the safe display
-                            // name followed by "_5.vcf". A null, empty or whitespace-only display
-                            // name gives the number-only form.
+                            // ShowContactProgress. With incr at 4 the file is "5.vcf", or the safe
+                            // display name followed by "_5.vcf". A null, empty or whitespace-only
+                            // display name gives the number-only form.
                             if ((contact.NameInfo.DisplayName == null) || (contact.NameInfo.DisplayName.ToString().Trim() == string.Empty))
                             {
                                 Outputfile = OutputPath + "\\" + string.Format("{0}.vcf", (incr + 1));
@@ -766,12 +766,12 @@ namespace OstFileExporter
 
                         }
                         // Reached only after one of the three outputs succeeds. If extraction,
-                        // conversion or saving throws, incr is not advanced and ExportCard is not
-                        // called. This method never resets incr, so numbering carries on across
-                        // folders and calls. In CSV mode Outputfile is still empty when it is
-                        // passed on.
+                        // conversion or saving throws, incr is not advanced and
+                        // ShowContactProgress is not called. This method never resets incr, so
+                        // numbering carries on across folders and calls. In CSV mode Outputfile is
+                        // still empty when it is passed on.
                         incr++;
-                        ExportCard(Outputfile, incr);
+                        ShowContactProgress(Outputfile, incr);
 
                     }
                     catch (Exception Exc)
@@ -802,20 +802,20 @@ namespace OstFileExporter
             }
         }
 
-        private delegate void _HideMSG();
+        private delegate void _ShowPleaseWait();
 
         /// <summary>
         /// Sets the status text on the UI thread, re-invoking itself through Invoke from other
         /// threads. Any exception is swallowed, so a failed update never reaches the caller.
         /// </summary>
-        private void HideMSG()
+        private void ShowPleaseWait()
         {
             try
             {
 
                 if (this.txtFolder.InvokeRequired)
                 {
-                    _HideMSG d = HideMSG;
+                    _ShowPleaseWait d = ShowPleaseWait;
                     Invoke(d, new object[] { });
                 }
                 else
@@ -828,7 +828,7 @@ namespace OstFileExporter
             }
         }
 
-        private delegate void _ShowMessagexyz(int counter, string Mess);
+        private delegate void _ShowPstProgress(int counter, string Mess);
 
         /// <summary>
         /// Updates the marquee and status text on the UI thread. When called from another thread,
@@ -836,13 +836,13 @@ namespace OstFileExporter
         /// counter 0 (show the marquee and the TotalMess total) and -2 (hide the marquee, show the
         /// completion text) change anything. Any other value leaves the screen as it is.
         /// </summary>
-        private void ShowMessagexyz(int counter, string Mess)
+        private void ShowPstProgress(int counter, string Mess)
         {
             try
             {
                 if (this.pbMarquee.InvokeRequired)
                 {
-                    _ShowMessagexyz d = ShowMessagexyz;
+                    _ShowPstProgress d = ShowPstProgress;
                     Invoke(d, new object[] { counter, Mess });
                 }
                 else
@@ -878,7 +878,7 @@ namespace OstFileExporter
         /// "JOHN SMITH" only becomes "John Smith" after ToLower. Casing follows the current
         /// culture. A null text throws in ToLower, is logged, and null is returned.
         /// </summary>
-        private string UpperBoth(string text)
+        private string SafeTitleCase(string text)
         {
             try
             {
@@ -898,7 +898,7 @@ namespace OstFileExporter
         }
 
         /// <summary>
-        /// Same conversion as UpperBoth without the catch, so a null argument throws to the caller.
+        /// Same conversion as SafeTitleCase without the catch, so a null argument throws to the caller.
         /// </summary>
         public string ToTitleCase(string str)
         {

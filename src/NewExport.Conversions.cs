@@ -432,17 +432,17 @@ namespace OstFileExporter {
                             cal.Save(saveFile, AppointmentSaveFormat.Msg);
                         }
                         incr = incr + 1;
-                        ExportCalDelegate_1(incr);
+                        ShowCalendarProgress(incr);
                     } catch (Exception Ex) { try { File.AppendAllText(logFile, Ex.ToString()); } catch { } }
                 }
             } catch (Exception Ex) { try { File.AppendAllText(logFile, Ex.ToString()); } catch { } }
         }
 
-        private delegate void ExportCalDelegate(int Count);
-        void ExportCalDelegate_1(int Count) {
+        private delegate void _ShowCalendarProgress(int Count);
+        void ShowCalendarProgress(int Count) {
             try {
                 if (txtFolder.InvokeRequired) {
-                    ExportCalDelegate deleg = ExportCalDelegate_1;
+                    _ShowCalendarProgress deleg = ShowCalendarProgress;
                     this.Invoke(deleg, new object[] { Count });
                 } else {
                     if (Count == -1) {
@@ -466,13 +466,13 @@ namespace OstFileExporter {
 
         #region "Contact"
 
-        private delegate void ExportVCard(string VCard, int Count);
-        void ExportCard(string VCard, int Count) {
+        private delegate void _ShowContactProgress(string OutputFile, int Count);
+        void ShowContactProgress(string OutputFile, int Count) {
             try {
 
                 if (txtFolder.InvokeRequired) {
-                    ExportVCard deleg = ExportCard;
-                    this.Invoke(deleg, new object[] { VCard, Count });
+                    _ShowContactProgress deleg = ShowContactProgress;
+                    this.Invoke(deleg, new object[] { OutputFile, Count });
                 } else {
                     if (Count == -1) {
                         txtFolder.Text = "Processing... please wait...";
