@@ -49,10 +49,10 @@ namespace OstFileExporter
                         }
                     }
                     var FolderPath = folderINFO.RetrieveFullPath();
-                    // Replace removes every occurrence of TopFolder1 in the path, not only a
+                    // Replace removes every occurrence of RootFolderPath in the path, not only a
                     // leading one.
-                    if (!(string.IsNullOrEmpty(TopFolder1)))
-                        FolderPath = FolderPath.Replace(TopFolder1, string.Empty);
+                    if (!(string.IsNullOrEmpty(RootFolderPath)))
+                        FolderPath = FolderPath.Replace(RootFolderPath, string.Empty);
                     // Path.GetFileName drops the directory of the storage file. Its safe name
                     // becomes the first level under OutputLocation, so each source file gets its
                     // own tree.

@@ -43,7 +43,7 @@ namespace OstFileExporter {
                 }
                 string DisplayName = string.Empty; try { DisplayName = folderInfo.DisplayName; } catch (Exception Ex) { try { File.AppendAllText(logFile, Ex.ToString()); } catch { } }
                 string FullPath = folderInfo.RetrieveFullPath();
-                if (!string.IsNullOrEmpty(TopFolder1)) FullPath = FullPath.Replace(TopFolder1, string.Empty);
+                if (!string.IsNullOrEmpty(RootFolderPath)) FullPath = FullPath.Replace(RootFolderPath, string.Empty);
                 string FolderName = GetSafeFilename(Path.GetFileName(fileName));
                 string OutputLoc = OutputLocation + "\\" + FolderName + "\\" + GetSafeFilenameForFolder(FullPath);
                 OutputLoc = OutputLoc.Substring(0, 1) + OutputLoc.Substring(1).Replace("\\\\", "\\");
@@ -119,7 +119,7 @@ namespace OstFileExporter {
                         } catch (Exception Ex) { try { File.AppendAllText(logFile, Ex.ToString()); } catch { } }
 
                         string FullPath = folderInfo.RetrieveFullPath();
-                        if (!string.IsNullOrEmpty(TopFolder1)) FullPath = FullPath.Replace(TopFolder1, string.Empty);
+                        if (!string.IsNullOrEmpty(RootFolderPath)) FullPath = FullPath.Replace(RootFolderPath, string.Empty);
                         string FolderName = GetSafeFilename(Path.GetFileName(fileName));
                         strOut = OutputLocation + "\\" + FolderName;
                         strOut = strOut + "\\" + GetSafeFilenameForFolder(FullPath);
@@ -176,7 +176,7 @@ namespace OstFileExporter {
                 string DisplayName = string.Empty;
                 try { DisplayName = GetSafeFilename(folderInfo.DisplayName); } catch (Exception Ex) { try { File.AppendAllText(logFile, Ex.ToString()); } catch { } }
                 string FullPath = folderInfo.RetrieveFullPath();
-                if (!string.IsNullOrEmpty(TopFolder1)) FullPath = FullPath.Replace(TopFolder1, string.Empty);
+                if (!string.IsNullOrEmpty(RootFolderPath)) FullPath = FullPath.Replace(RootFolderPath, string.Empty);
                 int messCount = folderInfo.ContentCount;
                 string OutputLoc = string.Empty;
                 if (Program.isQuery && ItemInfoCollection.Count > 0) {
@@ -397,7 +397,7 @@ namespace OstFileExporter {
                 MessageInfoCollection dataItemIC = folderINFO.GetContents(0, 10);
                 string DisplayName = string.Empty; try { DisplayName = folderINFO.DisplayName; } catch (Exception Ex) { try { File.AppendAllText(logFile, Ex.ToString()); } catch { } }
                 string FullPath = folderINFO.RetrieveFullPath();
-                if (!string.IsNullOrEmpty(TopFolder1)) FullPath = FullPath.Replace(TopFolder1, string.Empty);
+                if (!string.IsNullOrEmpty(RootFolderPath)) FullPath = FullPath.Replace(RootFolderPath, string.Empty);
                 string FolderName = GetSafeFilename(Path.GetFileName(fileName));
                 string FolderNamePST = GetSafeFilenameForFolder(FullPath);
                 string OutputLoc = OutputLocation + @"\" + FolderName + @"\" + FolderNamePST;

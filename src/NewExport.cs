@@ -34,7 +34,7 @@ namespace OstFileExporter
 
         PersonalStorage pst = null;
 
-        string TopFolder1 = string.Empty;
+        string RootFolderPath = string.Empty;
 
         int incr = 0;
 
@@ -51,7 +51,7 @@ namespace OstFileExporter
         /// Staging area for TGZ output. Each source file gets its own subfolder here, which is
         /// packed afterwards.
         /// </summary>
-        string SpecialFolder = Path.GetTempPath();
+        string TempFolder = Path.GetTempPath();
 
         int TotalMess = 0;
 
@@ -382,8 +382,8 @@ namespace OstFileExporter
                     Program.cFileName = myFileName;
                     // Selected folders are matched to their source file ignoring case. Files with
                     // no selection are skipped before any output is created for them.
-                    List<NodeClass> x = Program.arrSelectedFolders.FindAll(p => p.ParentFile.ToLower() == myFileName.ToLower());
-                    if (x.Count == 0) continue;
+                    List<NodeClass> selectedFolders = Program.arrSelectedFolders.FindAll(p => p.ParentFile.ToLower() == myFileName.ToLower());
+                    if (selectedFolders.Count == 0) continue;
                     Program.currentFileName = Path.GetFileNameWithoutExtension(myFileName);
                     // Keeps the display name at most 20 characters, e.g. a 25-character name
                     // becomes its first 19 characters plus ".".
@@ -430,7 +430,7 @@ namespace OstFileExporter
                             continue;
                         }
 
-                        TopFolder1 = pst.RootFolder.RetrieveFullPath();
+                        RootFolderPath = pst.RootFolder.RetrieveFullPath();
 
                         // Every output type except MBOX goes through this branch. MBOX is handled
                         // by the else-if below.
@@ -444,7 +444,7 @@ namespace OstFileExporter
 
                                 if (Program.outFileType == Program.outFileTypeEnum.nsf.ToString())
                                 {
-                                    START_NSF(x, myFileName, pst);
+                                    START_NSF(selectedFolders, myFileName, pst);
                                 }
                                 else if (Program.outFileType == Program.outFileTypeEnum.tgz.ToString())
                                 {
@@ -452,10 +452,10 @@ namespace OstFileExporter
                                     // the temp path.
                                     string FolderTGZ = Path.GetFileNameWithoutExtension(myFileName) + "_" + Guid.NewGuid().ToString().Substring(0, 5).ToString().Trim();
                                     FolderTGZ = GetSafeFilename(FolderTGZ);
-                                    string TempPath = SpecialFolder + "\\" + FolderTGZ;
+                                    string TempPath = TempFolder + "\\" + FolderTGZ;
                                     TempPath = TempPath.Replace(@"\\", @"\");
                                     if (!Directory.Exists(TempPath)) Directory.CreateDirectory(TempPath);
-                                    CrawlFoldersTGZ(pst.RootFolder.GetSubFolders(), x, myFileName, pst, Program.outFileType, TempPath);
+                                    CrawlFoldersTGZ(pst.RootFolder.GetSubFolders(), selectedFolders, myFileName, pst, Program.outFileType, TempPath);
 
                                     // The archive is written to the output folder. Only the
                                     // staging copy in the temp path is cleaned up below.
@@ -514,7 +514,7 @@ namespace OstFileExporter
                                     // Stored before crawling so folder paths can be built relative
                                     // to the PST root.
                                     Program.PSTRootFolder = pst.RootFolder.DisplayName;
-                                    CrawlFolders(pst.RootFolder.GetSubFolders(), x, myFileName, pst, exportType, destPst);
+                                    CrawlFolders(pst.RootFolder.GetSubFolders(), selectedFolders, myFileName, pst, exportType, destPst);
                                 }
                             }
                             catch (Exception ex)
@@ -560,7 +560,7 @@ namespace OstFileExporter
                                     string singleFile = MBOXPath + "\\single_" + Guid.NewGuid().ToString().Substring(0, 2) + ".mbox";
                                     writerSingle = new Aspose.Email.Storage.Mbox.MboxrdStorageWriter(singleFile, false);
                                 }
-                                CrawlFolders(pst.RootFolder.GetSubFolders(), x, myFileName, pst, Program.outFileType, null);
+                                CrawlFolders(pst.RootFolder.GetSubFolders(), selectedFolders, myFileName, pst, Program.outFileType, null);
                                 if (Program.mboxType == Program.mboxTypeEnum.single.ToString()) writerSingle.Dispose();
                             }
                             catch { }
@@ -617,7 +617,7 @@ namespace OstFileExporter
         }
 
 
-        #region MNLs
+        #region Crawl
         /// <summary>
         /// Depth-first walk over the PST folder tree. A folder is exported only if its EntryID is
         /// among the selected nodes.
