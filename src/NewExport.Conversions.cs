@@ -23,9 +23,9 @@ namespace OstFileExporter {
                     string SaveTo = OutputLocation + "\\" + Folder;
                     SaveTo = SaveTo.Substring(0, 1) + SaveTo.Substring(1).Replace("\\\\", "\\");
                     if (!Directory.Exists(SaveTo)) Directory.CreateDirectory(SaveTo);
-                    string CVSString = SBContactHeader.ToString() + SBContact.ToString();
-                    if (CVSString.EndsWith(",")) CVSString = CVSString.Substring(0, CVSString.Length - 1);
-                    File.WriteAllText(SaveTo + "\\Contacts" + Guid.NewGuid().ToString().Substring(0, 2) + ".csv", CVSString);
+                    string CSVString = SBContactHeader.ToString() + SBContact.ToString();
+                    if (CSVString.EndsWith(",")) CSVString = CSVString.Substring(0, CSVString.Length - 1);
+                    File.WriteAllText(SaveTo + "\\Contacts" + Guid.NewGuid().ToString().Substring(0, 2) + ".csv", CSVString);
                 }
             } catch (Exception ex) {
                 try { File.AppendAllText(logFile, ex.ToString()); } catch { }
