@@ -37,9 +37,9 @@ namespace OstFileExporter
                 FolderInfo localFolder = null;
 
                 // Only folders the user selected are copied. If no selected node has this exact
-                // full path, single stays null and the method does nothing. With duplicate nodes,
-                // the first match is used and the outcome is the same.
-                List<NodeClass> rga = Program.arrSelectedFolders.FindAll(delegate(NodeClass r)
+                // full path, selectedNode stays null and the method does nothing. With duplicate
+                // nodes, the first match is used and the outcome is the same.
+                List<NodeClass> matchingNodes = Program.arrSelectedFolders.FindAll(delegate(NodeClass r)
                 {
                     if (r.nodePath == From_Folder.RetrieveFullPath())
                     {
@@ -52,10 +52,9 @@ namespace OstFileExporter
                 }
 
                 );
-                NodeClass single = rga.Find(delegate(NodeClass q)
+                NodeClass selectedNode = matchingNodes.Find(delegate(NodeClass q)
                 {
-                    string ds = From_Folder.RetrieveFullPath();
-                    if (q.nodePath == ds)
+                    if (q.nodePath == From_Folder.RetrieveFullPath())
                     {
                         return true;
                     }
@@ -68,7 +67,7 @@ namespace OstFileExporter
                 );
 
                 MessageInfoCollection inCol = null;
-                if (single != null)
+                if (selectedNode != null)
                 {
 
                     // A query with no matches returns before any target folder is created, so
@@ -130,12 +129,11 @@ namespace OstFileExporter
                                 else
                                 {
                                     // Takes the first ten items, starting at index 0.
-                                    inCol = From_Folder.GetContents(0, 10); ;
+                                    inCol = From_Folder.GetContents(0, 10);
                                 }
                                 TempIncr = 0;
-                                foreach (MessageInfo info in inCol)
+                                foreach (MessageInfo nInfo in inCol)
                                 {
-                                    MessageInfo nInfo = info;
                                     TempIncr++;
                                     // GetContents(0, 10) already returns at most ten items, but in
                                     // query mode inCol is the whole query result. This counter
@@ -151,8 +149,8 @@ namespace OstFileExporter
                                         // The cast fails for an item of another type in a task
                                         // folder. That failure is logged and only this item is
                                         // skipped, but it still counts toward the ten.
-                                        MapiTask mapiMessage1 = (MapiTask)Frompst.ExtractMessage(nInfo).ToMapiMessageItem();
-                                        localFolder.AddMapiMessageItem(mapiMessage1);
+                                        MapiTask task = (MapiTask)Frompst.ExtractMessage(nInfo).ToMapiMessageItem();
+                                        localFolder.AddMapiMessageItem(task);
                                         // incr is a running total kept on the form and is not
                                         // reset in this method. The status line therefore shows
                                         // the count across all folders processed so far.
@@ -197,12 +195,11 @@ namespace OstFileExporter
                                 }
                                 else
                                 {
-                                    inCol = From_Folder.GetContents(0, 10); ;
+                                    inCol = From_Folder.GetContents(0, 10);
                                 }
                                 TempIncr = 0;
-                                foreach (MessageInfo info in inCol)
+                                foreach (MessageInfo nInfo in inCol)
                                 {
-                                    MessageInfo nInfo = info;
                                     TempIncr++;
                                     if (TempIncr > 10)
                                     {
@@ -210,8 +207,8 @@ namespace OstFileExporter
                                     }
                                     try
                                     {
-                                        MapiNote mapiMessage1 = (MapiNote)Frompst.ExtractMessage(nInfo).ToMapiMessageItem();
-                                        localFolder.AddMapiMessageItem(mapiMessage1);
+                                        MapiNote note = (MapiNote)Frompst.ExtractMessage(nInfo).ToMapiMessageItem();
+                                        localFolder.AddMapiMessageItem(note);
                                         incr = incr + 1;
                                         ShowFolder("Total messages processed:- " + incr.ToString() + " [" + From_Folder.DisplayName + "]");
                                     }
@@ -253,12 +250,11 @@ namespace OstFileExporter
                                 }
                                 else
                                 {
-                                    inCol = From_Folder.GetContents(0, 10); ;
+                                    inCol = From_Folder.GetContents(0, 10);
                                 }
                                 TempIncr = 0;
-                                foreach (MessageInfo info in inCol)
+                                foreach (MessageInfo nInfo in inCol)
                                 {
-                                    MessageInfo nInfo = info;
                                     TempIncr++;
                                     if (TempIncr > 10)
                                     {
@@ -266,8 +262,8 @@ namespace OstFileExporter
                                     }
                                     try
                                     {
-                                        MapiJournal mapiMessage1 = (MapiJournal)Frompst.ExtractMessage(nInfo).ToMapiMessageItem();
-                                        localFolder.AddMapiMessageItem(mapiMessage1);
+                                        MapiJournal journal = (MapiJournal)Frompst.ExtractMessage(nInfo).ToMapiMessageItem();
+                                        localFolder.AddMapiMessageItem(journal);
                                         incr = incr + 1;
                                         ShowFolder("Total messages processed:- " + incr.ToString() + " [" + From_Folder.DisplayName + "]");
                                     }
@@ -306,12 +302,11 @@ namespace OstFileExporter
                                 }
                                 else
                                 {
-                                    inCol = From_Folder.GetContents(0, 10); ;
+                                    inCol = From_Folder.GetContents(0, 10);
                                 }
                                 TempIncr = 0;
-                                foreach (MessageInfo info in inCol)
+                                foreach (MessageInfo nInfo in inCol)
                                 {
-                                    MessageInfo nInfo = info;
                                     TempIncr++;
                                     if (TempIncr > 10)
                                     {
@@ -329,8 +324,8 @@ namespace OstFileExporter
                                         }
 
 
-                                        MapiContact mapiMessage1 = (MapiContact)Frompst.ExtractMessage(nInfo).ToMapiMessageItem();
-                                        localFolder.AddMapiMessageItem(mapiMessage1);
+                                        MapiContact contact = (MapiContact)Frompst.ExtractMessage(nInfo).ToMapiMessageItem();
+                                        localFolder.AddMapiMessageItem(contact);
                                         incr = incr + 1;
                                         ShowFolder("Total messages processed:- " + incr.ToString() + " [" + From_Folder.DisplayName + "]");
                                     }
@@ -357,12 +352,11 @@ namespace OstFileExporter
                                 }
                                 else
                                 {
-                                    inCol = From_Folder.GetContents(0, 10); ;
+                                    inCol = From_Folder.GetContents(0, 10);
                                 }
                                 TempIncr = 0;
-                                foreach (MessageInfo info in inCol)
+                                foreach (MessageInfo nInfo in inCol)
                                 {
-                                    MessageInfo nInfo = info;
                                     TempIncr++;
                                     if (TempIncr > 10)
                                     {
@@ -370,8 +364,8 @@ namespace OstFileExporter
                                     }
                                     try
                                     {
-                                        MapiCalendar mapiMessage1 = (MapiCalendar)Frompst.ExtractMessage(nInfo).ToMapiMessageItem();
-                                        localFolder.AddMapiMessageItem(mapiMessage1);
+                                        MapiCalendar calendar = (MapiCalendar)Frompst.ExtractMessage(nInfo).ToMapiMessageItem();
+                                        localFolder.AddMapiMessageItem(calendar);
                                         incr = incr + 1;
                                         ShowFolder("Total messages processed:- " + incr.ToString() + " [" + From_Folder.DisplayName + "]");
                                     }
@@ -392,8 +386,7 @@ namespace OstFileExporter
                         // AddMessage, with no conversion to a typed item.
                         try
                         {
-                            int fi = From_Folder.ContentCount;
-                            if (fi > 0)
+                            if (From_Folder.ContentCount > 0)
                             {
                                 try
                                 {
@@ -424,9 +417,8 @@ namespace OstFileExporter
 
 
                                     TempIncr = 0;
-                                    foreach (MessageInfo info in inCol)
+                                    foreach (MessageInfo nInfo in inCol)
                                     {
-                                        MessageInfo nInfo = info;
                                         TempIncr++;
                                         if (TempIncr > 10)
                                         {
@@ -524,7 +516,7 @@ namespace OstFileExporter
                             }
                             else
                             {
-                                inCol = folderName.GetContents(0, 10); ;
+                                inCol = folderName.GetContents(0, 10);
                             }
                             TempIncr = 0;
                             foreach (MessageInfo nInfo in inCol)
