@@ -504,7 +504,7 @@ namespace OstFileExporter
                 {
                     if (folderName.ContainerClass == "IPF.Appointment")
                     {
-                        string st = folderName.RetrieveFullPath();
+                        string folderPath = folderName.RetrieveFullPath();
                         // This try wraps the whole loop. An exception for one appointment ends
                         // processing of the rest of this folder's appointments and is logged.
                         try
@@ -527,44 +527,44 @@ namespace OstFileExporter
                                     break;
                                 }
 
-                                // The message is extracted twice: mm supplies the delivery time
-                                // for PostedDate and DeliveredDate, and mpAp supplies the calendar
-                                // fields.
-                                MapiMessage mm = pst.ExtractMessage(nInfo);
-                                MapiCalendar mpAp = (MapiCalendar)pst.ExtractMessage(nInfo).ToMapiMessageItem();
-                                Domino.NotesDocument memoAp = dbMail.CreateDocument();
-                                DateTime myFD = Convert.ToDateTime(mpAp.StartDate);
-                                DateTime myTD = Convert.ToDateTime(mpAp.EndDate);
+                                // The message is extracted twice: message supplies the delivery
+                                // time for PostedDate and DeliveredDate, and calendar supplies the
+                                // calendar fields.
+                                MapiMessage message = pst.ExtractMessage(nInfo);
+                                MapiCalendar calendar = (MapiCalendar)pst.ExtractMessage(nInfo).ToMapiMessageItem();
+                                Domino.NotesDocument appointment = dbMail.CreateDocument();
+                                DateTime startDate = Convert.ToDateTime(calendar.StartDate);
+                                DateTime endDate = Convert.ToDateTime(calendar.EndDate);
 
-                                memoAp.ReplaceItemValue("Form", "Appointment");
-                                memoAp.ReplaceItemValue("AppointmentType", "0");
-                                memoAp.ReplaceItemValue("Subject", mpAp.Subject);
-                                memoAp.ReplaceItemValue("$PublicAccess", "1");
-                                memoAp.ReplaceItemValue("CALENDARDATETIME", myFD);
-                                memoAp.ReplaceItemValue("tmpOwnerHW", myFD);
-                                memoAp.ReplaceItemValue("StartDateTime", myFD);
-                                memoAp.ReplaceItemValue("EndDateTime", myTD);
-                                memoAp.ReplaceItemValue("StartDate", myFD);
-                                memoAp.ReplaceItemValue("MeetingType", "1");
-                                memoAp.ReplaceItemValue("Body", mpAp.Body);
-                                memoAp.ReplaceItemValue("PostedDate", mm.DeliveryTime);
-                                memoAp.ReplaceItemValue("DeliveredDate", mm.DeliveryTime);
+                                appointment.ReplaceItemValue("Form", "Appointment");
+                                appointment.ReplaceItemValue("AppointmentType", "0");
+                                appointment.ReplaceItemValue("Subject", calendar.Subject);
+                                appointment.ReplaceItemValue("$PublicAccess", "1");
+                                appointment.ReplaceItemValue("CALENDARDATETIME", startDate);
+                                appointment.ReplaceItemValue("tmpOwnerHW", startDate);
+                                appointment.ReplaceItemValue("StartDateTime", startDate);
+                                appointment.ReplaceItemValue("EndDateTime", endDate);
+                                appointment.ReplaceItemValue("StartDate", startDate);
+                                appointment.ReplaceItemValue("MeetingType", "1");
+                                appointment.ReplaceItemValue("Body", calendar.Body);
+                                appointment.ReplaceItemValue("PostedDate", message.DeliveryTime);
+                                appointment.ReplaceItemValue("DeliveredDate", message.DeliveryTime);
                                 try
                                 {
-                                    memoAp.ReplaceItemValue("ExcludeFromView", "D");
+                                    appointment.ReplaceItemValue("ExcludeFromView", "D");
                                 }
                                 catch { }
                                 try
                                 {
-                                    memoAp.ReplaceItemValue("ExcludeFromView", new string[] { "D", "S" });
+                                    appointment.ReplaceItemValue("ExcludeFromView", new string[] { "D", "S" });
                                 }
                                 catch { }
                                 // Computed fields of the form are evaluated before saving. The
                                 // Save is forced, and PutInFolder's second argument creates the
                                 // folder if it does not exist.
-                                memoAp.ComputeWithForm(true, false);
-                                memoAp.Save(true, false, false);
-                                memoAp.PutInFolder(st, true);
+                                appointment.ComputeWithForm(true, false);
+                                appointment.Save(true, false, false);
+                                appointment.PutInFolder(folderPath, true);
                                 incr = incr + 1;
                                 ShowFolder("Total messages processed:- " + incr.ToString());
 
@@ -577,11 +577,10 @@ namespace OstFileExporter
                     }
                     else
                     {
-                        String st = folderName.RetrieveFullPath();
+                        String folderPath = folderName.RetrieveFullPath();
                         // A folder with no items at all is skipped, in query mode as well, even
                         // when MyMessage was already fetched.
-                        int fi = folderName.GetContents().Count;
-                        if (fi > 0)
+                        if (folderName.GetContents().Count > 0)
                         {
                             MessageInfoCollection inCol = null;
                             if (Program.isQuery)
@@ -721,9 +720,9 @@ namespace OstFileExporter
                                     // The attachments are extracted separately from the item, so
                                     // they are available even when the rebuilt message above has
                                     // none.
-                                    MapiAttachmentCollection msgMappiAttachments = pst.ExtractAttachments(nInfo);
+                                    MapiAttachmentCollection mapiAttachments = pst.ExtractAttachments(nInfo);
 
-                                    LinkedResourceCollection msgAttachments = eml.LinkedResources;
+                                    LinkedResourceCollection linkedResources = eml.LinkedResources;
 
                                     ArrayList fileList = new ArrayList();
                                     // All temporary attachment files go into one folder under the
@@ -736,7 +735,7 @@ namespace OstFileExporter
 
                                     // Inline resources are written to files first, because
                                     // EmbedObject takes a file path rather than a stream.
-                                    foreach (LinkedResource att in msgAttachments)
+                                    foreach (LinkedResource att in linkedResources)
                                     {
                                         try
                                         {
@@ -771,11 +770,11 @@ namespace OstFileExporter
 
                                     bodyStream.WriteText(bodyHtml, Domino.EOL_TYPE.EOL_NONE);
 
-                                    Domino.NotesMIMEEntity body1 = memo.CreateMIMEEntity("Body");
+                                    Domino.NotesMIMEEntity bodyMime = memo.CreateMIMEEntity("Body");
 
                                     // The body is stored as a UTF-8 HTML MIME entity, with the
                                     // text written unchanged through the stream.
-                                    body1.SetContentFromText(bodyStream, "text/HTML;charset=UTF-8", Domino.MIME_ENCODING.ENC_IDENTITY_8BIT);
+                                    bodyMime.SetContentFromText(bodyStream, "text/HTML;charset=UTF-8", Domino.MIME_ENCODING.ENC_IDENTITY_8BIT);
 
                                     // The sender falls back from display name to SMTP address to
                                     // the raw email address. The same value fills both From and
@@ -801,13 +800,13 @@ namespace OstFileExporter
                                     memo.ReplaceItemValue("Principal", FromEmail);
                                     memo.ReplaceItemValue("DeliveredDate", msg.DeliveryTime);
 
-                                    Domino.NotesRichTextItem body2 = memo.CreateRichTextItem("Attachment");
+                                    Domino.NotesRichTextItem attachmentItem = memo.CreateRichTextItem("Attachment");
 
                                     foreach (String currentFile in fileList)
                                     {
                                         try
                                         {
-                                            NotesEmbeddedObject embed = body2.EmbedObject(EMBED_TYPE.EMBED_ATTACHMENT, "", currentFile, "Attachment");
+                                            attachmentItem.EmbedObject(EMBED_TYPE.EMBED_ATTACHMENT, "", currentFile, "Attachment");
                                             // Each inline file is deleted right after it is
                                             // embedded. The list is then cleared so that it holds
                                             // only the MAPI attachment files saved below.
@@ -817,7 +816,7 @@ namespace OstFileExporter
                                     }
                                     fileList.Clear();
 
-                                    foreach (MapiAttachment item in msgMappiAttachments)
+                                    foreach (MapiAttachment item in mapiAttachments)
                                     {
                                         try
                                         {
@@ -828,7 +827,7 @@ namespace OstFileExporter
                                             item.Save(attFile);
                                             fileList.Add(attFile);
 
-                                            Domino.NotesEmbeddedObject embed = body2.EmbedObject(EMBED_TYPE.EMBED_ATTACHMENT, "", attFile, "Attachment");
+                                            attachmentItem.EmbedObject(EMBED_TYPE.EMBED_ATTACHMENT, "", attFile, "Attachment");
                                         }
                                         catch { }
                                     }
@@ -838,9 +837,9 @@ namespace OstFileExporter
                                     // for example "\\Inbox" becomes "Root Folder\\Inbox". The
                                     // second argument of PutInFolder creates the folder when it is
                                     // missing.
-                                    if (st.StartsWith("\\"))
-                                        st = "Root Folder" + st;
-                                    memo.PutInFolder(st, true);
+                                    if (folderPath.StartsWith("\\"))
+                                        folderPath = "Root Folder" + folderPath;
+                                    memo.PutInFolder(folderPath, true);
                                     incr = incr + 1;
                                     ShowFolder("Total messages processed:- " + incr.ToString());
 
@@ -936,7 +935,7 @@ namespace OstFileExporter
                 {
                     if (info.ContainerClass == "IPF.Contact")
                     {
-                        String st = info.RetrieveFullPath();
+                        String folderPath = info.RetrieveFullPath();
                         try
                         {
 
@@ -961,40 +960,40 @@ namespace OstFileExporter
                                     }
 
 
-                                    MapiContact mapiMessage1 = (MapiContact)pst.ExtractMessage(nInfo).ToMapiMessageItem();
+                                    MapiContact contact = (MapiContact)pst.ExtractMessage(nInfo).ToMapiMessageItem();
 
-                                    Domino.NotesDocument memoC = dbContact.CreateDocument();
+                                    Domino.NotesDocument person = dbContact.CreateDocument();
 
-                                    memoC.ReplaceItemValue("Form", "Person");
+                                    person.ReplaceItemValue("Form", "Person");
                                     // All name fields share one try, so an exception here stops
                                     // the remaining name fields. Full Name may already have been
                                     // set by then.
                                     try
                                     {
-                                        memoC.ReplaceItemValue("Full Name", mapiMessage1.NameInfo.DisplayName);
+                                        person.ReplaceItemValue("Full Name", contact.NameInfo.DisplayName);
                                         // The display name is split on single spaces for the
                                         // fallbacks below. For "Ann Lee Smith" with empty given
                                         // name and surname, FirstName becomes "Ann" and LastName
                                         // becomes "Smith".
-                                        string[] FullNames = mapiMessage1.NameInfo.DisplayName.Trim().Split(' ');
+                                        string[] FullNames = contact.NameInfo.DisplayName.Trim().Split(' ');
 
-                                        string FMName = mapiMessage1.NameInfo.GivenName;
+                                        string firstName = contact.NameInfo.GivenName;
                                         // The first word of the display name is used only when the
                                         // given name is blank and the display name is not.
-                                        if (FMName.Trim() == string.Empty && mapiMessage1.NameInfo.DisplayName.Trim() != string.Empty)
-                                            FMName = mapiMessage1.NameInfo.DisplayName.Trim().Split(' ')[0];
+                                        if (firstName.Trim() == string.Empty && contact.NameInfo.DisplayName.Trim() != string.Empty)
+                                            firstName = contact.NameInfo.DisplayName.Trim().Split(' ')[0];
 
 
 
-                                        memoC.ReplaceItemValue("FirstName", FMName);
-                                        memoC.ReplaceItemValue("MiddleInitial", mapiMessage1.NameInfo.MiddleName);
-                                        string Surname = mapiMessage1.NameInfo.Surname;
+                                        person.ReplaceItemValue("FirstName", firstName);
+                                        person.ReplaceItemValue("MiddleInitial", contact.NameInfo.MiddleName);
+                                        string Surname = contact.NameInfo.Surname;
                                         // The last word of the display name is used only when
                                         // the surname is blank and the display name has at least
                                         // two words.
                                         if (Surname.Trim() == string.Empty && FullNames.Length > 1)
                                             Surname = FullNames[FullNames.Length - 1].Trim();
-                                        memoC.ReplaceItemValue("LastName", Surname);
+                                        person.ReplaceItemValue("LastName", Surname);
                                     }
                                     catch
                                     {
@@ -1004,120 +1003,120 @@ namespace OstFileExporter
                                     // address or professional block skips only that field.
                                     try
                                     {
-                                        memoC.ReplaceItemValue("CellPhoneNumber", mapiMessage1.Telephones.MobileTelephoneNumber);
+                                        person.ReplaceItemValue("CellPhoneNumber", contact.Telephones.MobileTelephoneNumber);
                                     }
                                     catch { }
                                     try
                                     {
-                                        memoC.ReplaceItemValue("OfficeCity", mapiMessage1.PhysicalAddresses.WorkAddress.City);
+                                        person.ReplaceItemValue("OfficeCity", contact.PhysicalAddresses.WorkAddress.City);
                                     }
                                     catch { }
                                     try
                                     {
-                                        memoC.ReplaceItemValue("MailAddress", mapiMessage1.ElectronicAddresses.Email1.EmailAddress);
-                                    }
-                                    catch { }
-
-                                    try
-                                    {
-                                        memoC.ReplaceItemValue("Title", mapiMessage1.ProfessionalInfo.Title);
-                                    }
-                                    catch { }
-                                    try
-                                    {
-                                        memoC.ReplaceItemValue("CompanyName", mapiMessage1.ProfessionalInfo.CompanyName);
-                                    }
-                                    catch { }
-                                    try
-                                    {
-                                        memoC.ReplaceItemValue("OfficeCountry", mapiMessage1.PhysicalAddresses.WorkAddress.Country);
-                                    }
-                                    catch { }
-                                    try
-                                    {
-                                        memoC.ReplaceItemValue("OfficeZip", mapiMessage1.PhysicalAddresses.WorkAddress.PostalCode);
-                                    }
-                                    catch { }
-                                    try
-                                    {
-                                        memoC.ReplaceItemValue("OfficeState", mapiMessage1.PhysicalAddresses.WorkAddress.StateOrProvince);
-                                    }
-                                    catch { }
-                                    try
-                                    {
-                                        memoC.ReplaceItemValue("OfficeStreetAddress", mapiMessage1.PhysicalAddresses.WorkAddress.Street);
-                                    }
-                                    catch { }
-                                    try
-                                    {
-                                        memoC.ReplaceItemValue("OfficeFaxPhoneNumber", mapiMessage1.ElectronicAddresses.BusinessFax.FaxNumber);
-                                    }
-                                    catch { }
-                                    try
-                                    {
-                                        memoC.ReplaceItemValue("OfficePhoneNumber", mapiMessage1.Telephones.BusinessTelephoneNumber);
-                                    }
-                                    catch { }
-                                    try
-                                    {
-                                        memoC.ReplaceItemValue("Department", mapiMessage1.ProfessionalInfo.DepartmentName);
-                                    }
-                                    catch { }
-                                    try
-                                    {
-                                        memoC.ReplaceItemValue("City", mapiMessage1.PhysicalAddresses.HomeAddress.City);
-                                    }
-                                    catch { }
-                                    try
-                                    {
-                                        memoC.ReplaceItemValue("Country", mapiMessage1.PhysicalAddresses.HomeAddress.Country);
+                                        person.ReplaceItemValue("MailAddress", contact.ElectronicAddresses.Email1.EmailAddress);
                                     }
                                     catch { }
 
                                     try
                                     {
-                                        memoC.ReplaceItemValue("Zip", mapiMessage1.PhysicalAddresses.HomeAddress.PostalCode);
+                                        person.ReplaceItemValue("Title", contact.ProfessionalInfo.Title);
                                     }
                                     catch { }
                                     try
                                     {
-                                        memoC.ReplaceItemValue("State", mapiMessage1.PhysicalAddresses.HomeAddress.StateOrProvince);
+                                        person.ReplaceItemValue("CompanyName", contact.ProfessionalInfo.CompanyName);
                                     }
                                     catch { }
                                     try
                                     {
-                                        memoC.ReplaceItemValue("StreetAddress", mapiMessage1.PhysicalAddresses.HomeAddress.Street);
+                                        person.ReplaceItemValue("OfficeCountry", contact.PhysicalAddresses.WorkAddress.Country);
                                     }
                                     catch { }
                                     try
                                     {
-                                        memoC.ReplaceItemValue("HomeFAXPhoneNumber", mapiMessage1.ElectronicAddresses.HomeFax.FaxNumber);
+                                        person.ReplaceItemValue("OfficeZip", contact.PhysicalAddresses.WorkAddress.PostalCode);
                                     }
                                     catch { }
                                     try
                                     {
-                                        memoC.ReplaceItemValue("PhoneNumber", mapiMessage1.Telephones.HomeTelephoneNumber);
+                                        person.ReplaceItemValue("OfficeState", contact.PhysicalAddresses.WorkAddress.StateOrProvince);
                                     }
                                     catch { }
                                     try
                                     {
-                                        memoC.ReplaceItemValue("WebSite", mapiMessage1.PersonalInfo.BusinessHomePage);
+                                        person.ReplaceItemValue("OfficeStreetAddress", contact.PhysicalAddresses.WorkAddress.Street);
                                     }
                                     catch { }
                                     try
                                     {
-                                        memoC.ReplaceItemValue("ExcludeFromView", "D");
+                                        person.ReplaceItemValue("OfficeFaxPhoneNumber", contact.ElectronicAddresses.BusinessFax.FaxNumber);
                                     }
                                     catch { }
                                     try
                                     {
-                                        memoC.ReplaceItemValue("ExcludeFromView", "S");
+                                        person.ReplaceItemValue("OfficePhoneNumber", contact.Telephones.BusinessTelephoneNumber);
+                                    }
+                                    catch { }
+                                    try
+                                    {
+                                        person.ReplaceItemValue("Department", contact.ProfessionalInfo.DepartmentName);
+                                    }
+                                    catch { }
+                                    try
+                                    {
+                                        person.ReplaceItemValue("City", contact.PhysicalAddresses.HomeAddress.City);
+                                    }
+                                    catch { }
+                                    try
+                                    {
+                                        person.ReplaceItemValue("Country", contact.PhysicalAddresses.HomeAddress.Country);
+                                    }
+                                    catch { }
+
+                                    try
+                                    {
+                                        person.ReplaceItemValue("Zip", contact.PhysicalAddresses.HomeAddress.PostalCode);
+                                    }
+                                    catch { }
+                                    try
+                                    {
+                                        person.ReplaceItemValue("State", contact.PhysicalAddresses.HomeAddress.StateOrProvince);
+                                    }
+                                    catch { }
+                                    try
+                                    {
+                                        person.ReplaceItemValue("StreetAddress", contact.PhysicalAddresses.HomeAddress.Street);
+                                    }
+                                    catch { }
+                                    try
+                                    {
+                                        person.ReplaceItemValue("HomeFAXPhoneNumber", contact.ElectronicAddresses.HomeFax.FaxNumber);
+                                    }
+                                    catch { }
+                                    try
+                                    {
+                                        person.ReplaceItemValue("PhoneNumber", contact.Telephones.HomeTelephoneNumber);
+                                    }
+                                    catch { }
+                                    try
+                                    {
+                                        person.ReplaceItemValue("WebSite", contact.PersonalInfo.BusinessHomePage);
+                                    }
+                                    catch { }
+                                    try
+                                    {
+                                        person.ReplaceItemValue("ExcludeFromView", "D");
+                                    }
+                                    catch { }
+                                    try
+                                    {
+                                        person.ReplaceItemValue("ExcludeFromView", "S");
                                     }
                                     catch { }
                                     // The document is saved before it is filed. PutInFolder
                                     // creates the folder path when it is missing.
-                                    memoC.Save(true, true, false);
-                                    memoC.PutInFolder(st, true);
+                                    person.Save(true, true, false);
+                                    person.PutInFolder(folderPath, true);
                                     incr = incr + 1;
                                     ShowFolder("Total messages processed:- " + incr.ToString());
 
