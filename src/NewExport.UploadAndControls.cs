@@ -581,8 +581,8 @@ namespace OstFileExporter
                                     MapiMessage message = pst.ExtractMessage(msginfo);
                                     // The cast throws for items that are not contacts, and the
                                     // silent catch below skips them without logging.
-                                    Aspose.Email.Mapi.MapiContact mailcon = (Aspose.Email.Mapi.MapiContact)message.ToMapiMessageItem();
-                                    Program.client.CreateContact(mailcon);
+                                    Aspose.Email.Mapi.MapiContact mapiContact = (Aspose.Email.Mapi.MapiContact)message.ToMapiMessageItem();
+                                    Program.client.CreateContact(mapiContact);
                                     ShowMessage(incr = incr + 1, DFolder);
                                 }
                                 catch
@@ -623,14 +623,14 @@ namespace OstFileExporter
 
                                     MapiMessage message = pst.ExtractMessage(msginfo);
 
-                                    Aspose.Email.Mapi.MapiTask mailcon = (Aspose.Email.Mapi.MapiTask)message.ToMapiMessageItem();
+                                    Aspose.Email.Mapi.MapiTask mapiTask = (Aspose.Email.Mapi.MapiTask)message.ToMapiMessageItem();
 
                                     Aspose.Email.Clients.Exchange.WebService.ExchangeTask task = new Aspose.Email.Clients.Exchange.WebService.ExchangeTask();
                                     // Each property is copied in its own try, so one unreadable
                                     // field doesn't lose the whole task.
                                     try
                                     {
-                                        task.Body = mailcon.Body;
+                                        task.Body = mapiTask.Body;
                                     }
                                     catch
                                     {
@@ -641,7 +641,7 @@ namespace OstFileExporter
                                         // Falls back to the HTML body when the plain-text body is
                                         // blank.
                                         if (task.Body.Trim() == string.Empty)
-                                            task.Body = mailcon.BodyHtml;
+                                            task.Body = mapiTask.BodyHtml;
                                     }
                                     catch
                                     {
@@ -649,7 +649,7 @@ namespace OstFileExporter
                                     }
                                     try
                                     {
-                                        task.Subject = mailcon.Subject;
+                                        task.Subject = mapiTask.Subject;
                                     }
                                     catch
                                     {
@@ -657,7 +657,7 @@ namespace OstFileExporter
                                     }
                                     try
                                     {
-                                        task.StartDate = mailcon.StartDate;
+                                        task.StartDate = mapiTask.StartDate;
                                     }
                                     catch
                                     {
@@ -665,7 +665,7 @@ namespace OstFileExporter
                                     }
                                     try
                                     {
-                                        task.DueDate = mailcon.DueDate;
+                                        task.DueDate = mapiTask.DueDate;
                                     }
                                     catch
                                     {
@@ -673,7 +673,7 @@ namespace OstFileExporter
                                     }
                                     try
                                     {
-                                        task.ActualWork = mailcon.ActualEffort;
+                                        task.ActualWork = mapiTask.ActualEffort;
                                     }
                                     catch
                                     {
@@ -681,7 +681,7 @@ namespace OstFileExporter
                                     }
                                     try
                                     {
-                                        task.Companies.AddRange(mailcon.Companies);
+                                        task.Companies.AddRange(mapiTask.Companies);
 
                                     }
                                     catch
@@ -690,7 +690,7 @@ namespace OstFileExporter
                                     }
                                     try
                                     {
-                                        task.PercentComplete = (float)mailcon.PercentComplete;
+                                        task.PercentComplete = (float)mapiTask.PercentComplete;
                                     }
                                     catch
                                     {
@@ -698,7 +698,7 @@ namespace OstFileExporter
                                     }
                                     try
                                     {
-                                        task.ReminderDate = mailcon.ReminderTime;
+                                        task.ReminderDate = mapiTask.ReminderTime;
                                     }
                                     catch
                                     {
@@ -755,21 +755,20 @@ namespace OstFileExporter
                                 {
                                     MapiMessage message = pst.ExtractMessage(msginfo);
 
-                                    Aspose.Email.Mapi.MapiCalendar mailcon = (Aspose.Email.Mapi.MapiCalendar)message.ToMapiMessageItem();
+                                    Aspose.Email.Mapi.MapiCalendar mapiCalendar = (Aspose.Email.Mapi.MapiCalendar)message.ToMapiMessageItem();
 
-                                    MailAddressCollection cocoll = new MailAddressCollection();
-                                    Aspose.Email.Mapi.MapiRecipientCollection coco = mailcon.Recipients;
+                                    MailAddressCollection recipientAddresses = new MailAddressCollection();
+                                    Aspose.Email.Mapi.MapiRecipientCollection calendarRecipients = mapiCalendar.Recipients;
                                     try
                                     {
-                                        foreach (Aspose.Email.Mapi.MapiRecipient item in coco)
+                                        foreach (Aspose.Email.Mapi.MapiRecipient item in calendarRecipients)
                                         {
-                                            Aspose.Email.Mapi.MapiRecipient i = item;
                                             try
                                             {
                                                 // Addresses that MailAddress cannot parse are
                                                 // dropped individually, and the rest of the list is
                                                 // kept.
-                                                cocoll.Add(new MailAddress(i.EmailAddress));
+                                                recipientAddresses.Add(new MailAddress(item.EmailAddress));
                                             }
                                             catch
                                             {
@@ -782,17 +781,16 @@ namespace OstFileExporter
 
                                     }
 
-                                    MailAddressCollection cocoll1 = new MailAddressCollection();
-                                    MapiCalendarAttendees attendees = mailcon.Attendees;
+                                    MailAddressCollection attendeeAddresses = new MailAddressCollection();
+                                    MapiCalendarAttendees attendees = mapiCalendar.Attendees;
                                     Aspose.Email.Mapi.MapiRecipientCollection recipients = attendees.AppointmentRecipients;
                                     try
                                     {
                                         foreach (Aspose.Email.Mapi.MapiRecipient item in recipients)
                                         {
-                                            Aspose.Email.Mapi.MapiRecipient i = item;
                                             try
                                             {
-                                                cocoll1.Add(new MailAddress(i.EmailAddress));
+                                                attendeeAddresses.Add(new MailAddress(item.EmailAddress));
                                             }
                                             catch
                                             {
@@ -807,18 +805,18 @@ namespace OstFileExporter
                                     // Each address collection is given a single fallback entry
                                     // when empty, so the Appointment constructor never receives an
                                     // empty list.
-                                    if (cocoll.Count == 0)
-                                        cocoll.Add("NA@NA.com");
-                                    if (cocoll1.Count == 0)
-                                        cocoll1.Add("NA@NA.com");
+                                    if (recipientAddresses.Count == 0)
+                                        recipientAddresses.Add("NA@NA.com");
+                                    if (attendeeAddresses.Count == 0)
+                                        attendeeAddresses.Add("NA@NA.com");
 
-                                    Aspose.Email.Calendar.Appointment appointment = new Aspose.Email.Calendar.Appointment(mailcon.Location, mailcon.StartDate, mailcon.EndDate, cocoll, cocoll1);
-                                    appointment.Summary = mailcon.Subject;
-                                    appointment.Description = mailcon.Body;
+                                    Aspose.Email.Calendar.Appointment appointment = new Aspose.Email.Calendar.Appointment(mapiCalendar.Location, mapiCalendar.StartDate, mapiCalendar.EndDate, recipientAddresses, attendeeAddresses);
+                                    appointment.Summary = mapiCalendar.Subject;
+                                    appointment.Description = mapiCalendar.Body;
                                     // The description falls back to the HTML body when the plain
                                     // body is blank.
                                     if (appointment.Description.Trim() == string.Empty)
-                                        appointment.Description = mailcon.BodyHtml;
+                                        appointment.Description = mapiCalendar.BodyHtml;
 
                                     Program.client.CreateAppointment(appointment);
 
@@ -863,19 +861,19 @@ namespace OstFileExporter
 
                                     bool exists = false;
 
-                                    string fcheck = Program.PSTFolderWithoutRootFolder.Replace("\\", "/");
-                                    string subsub = string.Empty;
+                                    string folderPath = Program.PSTFolderWithoutRootFolder.Replace("\\", "/");
+                                    string subPath = string.Empty;
                                     // Splits off the top-level folder, e.g. "Inbox/Work/2020"
-                                    // gives subsub "Work/2020". A path with no '/' leaves subsub
+                                    // gives subPath "Work/2020". A path with no '/' leaves subPath
                                     // empty.
-                                    if (fcheck.Trim().Contains("/"))
+                                    if (folderPath.Trim().Contains("/"))
                                     {
-                                        string[] finf = fcheck.Split('/');
-                                        string first = finf[0];
+                                        string[] parts = folderPath.Split('/');
+                                        string first = parts[0];
 
-                                        subsub = fcheck.Substring(first.Length);
-                                        if (subsub.StartsWith("/"))
-                                            subsub = subsub.Substring(1, subsub.Length - 1);
+                                        subPath = folderPath.Substring(first.Length);
+                                        if (subPath.StartsWith("/"))
+                                            subPath = subPath.Substring(1, subPath.Length - 1);
                                     }
 
                                     // A top-level well-known folder is fetched by name and never
@@ -885,43 +883,43 @@ namespace OstFileExporter
                                     if (Program.PSTFolderWithoutRootFolder.ToLower().Trim().StartsWith("inbox"))
                                     {
                                         // Get Inbox folder
-                                        if (subsub.Trim() == string.Empty)
+                                        if (subPath.Trim() == string.Empty)
                                         {
                                             fnew = Program.client.GetFolderInfo("Inbox");
                                             exists = true;
                                         }
                                         else
-                                            exists = Program.client.FolderExists(info.InboxUri, subsub, out folderInfo);
+                                            exists = Program.client.FolderExists(info.InboxUri, subPath, out folderInfo);
                                     }
                                     else if (Program.PSTFolderWithoutRootFolder.ToLower().Trim().StartsWith("sentitems") || Program.PSTFolderWithoutRootFolder.ToLower().Trim().StartsWith("sent items"))
                                     {
-                                        if (subsub.Trim() == string.Empty)
+                                        if (subPath.Trim() == string.Empty)
                                         {
                                             fnew = Program.client.GetFolderInfo("Sent Items");
                                             exists = true;
                                         }
                                         else
-                                            exists = Program.client.FolderExists(info.SentItemsUri, subsub, out folderInfo);
+                                            exists = Program.client.FolderExists(info.SentItemsUri, subPath, out folderInfo);
                                     }
                                     else if (Program.PSTFolderWithoutRootFolder.ToLower().Trim().StartsWith("deleteditems") || Program.PSTFolderWithoutRootFolder.ToLower().Trim().StartsWith("deleted items"))
                                     {
-                                        if (subsub.Trim() == string.Empty)
+                                        if (subPath.Trim() == string.Empty)
                                         {
                                             fnew = Program.client.GetFolderInfo("Deleted Items");
                                             exists = true;
                                         }
                                         else
-                                            exists = Program.client.FolderExists(info.DeletedItemsUri, subsub, out folderInfo);
+                                            exists = Program.client.FolderExists(info.DeletedItemsUri, subPath, out folderInfo);
                                     }
                                     else if (Program.PSTFolderWithoutRootFolder.ToLower().Trim().StartsWith("drafts"))
                                     {
-                                        if (subsub.Trim() == string.Empty)
+                                        if (subPath.Trim() == string.Empty)
                                         {
                                             fnew = Program.client.GetFolderInfo("Drafts");
                                             exists = true;
                                         }
                                         else
-                                            exists = Program.client.FolderExists(info.DraftsUri, subsub, out folderInfo);
+                                            exists = Program.client.FolderExists(info.DraftsUri, subPath, out folderInfo);
                                     }
                                     else
                                         exists = Program.client.FolderExists(info.RootUri, f, out folderInfo);
@@ -929,13 +927,13 @@ namespace OstFileExporter
                                     if (!exists)
                                     {
                                         if (Program.PSTFolderWithoutRootFolder.ToLower().Trim().StartsWith("inbox"))
-                                            fnew = Program.client.CreateFolder(info.InboxUri, subsub);
+                                            fnew = Program.client.CreateFolder(info.InboxUri, subPath);
                                         else if (Program.PSTFolderWithoutRootFolder.ToLower().Trim().StartsWith("sentitems") || Program.PSTFolderWithoutRootFolder.ToLower().Trim().StartsWith("sent items"))
-                                            fnew = Program.client.CreateFolder(info.SentItemsUri, subsub);
+                                            fnew = Program.client.CreateFolder(info.SentItemsUri, subPath);
                                         else if (Program.PSTFolderWithoutRootFolder.ToLower().Trim().StartsWith("deleteditems") || Program.PSTFolderWithoutRootFolder.ToLower().Trim().StartsWith("deleted items"))
-                                            fnew = Program.client.CreateFolder(info.DeletedItemsUri, subsub);
+                                            fnew = Program.client.CreateFolder(info.DeletedItemsUri, subPath);
                                         else if (Program.PSTFolderWithoutRootFolder.ToLower().Trim().StartsWith("drafts"))
-                                            fnew = Program.client.CreateFolder(info.DraftsUri, subsub);
+                                            fnew = Program.client.CreateFolder(info.DraftsUri, subPath);
                                         else
                                             fnew = Program.client.CreateFolder(info.RootUri, f);
                                     }
