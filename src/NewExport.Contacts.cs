@@ -30,7 +30,6 @@ namespace OstFileExporter
                 var OutputPath = "";
                 if (!(isCSV))
                 {
-                    var Output = OutputLocation;
                     var foldername = string.Empty;
                     try
                     {
@@ -109,7 +108,7 @@ namespace OstFileExporter
                             // ShowContactProgress. With incr at 4 the file is "5.vcf", or the safe
                             // display name followed by "_5.vcf". A null, empty or whitespace-only
                             // display name gives the number-only form.
-                            if ((contact.NameInfo.DisplayName == null) || (contact.NameInfo.DisplayName.ToString().Trim() == string.Empty))
+                            if ((contact.NameInfo.DisplayName == null) || (contact.NameInfo.DisplayName.Trim() == string.Empty))
                             {
                                 Outputfile = OutputPath + "\\" + string.Format("{0}.vcf", (incr + 1));
                             }
@@ -123,7 +122,7 @@ namespace OstFileExporter
                         else if (Program.outFileType == Program.outFileTypeEnum.msg.ToString())
                         {
                             // Same naming rule as the vcf branch, with the .msg extension.
-                            if ((contact.NameInfo.DisplayName == null) || (contact.NameInfo.DisplayName.ToString().Trim() == string.Empty))
+                            if ((contact.NameInfo.DisplayName == null) || (contact.NameInfo.DisplayName.Trim() == string.Empty))
                             {
                                 Outputfile = OutputPath + "\\" + string.Format("{0}.msg", (incr + 1));
                             }

@@ -215,7 +215,6 @@ namespace OstFileExporter {
                         isValidName = IsValidFilename(StrSubject);
                         if (!isValidName) StrSubject = string.Empty; else StrSubject += "_";
                         if (StrSubject.Length > 200) StrSubject = StrSubject.Substring(0, 200);
-                        string AttFolder = string.Empty;
 
                         mailMessage.Save(OutputLoc + @"\" + StrSubject + (incr + 1) + ".eml", Aspose.Email.SaveOptions.DefaultEml);
 
@@ -233,8 +232,8 @@ namespace OstFileExporter {
         }
 
         public string GetSafeFilename(string filename) {
-            string SafeFilename = (string.Join("_", filename.Split(Path.GetInvalidFileNameChars())));
-            SafeFilename = Regex.Replace(SafeFilename, "[^0-9a-zA-Z-_ ]+", string.Empty); ;
+            string SafeFilename = string.Join("_", filename.Split(Path.GetInvalidFileNameChars()));
+            SafeFilename = Regex.Replace(SafeFilename, "[^0-9a-zA-Z-_ ]+", string.Empty);
             return SafeFilename;
         }
 
@@ -335,11 +334,10 @@ namespace OstFileExporter {
                 pdfToolPath += "\\common\\pdf";
                 if (!Directory.Exists(pdfToolPath)) Directory.CreateDirectory(pdfToolPath);
                 string bd = returnHTML(mailMessage, AttFolder);
-                string st = bd.ToString();
                 HtmlToPdfConverter htmlToPdf = new HtmlToPdfConverter();
                 htmlToPdf.PdfToolPath = pdfToolPath;
                 htmlToPdf.License.SetLicenseKey("YOUR_LICENSE_OWNER", "YOUR_LICENSE_KEY");
-                htmlToPdf.GeneratePdf(st, null, fileName);
+                htmlToPdf.GeneratePdf(bd, null, fileName);
             } catch (Exception Ex) {
                 File.AppendAllText(logFile, Ex.ToString());
             }
@@ -409,12 +407,10 @@ namespace OstFileExporter {
                 }
                 TempIncr = 0;
                 MapiCalendar cal;
-                string FName = string.Empty;
                 foreach (MessageInfo messageInfo in dataItemIC) {
                     TempIncr++;
                     if (TempIncr > 10) break;
                     try {
-                        FName = pst.ExtractMessage(messageInfo).DisplayName;
                         cal = (MapiCalendar)pst.ExtractMessage(messageInfo).ToMapiMessageItem();
                         string StrSubject = string.Empty;
                         if (!string.IsNullOrEmpty(cal.Subject)) {

@@ -290,9 +290,8 @@ namespace OstFileExporter
                                 {
                                     try
                                     {
-                                        EmailAddress = (item.EmailAddress).ToString();
+                                        EmailAddress = item.EmailAddress;
                                         EmailAddress = EmailAddress.Replace("'", string.Empty);
-                                        string recipienttype = item.RecipientType.ToString();
 
                                         if (!arrEmail.Contains(EmailAddress))
                                         {
@@ -314,7 +313,7 @@ namespace OstFileExporter
                                             {
                                                 try
                                                 {
-                                                    EmailAddress = (message.Headers["From"]).Trim();
+                                                    EmailAddress = message.Headers["From"].Trim();
                                                     EmailAddress = BetweenString(EmailAddress);
                                                     EmailAddress = EmailAddress.Replace("'", string.Empty);
                                                     if (!arrEmail.Contains(EmailAddress))
@@ -837,9 +836,7 @@ namespace OstFileExporter
                 }
                 else
                 {
-                    int start = 0;
-                    int count = 0;
-                    count = From_Folder.ContentCount;
+                    int count = From_Folder.ContentCount;
 
                     if (count > 0)
                     {
@@ -1096,9 +1093,8 @@ namespace OstFileExporter
         {
             try
             {
-                DialogResult dmResultMsg = DialogResult.None;
                 // The second button, No, is the default, so pressing Enter does not stop the run.
-                dmResultMsg = MessageBox.Show("Are you sure that you want to stop the running process and close the export form?", "Stop Process", System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Warning, System.Windows.Forms.MessageBoxDefaultButton.Button2);
+                DialogResult dmResultMsg = MessageBox.Show("Are you sure that you want to stop the running process and close the export form?", "Stop Process", System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Warning, System.Windows.Forms.MessageBoxDefaultButton.Button2);
 
                 if (dmResultMsg == DialogResult.No)
                     return;

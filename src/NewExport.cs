@@ -336,7 +336,6 @@ namespace OstFileExporter
                 if (Program.outFileType == Program.outFileTypeEnum.csv.ToString())
                 {
                     SBContactHeader = new StringBuilder();
-                    SBContactHeader.Clear();
                     // CSV header with 34 quoted columns, ending in CRLF. It is built once per run,
                     // and contact rows must follow this column order.
                     SBContactHeader.Append("\"Display Name\",");
@@ -450,7 +449,7 @@ namespace OstFileExporter
                                 {
                                     // Five GUID characters make the staging folder unique within
                                     // the temp path.
-                                    string FolderTGZ = Path.GetFileNameWithoutExtension(myFileName) + "_" + Guid.NewGuid().ToString().Substring(0, 5).ToString().Trim();
+                                    string FolderTGZ = Path.GetFileNameWithoutExtension(myFileName) + "_" + Guid.NewGuid().ToString().Substring(0, 5).Trim();
                                     FolderTGZ = GetSafeFilename(FolderTGZ);
                                     string TempPath = TempFolder + "\\" + FolderTGZ;
                                     TempPath = TempPath.Replace(@"\\", @"\");
@@ -459,7 +458,7 @@ namespace OstFileExporter
 
                                     // The archive is written to the output folder. Only the
                                     // staging copy in the temp path is cleaned up below.
-                                    string TGZPath = OutputLocation + "\\" + GetSafeFilename(Path.GetFileNameWithoutExtension(myFileName) + "_" + Guid.NewGuid().ToString().Substring(0, 2).ToString().Trim()) + ".tgz";
+                                    string TGZPath = OutputLocation + "\\" + GetSafeFilename(Path.GetFileNameWithoutExtension(myFileName) + "_" + Guid.NewGuid().ToString().Substring(0, 2).Trim()) + ".tgz";
                                     CreateTGZ(TempPath, TGZPath);
 
 
@@ -477,8 +476,7 @@ namespace OstFileExporter
                                     ArrayList arrFolders = new ArrayList();
                                     foreach (var f in Directory.GetDirectories(TempPath, "*", SearchOption.AllDirectories))
                                     {
-                                        string fname = f;
-                                        arrFolders.Add(fname);
+                                        arrFolders.Add(f);
                                     }
                                     // Reversed so deeper folders come before their parents. A
                                     // parent is then empty when its turn comes. TempPath itself is
@@ -510,7 +508,6 @@ namespace OstFileExporter
                                     // Contact rows are reset for each source file, so each
                                     // per-file CSV holds only that file's contacts.
                                     SBContact = new StringBuilder();
-                                    SBContact.Clear();
                                     // Stored before crawling so folder paths can be built relative
                                     // to the PST root.
                                     Program.PSTRootFolder = pst.RootFolder.DisplayName;
