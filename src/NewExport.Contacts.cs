@@ -7,7 +7,6 @@ namespace OstFileExporter
     using Aspose.Email.Storage.Pst;
     using Aspose.Email.Mapi;
     using Aspose.Email;
-    using NReco.PdfGenerator;
     using System.Net.Mail;
     using System.Globalization;
 

@@ -12,7 +12,6 @@ namespace OstFileExporter {
     using Aspose.Email.Calendar;
     using Aspose.Email.Storage.Mbox;
     using NReco.PdfGenerator;
-    using Chilkat;
 
     public partial class NewExport : Form {
         #region "Contact"

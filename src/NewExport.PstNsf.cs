@@ -1,19 +1,12 @@
 using System;
 using System.IO;
 using System.Windows.Forms;
-using System.Security.Cryptography;
 using System.Collections;
 using System.Collections.Generic;
 using Domino;
-using NReco.PdfGenerator;
-using System.Net.NetworkInformation;
 using Aspose.Email.Storage.Pst;
 using Aspose.Email.Mapi;
 using Aspose.Email;
-using System.Data.OleDb;
-using System.Drawing.Imaging;
-using Chilkat;
-using System.Web.UI;
 
 namespace OstFileExporter
 {

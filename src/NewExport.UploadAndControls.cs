@@ -4,18 +4,13 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using System.Data.SqlClient;
 using System.IO;
-using System.Diagnostics;
-using System.Data.OleDb;
 using Aspose.Email;
 using Aspose.Email.Clients;
 using Aspose.Email.Clients.Exchange;
 using Aspose.Email.Clients.Exchange.WebService;
 using Aspose.Email.Mapi;
 using Domino;
-using System.Runtime.InteropServices;
-using NReco.PdfGenerator;
 using Aspose.Email.Storage.Pst;
 
 
