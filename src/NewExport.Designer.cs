@@ -132,7 +132,7 @@ namespace OstFileExporter
             this.drpMails.Name = "drpMails";
             this.drpMails.Size = new global::System.Drawing.Size(387, 25);
             this.drpMails.TabIndex = 63;
-            this.drpMails.SelectedIndexChanged += new global::System.EventHandler(this.drpMails_SelectedValueChanged);
+            this.drpMails.SelectedIndexChanged += new global::System.EventHandler(this.drpMails_SelectedIndexChanged);
             // 
             // lblSelect
             // 

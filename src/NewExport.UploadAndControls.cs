@@ -31,7 +31,7 @@ namespace OstFileExporter
                 // DFolder is a shared field. Here it holds the application directory, while
                 // Upload_Folders_365 overwrites it with a folder display name.
                 DFolder = AppDomain.CurrentDomain.BaseDirectory;
-                NotesDatabase i_db;
+                NotesDatabase templateDb;
                 m_session = new Domino.NotesSession();
                 m_session.Initialize("");
                 ShowFolder("Processing...please wait...");
@@ -40,13 +40,13 @@ namespace OstFileExporter
                 // database is created, and the loop below exports nothing.
                 if (Program.NSFType == "names")
                 {
-                    i_db = m_session.GetDatabase("", DFolder + "\\contact.nsf", true);
-                    dbContact = i_db.CreateCopy("", outfile);
+                    templateDb = m_session.GetDatabase("", DFolder + "\\contact.nsf", true);
+                    dbContact = templateDb.CreateCopy("", outfile);
                 }
                 else if (Program.NSFType == "mails")
                 {
-                    i_db = m_session.GetDatabase("", DFolder + "\\mail.nsf", true);
-                    dbMail = i_db.CreateCopy("", outfile);
+                    templateDb = m_session.GetDatabase("", DFolder + "\\mail.nsf", true);
+                    dbMail = templateDb.CreateCopy("", outfile);
                 }
 
                 try
@@ -464,7 +464,7 @@ namespace OstFileExporter
             OutputLocation = folderBrowserDialog1.SelectedPath;
         }
 
-        private void drpMails_SelectedValueChanged(object sender, EventArgs e)
+        private void drpMails_SelectedIndexChanged(object sender, EventArgs e)
         {
             btnConvert.Text = "Convert Now";
             lblBrowse.Text = "Select Output Location";
@@ -526,7 +526,6 @@ namespace OstFileExporter
                 if (Program.isQuery && coll.Count == 0)
                     return;
 
-                int ct = 0;
                 DFolder = From_Folder.DisplayName;
 
                 try

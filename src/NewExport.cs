@@ -549,8 +549,8 @@ namespace OstFileExporter
                                 // leaves file creation to ExtractMBox.
                                 if (Program.mboxType == Program.mboxTypeEnum.single.ToString())
                                 {
-                                    string FldrStor = GetSafeFilename(Path.GetFileName(myFileName));
-                                    string MBOXPath = OutputLocation + "\\" + FldrStor;
+                                    string FolderName = GetSafeFilename(Path.GetFileName(myFileName));
+                                    string MBOXPath = OutputLocation + "\\" + FolderName;
                                     MBOXPath = MBOXPath.Substring(0, 1) + MBOXPath.Substring(1).Replace(@"\\", @"\");
                                     if (!Directory.Exists(MBOXPath)) Directory.CreateDirectory(MBOXPath);
                                     string singleFile = MBOXPath + "\\single_" + Guid.NewGuid().ToString().Substring(0, 2) + ".mbox";
@@ -754,8 +754,8 @@ namespace OstFileExporter
         {
             try
             {
-                string FldrStor = GetSafeFilename(Path.GetFileName(myFileName));
-                string path = OutputLocation + "\\" + FldrStor;
+                string FolderName = GetSafeFilename(Path.GetFileName(myFileName));
+                string path = OutputLocation + "\\" + FolderName;
                 path = path.Substring(0, 1) + path.Substring(1).Replace(@"\\", @"\");
                 if (!Directory.Exists(path)) Directory.CreateDirectory(path);
 
