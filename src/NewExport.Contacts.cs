@@ -59,9 +59,8 @@ namespace OstFileExporter
                     // The joins can leave doubled separators, for instance when OutputLocation
                     // ends with a backslash: "C:\Out\" joined with "\" gives "C:\Out\\", which
                     // becomes "C:\Out\". Each pair is collapsed once, so three backslashes in a
-                    // row leave two. The first character is kept apart, so a network path keeps its
-                    // leading "\\".
-                    OutputPath = OutputPath.Substring(0, 1) + OutputPath.Substring(1).Replace(@"\\", @"\");
+                    // row leave two.
+                    OutputPath = CollapseDoubledSeparators(OutputPath);
 
                     // ContentCount counts every item in the folder, not only contacts. A folder
                     // holding mail but no contacts still gets a directory.

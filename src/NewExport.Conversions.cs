@@ -20,7 +20,7 @@ namespace OstFileExporter {
                 if (SBContact.Length > 0) {
                     string Folder = GetSafeFilename(Path.GetFileName(myFileName));
                     string SaveTo = OutputLocation + "\\" + Folder;
-                    SaveTo = SaveTo.Substring(0, 1) + SaveTo.Substring(1).Replace("\\\\", "\\");
+                    SaveTo = CollapseDoubledSeparators(SaveTo);
                     if (!Directory.Exists(SaveTo)) Directory.CreateDirectory(SaveTo);
                     string CSVString = SBContactHeader.ToString() + SBContact.ToString();
                     if (CSVString.EndsWith(",")) CSVString = CSVString.Substring(0, CSVString.Length - 1);
@@ -45,7 +45,7 @@ namespace OstFileExporter {
                 if (!string.IsNullOrEmpty(RootFolderPath)) FullPath = FullPath.Replace(RootFolderPath, string.Empty);
                 string FolderName = GetSafeFilename(Path.GetFileName(fileName));
                 string OutputLoc = OutputLocation + "\\" + FolderName + "\\" + GetSafeFilenameForFolder(FullPath);
-                OutputLoc = OutputLoc.Substring(0, 1) + OutputLoc.Substring(1).Replace("\\\\", "\\");
+                OutputLoc = CollapseDoubledSeparators(OutputLoc);
                 int messCount = folderInfo.ContentCount;
                 if (!Directory.Exists(OutputLoc)) {
                     Directory.CreateDirectory(OutputLoc);
@@ -122,7 +122,7 @@ namespace OstFileExporter {
                         string FolderName = GetSafeFilename(Path.GetFileName(fileName));
                         strOut = OutputLocation + "\\" + FolderName;
                         strOut = strOut + "\\" + GetSafeFilenameForFolder(FullPath);
-                        strOut = strOut.Substring(0, 1) + strOut.Substring(1).Replace("\\\\", "\\");
+                        strOut = CollapseDoubledSeparators(strOut);
                     }
                     int messCount = folderInfo.ContentCount;
                     if (Program.mboxType == Program.mboxTypeEnum.multiple.ToString()) {
@@ -234,6 +234,14 @@ namespace OstFileExporter {
             string SafeFilename = string.Join("_", filename.Split(Path.GetInvalidFileNameChars()));
             SafeFilename = Regex.Replace(SafeFilename, "[^0-9a-zA-Z-_ ]+", string.Empty);
             return SafeFilename;
+        }
+
+        /// <summary>
+        /// Collapses the doubled backslashes that joining path parts leaves. The first character is
+        /// kept apart, so a network path keeps its leading "\\".
+        /// </summary>
+        public string CollapseDoubledSeparators(string path) {
+            return path.Substring(0, 1) + path.Substring(1).Replace("\\\\", "\\");
         }
 
         public string GetSafeFilenameForFolder(string filename) {
@@ -398,7 +406,7 @@ namespace OstFileExporter {
                 string FolderName = GetSafeFilename(Path.GetFileName(fileName));
                 string FolderNamePST = GetSafeFilenameForFolder(FullPath);
                 string OutputLoc = OutputLocation + @"\" + FolderName + @"\" + FolderNamePST;
-                OutputLoc = OutputLoc.Substring(0, 1) + OutputLoc.Substring(1).Replace("\\\\", "\\");
+                OutputLoc = CollapseDoubledSeparators(OutputLoc);
                 int messCount = folderINFO.ContentCount;
                 if (!Directory.Exists(OutputLoc)) {
                     if (messCount > 0) Directory.CreateDirectory(OutputLoc);

@@ -211,9 +211,8 @@ namespace OstFileExporter
                 string tmpRandomName = OutputLocation + "\\" + str;
 
                 // Collapses the doubled separator that appears when OutputLocation already ends in
-                // a backslash, e.g. "D:\out\" + "\" + "box" becomes "D:\out\box". The first
-                // character is kept apart, so a network path keeps its leading "\\".
-                tmpRandomName = tmpRandomName.Substring(0, 1) + tmpRandomName.Substring(1).Replace("\\\\", "\\");
+                // a backslash, e.g. "D:\out\" + "\" + "box" becomes "D:\out\box".
+                tmpRandomName = CollapseDoubledSeparators(tmpRandomName);
                 if (!System.IO.Directory.Exists(tmpRandomName))
                 {
                     System.IO.Directory.CreateDirectory(tmpRandomName);

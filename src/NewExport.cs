@@ -319,10 +319,9 @@ namespace OstFileExporter
                 arrEmail.Clear();
                 // Three hex characters from a GUID keep log names apart between runs. The Replace
                 // collapses the doubled separator when OutputLocationLogs already ends in a
-                // backslash, e.g. "C:\Out\" + "\LogFile1a2.txt" becomes "C:\Out\LogFile1a2.txt". The
-                // first character is kept apart, so a network path keeps its leading "\\".
+                // backslash, e.g. "C:\Out\" + "\LogFile1a2.txt" becomes "C:\Out\LogFile1a2.txt".
                 logFile = OutputLocationLogs + "\\LogFile" + Guid.NewGuid().ToString().Substring(0, 3) + ".txt";
-                logFile = logFile.Substring(0, 1) + logFile.Substring(1).Replace(@"\\", @"\");
+                logFile = CollapseDoubledSeparators(logFile);
 
                 try
                 {
@@ -551,7 +550,7 @@ namespace OstFileExporter
                                 {
                                     string FolderName = GetSafeFilename(Path.GetFileName(myFileName));
                                     string MBOXPath = OutputLocation + "\\" + FolderName;
-                                    MBOXPath = MBOXPath.Substring(0, 1) + MBOXPath.Substring(1).Replace(@"\\", @"\");
+                                    MBOXPath = CollapseDoubledSeparators(MBOXPath);
                                     if (!Directory.Exists(MBOXPath)) Directory.CreateDirectory(MBOXPath);
                                     string singleFile = MBOXPath + "\\single_" + Guid.NewGuid().ToString().Substring(0, 2) + ".mbox";
                                     writerSingle = new Aspose.Email.Storage.Mbox.MboxrdStorageWriter(singleFile, false);
@@ -734,7 +733,7 @@ namespace OstFileExporter
                 // One trimmed address per line, in collection order, with duplicates kept. An
                 // empty collection still produces an empty file. Errors here are not logged.
                 string EmailsFile = OutputLocation + "\\All_Email_Addresses_" + Guid.NewGuid().ToString().Substring(0, 2) + ".txt";
-                EmailsFile = EmailsFile.Substring(0, 1) + EmailsFile.Substring(1).Replace(@"\\", @"\");
+                EmailsFile = CollapseDoubledSeparators(EmailsFile);
                 StringBuilder sb = new StringBuilder();
                 foreach (string s in arrEmail)
                 {
@@ -756,7 +755,7 @@ namespace OstFileExporter
             {
                 string FolderName = GetSafeFilename(Path.GetFileName(myFileName));
                 string path = OutputLocation + "\\" + FolderName;
-                path = path.Substring(0, 1) + path.Substring(1).Replace(@"\\", @"\");
+                path = CollapseDoubledSeparators(path);
                 if (!Directory.Exists(path)) Directory.CreateDirectory(path);
 
                 StringBuilder sb = new StringBuilder();
